@@ -1,0 +1,6 @@
+public class AchievementGameCenterIOS : AchievementEngine {
+
+	public AchievementGameCenterIOS()
+	{
+	}
+}

@@ -1,0 +1,15 @@
+using UnityEngine;
+using Heyzap;
+using QuadaTix.Framework;
+using QuadaTix.Framework.HeyZap;
+
+public class AdsView : BaseView<EnvDefaultView>
+{
+	/// <summary>
+	/// Overrides BaseView.Show with no layer switch. This view only hosts AdsMediator.
+	/// </summary>
+	public override void Show ()
+	{
+
+	}
+}

@@ -1,0 +1,6 @@
+/// <summary>
+/// HUD panel shown and hidden by HudMediator.
+/// </summary>
+public class HudView : BaseView<HudView>
+{
+}

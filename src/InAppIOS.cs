@@ -1,0 +1,6 @@
+public class InAppIOS : InAppEngine
+{
+	public InAppIOS()
+	{
+	}
+}

@@ -1,0 +1,8 @@
+using UnityEngine;
+
+public class MiscEngineDefault : MiscEngine
+{
+	public MiscEngineDefault()
+	{
+	}
+}

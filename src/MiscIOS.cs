@@ -1,0 +1,6 @@
+public class MiscIOS : MiscEngine
+{
+	public MiscIOS()
+	{
+	}
+}

@@ -1,0 +1,14 @@
+/// <summary>
+/// Sends to the plain base URI; the response goes through the account user parsing.
+/// </summary>
+public class RestRequestAccountFriendAdd : RestRequestAccount
+{
+    public RestRequestAccountFriendAdd()
+    : base (	
+            GeneralConfig.REST_BASE_URI,
+            METHOD.POST,
+            GeneralConfig.REST_URI_ACCOUNT_FRIEND_ADD
+            )
+    {		
+    }
+}

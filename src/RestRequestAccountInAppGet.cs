@@ -1,0 +1,14 @@
+/// <summary>
+/// Sends to the plain base URI; the response goes through the account user parsing.
+/// </summary>
+public class RestRequestAccountInAppGet : RestRequestAccount
+{
+    public RestRequestAccountInAppGet()
+    : base (	
+            GeneralConfig.REST_BASE_URI,
+            METHOD.POST,
+            GeneralConfig.REST_URI_ACCOUNT_INAPP_GET
+            )
+    {		
+    }
+}

@@ -1,0 +1,16 @@
+/// <summary>
+/// Sends to the plain base URI; the response goes through the account user parsing.
+/// </summary>
+public class RestRequestAccountRefresh : RestRequestAccount
+{
+    public RestRequestAccountRefresh()
+        : base (	
+            GeneralConfig.REST_BASE_URI,
+            METHOD.POST,
+            GeneralConfig.REST_URI_ACCOUNT_REFRESH
+        )
+    {		
+    }
+
+    
+}

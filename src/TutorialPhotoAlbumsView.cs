@@ -1,0 +1,23 @@
+using strange.extensions.signal.impl;
+
+using UnityEngine;
+using UnityEngine.UI;
+
+/// <summary>
+/// Forwards the base show and hide callbacks as signals for its mediator.
+/// </summary>
+public class TutorialPhotoAlbumsView : BaseView<TutorialPhotoAlbumsView>
+{
+    public Signal OnShowSignal = new Signal();
+    public Signal OnHideSignal = new Signal();
+
+    public override void OnShow()
+    {
+        OnShowSignal.Dispatch();
+    }
+
+    public override void OnHide()
+    {
+        OnHideSignal.Dispatch();
+    }
+}

@@ -1,0 +1,15 @@
+using UnityEngine;
+using strange.extensions.signal.impl;
+
+/// <summary>
+/// Forwards the base show callback as a signal for its mediator.
+/// </summary>
+public class TutorialStartChallenge03View : BaseView<TutorialStartChallenge03View>
+{
+    public Signal OnShowSignal = new Signal();
+
+    public override void OnShow()
+    {
+        OnShowSignal.Dispatch();
+    }
+}
