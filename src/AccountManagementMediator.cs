@@ -1,9 +1,7 @@
 using System.Collections.Generic;
 using System.Text.RegularExpressions;
-using RestKit.Common;
 using strange.extensions.mediation.impl;
 using strange.extensions.signal.impl;
-using UI.Club_Area;
 using UnityEngine;
 
 public class AccountManagementMediator : Mediator

@@ -1,7 +1,6 @@
 using UnityEngine;
 using Heyzap;
 using QuadaTix.Framework;
-using QuadaTix.Framework.HeyZap;
 
 public class AdsView : BaseView<EnvDefaultView>
 {

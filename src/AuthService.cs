@@ -1,7 +1,6 @@
 using UnityEngine;
 using System.Collections.Generic;
 using QuadaTix.Framework;
-using QuadaTix.Framework.UI;
 
 /// <summary>
 /// Turns auth manager events into app signals and forwards login, register and logout calls to the

@@ -1,6 +1,5 @@
 using UnityEngine;
 using System.Collections.Generic;
-using _QuadaTix.Framework.Scripts;
 using strange.extensions.signal.impl;
 using QuadaTix.Framework;
 

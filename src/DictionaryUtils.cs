@@ -7,9 +7,9 @@ using UnityEngine;
 /// Lookups into parsed JSON dictionaries that fall back to a default on a missing key, a null
 /// dictionary or a null value.
 /// </summary>
-public class DictionaryUtils
+public static class DictionaryUtils
 {
-    public static string getString(Dictionary<string, object> dict, string key)
+    public static string getString(this Dictionary<string, object> dict, string key)
     {
         if (dict == null || !dict.ContainsKey(key)) return string.Empty;
         if (dict[key] == null) return string.Empty;
@@ -94,7 +94,7 @@ public class DictionaryUtils
         return dict[key];
     }
 
-    public static Dictionary<string, object> getDictionary(Dictionary<string, object> dict, string key)
+    public static Dictionary<string, object> getDictionary(this Dictionary<string, object> dict, string key)
     {
         if (dict == null || !dict.ContainsKey(key)) return new Dictionary<string, object>();
         if (dict[key] == null) return new Dictionary<string, object>();
@@ -119,7 +119,7 @@ public class DictionaryUtils
         return temp;
     }
 
-    public static List<object> getList(Dictionary<string, object> dict, string key)
+    public static List<object> getList(this Dictionary<string, object> dict, string key)
     {
         if (dict == null || !dict.ContainsKey(key)) return new List<object>();
         if (dict[key] == null) return new List<object>();

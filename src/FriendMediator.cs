@@ -1,4 +1,3 @@
-using Print;
 using strange.extensions.mediation.impl;
 using QuadaTix.Framework;
 using UnityEngine;

@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using strange.extensions.mediation.impl;
 using QuadaTix.Framework;
-using Print;
 
 /// <summary>
 /// Mediates the friends list; the layer-update signal is only listened to between login and logout.

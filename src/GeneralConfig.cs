@@ -4,8 +4,7 @@ using QuadaTix.Framework;
 using UnityEngine;
 
 /// <summary>
-/// Build-wide constants; several getters read Config.Instance, so they need the scene singleton to
-/// exist first.
+/// Build-wide constants and the server address (REST_SERVER_URI).
 /// </summary>
 public class GeneralConfig {
     public static string VERSION = "1.0";
@@ -36,27 +35,26 @@ public class GeneralConfig {
 
     public static string HEYZAP_PUBLISHER_ID = string.Empty;
     /// <summary>
-    /// Re-evaluated on every read, so switching ServerEnvironment takes effect immediately.
-    /// Development uses plain HTTP.
+    /// The server's address, ending in a slash.
     /// </summary>
+    public static string REST_SERVER_URI = "http://quiz-api-dev.example/v1/";
+
     public static string REST_BASE_URI
     {
         get
         {
-            if (Config.Instance.ServerEnvironment == ServerEnvironment.Development) return "http://quiz-api-dev.example/v1/";
-            return "https://quiz-api.example/v1/";
+            return REST_SERVER_URI;
         }
     }
 
     /// <summary>
-    /// Currently returns the same addresses as REST_BASE_URI in both environments.
+    /// Currently returns the same address as REST_BASE_URI.
     /// </summary>
     public static string REST_BASE_URI_SECURE
     {
         get
         {
-            if (Config.Instance.ServerEnvironment == ServerEnvironment.Development) return "http://quiz-api-dev.example/v1/";
-            return "https://quiz-api.example/v1/";
+            return REST_SERVER_URI;
         }
     }
 

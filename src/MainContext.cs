@@ -2,6 +2,7 @@ using UnityEngine;
 using strange.extensions.context.api;
 using strange.extensions.command.api;
 using strange.extensions.injector.api;
+using QuadaTix.Framework;
 
 /// <summary>
 /// This context holds the game's dependency wiring. Services, the user model and listener signals

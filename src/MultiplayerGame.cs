@@ -191,6 +191,9 @@ public class MultiplayerGame : Game
 		GameUserState uState = GetUserState(idUser);
 		return (uState == GameUserState.Win || uState == GameUserState.WinGiveUp);
     }
+	public override bool HasPerfect(){
+		return GetCorrectAnswerCount() == Questions.Count;
+    }
 	public bool HasMeWin(){
 		string idUser = GetMe().getId();
 		return HasWin(idUser);

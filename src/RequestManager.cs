@@ -1,5 +1,4 @@
 using System;
-using IO.Swagger.Model;
 using UnityEngine;
 using System.Collections.Generic;
 using QuadaTix.Framework;

@@ -6,16 +6,6 @@ using QuadaTix.Framework;
 using System.Collections.Generic;
 
 /// <summary>
-/// Single-player outcome; WinWithoutReward means won but the chest for this challenge was already
-/// received.
-/// </summary>
-public enum SpGameResultStatus {
-	WinWithReward,
-	WinWithoutReward,
-	Lost
-}
-
-/// <summary>
 /// Drives the result screen for both single-player and multiplayer games. State is filled by
 /// CalcView when the game layer fades out and is read later by button handlers, so CalcView must
 /// run before any of them.

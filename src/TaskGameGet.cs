@@ -41,8 +41,8 @@ public class TaskGameGet : TaskSecure<RestRequestGameGet, ErrorRequestGameGet>
 		{
 			foreach (string gameID in gameIDs)
 			{
-				// Repeated key, one field per ID.
-				request.addField("gameIDs[]", gameID);
+				// Indexed key, one field per ID.
+				request.addField("gameIDs[" + gameIDs.IndexOf(gameID) + "]", gameID);
 			}
 		}
 

@@ -28,16 +28,16 @@ public class TaskRequest<T, E> : Task where T : RestRequest, new() where E : Err
 		/// </summary>
 		protected virtual void setupRequest()
 		{
-			request.add_onWWWFail( (o) => {
+			request.onWWWFail += ( (o) => {
 				setFatalError(request.getFirstError());
 			});
 
-			request.add_onRequestFail( (o) => {
+			request.onRequestFail += ( (o) => {
 				onRequestFail();
 			});
 
 
-			request.add_onRequestSuccess((o) => {
+			request.onRequestSuccess += ((o) => {
 				onRequestSuccess();
 			});
 		}

@@ -1,7 +1,4 @@
 using UnityEngine;
-using QuadaTix.Framework.UI;
-using QuadaTix.Framework.Web;
-using AWSCognitoSync;
 using strange.extensions.signal.impl;
 using QuadaTix.Framework;
 

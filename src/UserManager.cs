@@ -171,17 +171,17 @@
         
         public void AddUpdateParameter(UpdateType type, ref Dictionary<string, string> data)
         {
-            if (type == UpdateType.All || type == UpdateType.Currencies)
+            if (type == UpdateType.Complete || type == UpdateType.Currencies)
             {
                 data.Add("currencies", currentUser.currency.ToJson());
             }
 
-            if (type == UpdateType.All || type == UpdateType.Challenges)
+            if (type == UpdateType.Complete || type == UpdateType.Challenges)
             {
                 data.Add("challenges", currentUser.challenges.ToJson());
             }
 
-            if (type == UpdateType.All || type == UpdateType.Profile)
+            if (type == UpdateType.Complete || type == UpdateType.Profile)
             {
                 data.Add("stats/completeWorld1FinishNormal", currentUser.stats.GetCompleteWorldFinishNormal(WorldSection.WORLD_GREEK_ISLAND).ToString());
                 data.Add("stats/completeWorld1FinishPerfect", currentUser.stats.GetCompleteWorldFinishPerfect(WorldSection.WORLD_GREEK_ISLAND).ToString());
@@ -211,7 +211,7 @@
                 data.Add("profile/unlockedAvatar", currentUser.profile.Avatar.GetUnlockedJson());
             }
 
-            if (type == UpdateType.All || type == UpdateType.Nickname)
+            if (type == UpdateType.Complete || type == UpdateType.Nickname)
             {
                 data.Add ("nickname",currentUser.getNickname());
             }

@@ -1,7 +1,6 @@
 using System;
 using strange.extensions.command.impl;
 using UnityEngine.SocialPlatforms.Impl;
-using QuadaTix.ExoticSDK;
 
 namespace QuadaTix.Framework
 {

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using strange.extensions.command.impl;
 using UnityEngine.SocialPlatforms.Impl;
-using QuadaTix.ExoticSDK;
 
 namespace QuadaTix.Framework
 {
@@ -64,7 +63,7 @@ namespace QuadaTix.Framework
 				multiplayerGame.SetState(GameState.Finished);
 			}
 
-			TaskGameAnswerQuestions task = MonoSingleton<RequestManager>.Instance.AnswerQuestions(answerData);
+			TaskGameAnswerQuestions task = MonoSingleton<RequestManager>.Instance.AnswerQuestions(answerData, multiplayerGame.GetLastRound().questions.Find(q => q.hasUsedJokerGambling(index))?.getId() ?? -1);
 			task.onTaskSucceeded += delegate(Task sender) {
 				AdsMediator.CurrentGameIsFree = false;
 				MonoSingleton<BgSound>.Instance.OnQuizEnd();

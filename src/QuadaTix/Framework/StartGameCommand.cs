@@ -1,5 +1,4 @@
 using System;
-using QuadaTix.ExoticSDK;
 using strange.extensions.command.impl;
 using UnityEngine;
 

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using strange.extensions.command.impl;
-using QuadaTix.ExoticSDK;
 
 namespace QuadaTix.Framework
 {

@@ -2,7 +2,7 @@ using System;
 
 namespace ZenveVik.Utils
 {
-    public class StringUtils
+    public static class StringUtils
     {
         public static string UppercaseFirst(string s)
         {
@@ -25,7 +25,7 @@ namespace ZenveVik.Utils
             return text.Substring(0, pos) + replace + text.Substring(pos + search.Length);
         }
 
-        public static string Format(string text, params object[] values)
+        public static string Format(this string text, params object[] values)
         {
             // A malformed format string or too few values leaves the text unformatted rather than
             // throwing.

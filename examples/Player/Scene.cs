@@ -1,0 +1,184 @@
+// The engine's part of loading the game's scene: the objects the code expects to find, built in code (there is no
+// scene file). Config's inspector values come from src/Resources/Config.json; the Player and the tests both use this.
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Text.Json;
+using UnityEngine;
+
+public static class Scene
+{
+	public static GameObject Canvas;
+	public static GameObject Environment;
+	public static Dictionary<int, ChallengeConfig> Challenges;
+	public static Dictionary<int, ChallengePointView> Points;
+
+	static readonly Assembly game = typeof(MainBootstrap).Assembly;
+
+	/// <summary>
+	/// Loads the scene against the server at serverAddress (e.g. "http://127.0.0.1:5080/"). Objects are made inactive,
+	/// filled like the inspector does, then activated, so Awake sees its serialized fields.
+	/// </summary>
+	public static MainBootstrap Load(string serverAddress)
+	{
+		Frames.Reset();
+		GeneralConfig.REST_SERVER_URI = serverAddress;
+		Config.QuestionImagePath = serverAddress + "images/";
+		var data = JsonDocument.Parse(File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "Resources", "Config.json"))).RootElement;
+
+		var boot = Make<MainBootstrap>("MainBootstrap", null);
+		Challenges = data.GetProperty("ChallengeConfigs").EnumerateArray().Select(e => (ChallengeConfig)Fill(ScriptableObject.CreateInstance(typeof(ChallengeConfig)), e)).ToDictionary(c => c.ChallengeID);
+
+		Environment = new GameObject("Environment");
+		var map = Child(Environment, "Map");
+		Points = new Dictionary<int, ChallengePointView>();
+		ChallengePointView prev = null;
+		foreach (var id in data.GetProperty("ChallengePoints").EnumerateArray().Select(e => e.GetInt32()))
+		{
+			var point = new GameObject("ChallengePoint" + id);
+			point.SetActive(false);
+			point.transform.SetParent(map.transform, false);
+			foreach (var name in new[] { "Locked", "Active", "Done", "Invisible" }) Child(point, name);
+			var view = Points[id] = Wire(point.AddComponent<ChallengePointView>());
+			view.ChallengeConfig = Challenges[id];
+			if (prev != null) prev.NextChallengePoint = view;
+			prev = view;
+		}
+		MakePath(Environment, "MainMenu/Container/Ocean/Assets/HumpbackWhalesStart");
+
+		var config = new GameObject("Config");
+		config.SetActive(false);
+		Fill(config.AddComponent<Config>(), data.GetProperty("Config"));
+		config.SetActive(true);
+		var sound = new GameObject("BgSound");
+		sound.SetActive(false);
+		var bg = sound.AddComponent<BgSound>();
+		bg.AudioOcean = "AmbientOcean"; bg.AudioMatch = "AmbientTheme"; bg.AudioTutorial = "TutorialTheme"; bg.AudioGameplay = "GameplayTheme";
+		sound.SetActive(true);
+		foreach (var point in Points.Values) point.gameObject.SetActive(true);
+
+		Canvas = new GameObject("Canvas", typeof(Canvas));
+		foreach (Layer layer in Enum.GetValues(typeof(Layer)))
+		{
+			var type = game.GetType(layer + "View");
+			if (type != null && type.IsSubclassOf(typeof(MonoBehaviour))) AddLayer(type, layer.ToString());
+		}
+		return boot;
+	}
+
+	/// <summary>A view object under the canvas, named after its layer, with its inspector fields wired.</summary>
+	public static Component AddLayer(Type viewType, string name)
+	{
+		var go = new GameObject(name, typeof(RectTransform));
+		go.SetActive(false);
+		go.transform.SetParent(Canvas.transform, false);
+		var view = Wire(go.AddComponent(viewType));
+		go.SetActive(true);
+		return view;
+	}
+
+	static T Make<T>(string name, GameObject parent) where T : Component
+	{
+		var go = new GameObject(name);
+		if (parent != null) go.transform.SetParent(parent.transform, false);
+		return go.AddComponent<T>();
+	}
+
+	static GameObject Child(GameObject parent, string name)
+	{
+		var go = new GameObject(name, typeof(RectTransform));
+		go.transform.SetParent(parent.transform, false);
+		return go;
+	}
+
+	static GameObject MakePath(GameObject root, string path)
+	{
+		foreach (var name in path.Split('/')) root = root.transform.Find(name)?.gameObject ?? Child(root, name);
+		return root;
+	}
+
+	static IEnumerable<FieldInfo> InspectorFields(Type type)
+	{
+		for (; type != null && type != typeof(MonoBehaviour) && type != typeof(object); type = type.BaseType)
+			foreach (var f in type.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+				if (f.IsPublic || f.IsDefined(typeof(SerializeField)))
+					yield return f;
+	}
+
+	/// <summary>
+	/// Gives each empty object or UI field of a component a child object named after the field, as the scene's
+	/// inspector links do.
+	/// </summary>
+	public static T Wire<T>(T component) where T : Component
+	{
+		foreach (var f in InspectorFields(component.GetType()))
+		{
+			if (f.GetValue(component) != null) continue;
+			if (f.FieldType == typeof(GameObject)) f.SetValue(component, Child(component.gameObject, f.Name));
+			else if (typeof(Component).IsAssignableFrom(f.FieldType) && f.FieldType.Assembly == typeof(Component).Assembly)
+				f.SetValue(component, f.FieldType == typeof(Transform) ? Child(component.gameObject, f.Name).transform : Child(component.gameObject, f.Name).AddComponent(f.FieldType));
+		}
+		return component;
+	}
+
+	static object Fill(object target, JsonElement json)
+	{
+		foreach (var p in json.EnumerateObject())
+		{
+			if (p.Name == "name" && target is UnityEngine.Object named) { named.name = p.Value.GetString(); continue; }
+			var f = target.GetType().GetField(p.Name, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
+			if (f == null) throw new InvalidDataException("Config.json: no field " + target.GetType().Name + "." + p.Name);
+			f.SetValue(target, Value(f.FieldType, p.Value));
+		}
+		return target;
+	}
+
+	static object Value(Type type, JsonElement json)
+	{
+		if (type == typeof(ChallengeConfig)) return Challenges[json.GetInt32()];
+		if (type == typeof(ChallengePointView)) return Points[json.GetInt32()];
+		if (type == typeof(Sprite)) return Sprite(json.GetString());
+		if (type == typeof(GameObject)) return Prefab(json);
+		if (type == typeof(Color)) { var c = json.EnumerateArray().Select(e => e.GetSingle()).ToArray(); return new Color(c[0], c[1], c[2], c[3]); }
+		if (type.IsEnum) return Enum.Parse(type, json.GetString());
+		if (type == typeof(string)) return json.GetString();
+		if (type.IsPrimitive) return Convert.ChangeType(json.ToString(), type, System.Globalization.CultureInfo.InvariantCulture);
+		if (type.IsGenericType && type.GetGenericTypeDefinition() == typeof(List<>))
+		{
+			var list = (IList)Activator.CreateInstance(type);
+			foreach (var e in json.EnumerateArray()) list.Add(Value(type.GetGenericArguments()[0], e));
+			return list;
+		}
+		var obj = typeof(ScriptableObject).IsAssignableFrom(type) ? ScriptableObject.CreateInstance(type) : Activator.CreateInstance(type);
+		return Fill(obj, json);
+	}
+
+	public static Sprite Sprite(string name)
+	{
+		var sprite = UnityEngine.Sprite.Create(new Texture2D(1, 1), new Rect(0, 0, 1, 1), Vector2.zero);
+		sprite.name = name;
+		return sprite;
+	}
+
+	static GameObject assets;
+
+	/// <summary>Prefabs are kept under an inactive holder, so only their instances take part in the game.</summary>
+	static GameObject Prefab(JsonElement json, GameObject parent = null)
+	{
+		if (parent == null)
+		{
+			if (assets == null) { assets = new GameObject("Assets"); assets.SetActive(false); }
+			parent = assets;
+		}
+		if (json.ValueKind == JsonValueKind.String) return Child(parent, json.GetString());
+		var go = Child(parent, json.GetProperty("name").GetString());
+		if (json.TryGetProperty("children", out var children))
+			foreach (var c in children.EnumerateArray()) Prefab(c, go);
+		if (json.TryGetProperty("components", out var components))
+			foreach (var c in components.EnumerateArray()) Wire(go.AddComponent(game.GetType(c.GetString()) ?? typeof(Component).Assembly.GetTypes().First(t => t.Name == c.GetString())));
+		return go;
+	}
+}

@@ -1,0 +1,6 @@
+/// <summary>
+/// Kinds of progress a challenge counts.
+/// </summary>
+public enum ChallengeProgressiveType {
+	XP
+}

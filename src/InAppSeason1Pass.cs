@@ -1,0 +1,3 @@
+public class InAppSeason1Pass : InAppObject
+{
+}

@@ -1,0 +1,22 @@
+namespace QuadaTix.Framework
+{
+	/// <summary>
+	/// One lazily created instance of T.
+	/// </summary>
+	public class Singleton<T> where T : new()
+	{
+		private static T _instance;
+
+		public static T Instance
+		{
+			get
+			{
+				if (_instance == null)
+				{
+					_instance = new T();
+				}
+				return _instance;
+			}
+		}
+	}
+}

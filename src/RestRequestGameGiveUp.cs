@@ -1,0 +1,24 @@
+using System.Collections.Generic;
+
+/// <summary>
+/// The reply holds "game", read before the base reads "user".
+/// </summary>
+public class RestRequestGameGiveUp : RestRequestAccount
+{
+    public MultiplayerGame game;
+
+    public RestRequestGameGiveUp()
+        : base (
+            GeneralConfig.REST_BASE_URI,
+            METHOD.POST,
+            GeneralConfig.REST_URI_GAME_GIVE_UP
+        )
+    {
+    }
+
+    protected override void parseData()
+    {
+        game = DataObject.create<MultiplayerGame>((dataJSON as Dictionary<string, object>).getDictionary("game"));
+        base.parseData();
+    }
+}

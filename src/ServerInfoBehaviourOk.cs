@@ -1,0 +1,6 @@
+/// <summary>
+/// A single OK button.
+/// </summary>
+public class ServerInfoBehaviourOk : ServerInfoBehaviour
+{
+}

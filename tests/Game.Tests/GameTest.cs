@@ -1,0 +1,65 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using Microsoft.AspNetCore.Builder;
+using QuadaTix.Framework;
+using UnityEngine;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+/// <summary>The server stand-in on a free loopback port, shared by all tests.</summary>
+public sealed class ServerFixture : IDisposable
+{
+	public readonly WebApplication App = GameServer.ServerHost.Start("http://127.0.0.1:0");
+	public string Address => GameServer.ServerHost.Address(App) + "/";
+	public void Dispose() { App.StopAsync().Wait(); }
+}
+
+[CollectionDefinition("game")]
+public class GameCollection : ICollectionFixture<ServerFixture> { }
+
+/// <summary>
+/// Each test starts the game as the Player does, on a fresh save folder. Restart() starts it again on the same folder,
+/// as a new run of the program would: the engine's objects and the game's static singletons are gone.
+/// </summary>
+[Collection("game")]
+public abstract class GameTest
+{
+	protected readonly ServerFixture Server;
+	protected MainContext Context;
+
+	protected GameTest(ServerFixture server)
+	{
+		Server = server;
+		Application.persistentDataPath = Directory.CreateTempSubdirectory("game").FullName;
+		Restart();
+	}
+
+	protected void Restart()
+	{
+		Frames.Reset();
+		foreach (var type in typeof(MainBootstrap).Assembly.GetTypes().Where(t => !t.IsGenericTypeDefinition))
+			for (var b = type.BaseType; b != null; b = b.BaseType)
+				if (b.IsGenericType && (b.GetGenericTypeDefinition() == typeof(Singleton<>) || b.GetGenericTypeDefinition() == typeof(BaseView<>)))
+					foreach (var f in b.GetFields(BindingFlags.Static | BindingFlags.NonPublic | BindingFlags.Public))
+						if (f.FieldType.IsGenericType) ((System.Collections.IList)f.GetValue(null)).Clear(); else f.SetValue(null, null);
+		// The Facebook SDK's state lasts as long as the program does.
+		typeof(Facebook.Unity.FB).GetProperty("IsInitialized").SetValue(null, false);
+		typeof(Facebook.Unity.AccessToken).GetProperty("CurrentAccessToken").SetValue(null, null);
+		Context = (MainContext)Scene.Load(Server.Address).context;
+		Frames.Step();
+		Frames.Step();
+	}
+
+	protected T Get<T>() { return Context.injectionBinder.GetInstance<T>(); }
+
+	protected static T View<T>() where T : Component { return Scene.Canvas.GetComponentInChildren<T>() ?? UnityEngine.Object.FindObjectsOfType<T>().First(); }
+
+	protected static bool Shown(Layer layer) { return Singleton<LayerManager>.Instance.GetAction(layer) == UIAction.Show; }
+
+	protected static User CurrentUser => MonoSingleton<UserManager>.Instance.currentUser;
+
+	protected static bool Until(Func<bool> done, float seconds = 30f) { return Frames.RunUntil(done, seconds); }
+}
