@@ -53,6 +53,7 @@ public static class Scene
 		config.SetActive(false);
 		Fill(config.AddComponent<Config>(), data.GetProperty("Config"));
 		config.SetActive(true);
+		new GameObject("LanguageManager").AddComponent<QuadaTix.Framework.LanguageManager>();
 		var sound = new GameObject("BgSound");
 		sound.SetActive(false);
 		var bg = sound.AddComponent<BgSound>();

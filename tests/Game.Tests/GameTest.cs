@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Reflection;
@@ -62,4 +63,14 @@ public abstract class GameTest
 	protected static User CurrentUser => MonoSingleton<UserManager>.Instance.currentUser;
 
 	protected static bool Until(Func<bool> done, float seconds = 30f) { return Frames.RunUntil(done, seconds); }
+
+	static readonly System.Net.Http.HttpClient http = new System.Net.Http.HttpClient();
+
+	/// <summary>Asks the server directly, as another device would: the reply's envelope, parsed.</summary>
+	protected Dictionary<string, object> Ask(string endpoint, params (string, string)[] fields)
+	{
+		var form = new System.Net.Http.FormUrlEncodedContent(fields.Select(f => new KeyValuePair<string, string>(f.Item1, f.Item2)));
+		var reply = http.PostAsync(Server.Address + endpoint, form).Result.Content.ReadAsStringAsync().Result;
+		return (Dictionary<string, object>)MiniJSON.Json.Deserialize(reply);
+	}
 }
