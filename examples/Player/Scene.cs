@@ -111,14 +111,16 @@ public static class Scene
 
 	/// <summary>
 	/// Gives each empty object or UI field of a component a child object named after the field, as the scene's
-	/// inspector links do.
+	/// inspector links do; lists and arrays start empty, as Unity deserializes them.
 	/// </summary>
 	public static T Wire<T>(T component) where T : Component
 	{
 		foreach (var f in InspectorFields(component.GetType()))
 		{
 			if (f.GetValue(component) != null) continue;
-			if (f.FieldType == typeof(GameObject)) f.SetValue(component, Child(component.gameObject, f.Name));
+			if (f.FieldType.IsArray) f.SetValue(component, Array.CreateInstance(f.FieldType.GetElementType(), 0));
+			else if (f.FieldType.IsGenericType && f.FieldType.GetGenericTypeDefinition() == typeof(List<>)) f.SetValue(component, Activator.CreateInstance(f.FieldType));
+			else if (f.FieldType == typeof(GameObject)) f.SetValue(component, Child(component.gameObject, f.Name));
 			else if (typeof(Component).IsAssignableFrom(f.FieldType) && f.FieldType.Assembly == typeof(Component).Assembly)
 				f.SetValue(component, f.FieldType == typeof(Transform) ? Child(component.gameObject, f.Name).transform : Child(component.gameObject, f.Name).AddComponent(f.FieldType));
 		}
