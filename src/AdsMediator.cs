@@ -74,11 +74,9 @@ public class AdsMediator : Mediator
 				Analytics.Instance.GameplayEvent("RewardedAdsStarted");
 			}
 			if( adState.Equals("hide") ){ 
-				// An after-result ad starts a new singleplayer game with the same challenge
-				// config. A joker ad resumes the timer one frame later instead.
+				// An after-result ad's game is started by SpGameResultMediator once the reward is
+				// granted. A joker ad resumes the timer one frame later instead.
 				if(IsAdAfterResult){
-					ChallengeConfig config = CurrentGameModel.Instance.GetGame().ChallengeConfig;
-					StartSingleplayerGameSignal.Dispatch (config);
 				}else if(IsJokerAd){
 					QuadaTix.Framework.MonoSingleton<Updater>.Instance.ExecuteNextFrame(() => {
 						StartTimerSignal.Dispatch();
@@ -87,6 +85,8 @@ public class AdsMediator : Mediator
                 // Cleared on every hide, so the joker flag never carries into the next ad.
                 // IsAdAfterResult is not cleared here.
                 IsJokerAd = false;
+                // A rewarded video plays once; the next one is fetched now.
+                Heyzap.HZIncentivizedAd.Fetch();
 			}
 			if( adState.Equals("incentivized_result_complete") ){ 
 				// Only a completed view grants the reward. Incomplete, failed and fetch-failed ads

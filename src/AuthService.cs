@@ -68,6 +68,8 @@ public class AuthService : IAuthService
     {
         //Unlock settings!
         User user = MonoSingleton<UserManager>.Instance.currentUser;
+        // The profile's language applies from the login on.
+        MonoSingleton<LanguageManager>.Instance.loadLanguage(user.profile.GetLanguage());
         var settings = MonoSingleton<Config>.Instance.Settings;
 
         // Starts at index 1 (setting 2), so the first setting is never touched here. With

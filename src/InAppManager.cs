@@ -27,7 +27,7 @@ public class InAppManager : MonoSingleton<InAppManager>
 	public void restore()
 	{
 		InAppLibrary library = MonoSingletonView<InAppLibrary>.Instance;
-		if (!library.canRestoreInApps())
+		if (!library.canRestoreInApps() || !library.engine.hasInAppToRestore())
 		{
 			ShowPopup(ErrorInApp.RESTORE_FAILED);
 			return;

@@ -237,6 +237,7 @@ public class QuestionImages : Singleton<QuestionImages>
         // The callback receives this new 128x128 texture, not the downloaded bytes, so
         // CallbackSprite treats it as a non-placeholder.
         Texture2D tex = new Texture2D(128, 128);
+        tex.name = filename;
         WWW www = new WWW(url);
         yield return www;
 

@@ -110,6 +110,7 @@ public class SpGameResultMediator : Mediator {
     /// </summary>
     void OnVideoAdWatched()
     {
+        WatchedVideoAdSignal.RemoveListener(OnVideoAdWatched);
         PreloadSingleplayerGameSignal.Dispatch(_curChallengeConfig, true);
     }
 

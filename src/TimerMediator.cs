@@ -21,6 +21,7 @@ public class TimerMediator : Mediator
   	[Inject] public StartTimerSignal StartTimerSignal { get; set; }
   	[Inject] public StopGameSignal StopGameSignal { get; set; }
   	[Inject] public StopTimerSignal StopTimerSignal { get; set; }
+  	[Inject] public CancelGiveUpSignal CancelGiveUpSignal { get; set; }
   	[Inject] public ResetTimerSignal ResetTimerSignal { get; set; }
   	[Inject] public CancelRoundSignal CancelRoundSignal { get; set; }
 	[Inject] public TimerTriggerFiftyFiftyTutorial TimerTriggerFiftyFiftyTutorial { get; set; }
@@ -50,6 +51,7 @@ public class TimerMediator : Mediator
 		StartTimerSignal.AddListener(StartTimer);
 		StopGameSignal.AddListener(StopTimer);
 		StopTimerSignal.AddListener(StopTimer);
+		CancelGiveUpSignal.AddListener(StartTimer);
 		AddTime.AddListener(IncreaseTime);
 		ClickedAnswerSignal.AddListener(OnAnswerClicked);
 		StartQuestionSignal.AddListener(OnStartQuestion);
@@ -63,6 +65,7 @@ public class TimerMediator : Mediator
     StartTimerSignal.RemoveListener(StartTimer);
     StopGameSignal.RemoveListener(StopTimer);
     StopTimerSignal.RemoveListener(StopTimer);
+    CancelGiveUpSignal.RemoveListener(StartTimer);
     AddTime.RemoveListener(IncreaseTime);
 	ClickedAnswerSignal.RemoveListener(OnAnswerClicked);
 	StartQuestionSignal.RemoveListener(OnStartQuestion);

@@ -145,7 +145,7 @@ public class UnlockSettingMediator : Mediator
         // The purchase is accepted only if the owned item matches the current HighestSetting, else
         // an error is shown.
         if (User.profile.HighestSetting == 1
-            && User.InApp.HasItem(IAPItem.UnlockJungle))
+            && (User.InApp.HasItem(IAPItem.UnlockJungle) || User.InApp.HasItem(IAPItem.Season1Pass)))
         {
             itemIsFromCorrectSetting = true;
         }

@@ -371,23 +371,18 @@ public class User : DataObject {
 		return getString("id");
 	}
 	/// <summary>
-	/// The local list changes only after the server accepts the change, so a failed call leaves it
-	/// as it was. DynamoUser skips the write when the device is already present (or already absent,
-	/// on removal) and still reports "none".
+	/// DynamoUser changes the list (shared with this user) before it writes. It skips the write when
+	/// the device is already present (or already absent, on removal) and still reports "none".
 	/// </summary>
 	public void addDevice ( string endPointArn, Action<ErrorDynamo> callback ) {
 
 		Debug.Log ( "Trying to add device : "+endPointArn );
 
-		// getDynamoTable shares this user's devices list, so DynamoUser's Add already changes this
-		// list. The Add here can then insert a second copy, while Remove below takes out one copy
-		// per call.
 		getDynamoTable().addDevice( endPointArn, delegate(ErrorDynamo err){
 
 			switch( err.name){
 			case "none":
 				Debug.Log ("Add device : "+endPointArn );
-				devices.Add( endPointArn );
 				
 				break;
 			}
@@ -404,7 +399,6 @@ public class User : DataObject {
 			switch( err.name){
 			case "none":
 				Debug.Log ("Remove device : "+endPointArn );
-				devices.Remove( endPointArn );
 				
 				break;
 			}

@@ -443,9 +443,8 @@ public class TutorialComic03Mediator : Mediator
 
 	private void SetWhale (bool status)
 	{
-		// The path must match the scene hierarchy exactly. Renaming or moving the object makes
-		// Find return null and this line throw.
-		GameObject.Find("Environment/MainMenu/Container/Ocean/Assets/HumpbackWhalesStart").SetActive(status);
+		// Found under the Environment, as GameObject.Find misses the whale once it is hidden.
+		GameObject.Find("Environment").transform.Find("MainMenu/Container/Ocean/Assets/HumpbackWhalesStart").gameObject.SetActive(status);
 	}
 }
 public class TutorialComic03View : BaseView<TutorialComic03View>

@@ -8,6 +8,7 @@ using System.Linq;
 using System.Reflection;
 using System.Text.Json;
 using UnityEngine;
+using UnityEngine.UI;
 
 public static class Scene
 {
@@ -41,19 +42,23 @@ public static class Scene
 			var point = new GameObject("ChallengePoint" + id);
 			point.SetActive(false);
 			point.transform.SetParent(map.transform, false);
-			foreach (var name in new[] { "Locked", "Active", "Done", "Invisible" }) Child(point, name);
+			foreach (var name in new[] { "Locked", "Active", "Done", "Invisible" }) Child(point, name).AddComponent<Animator>();
+			MakePath(point, "Done/Waypoint/WaypointCenter");
 			var view = Points[id] = Wire(point.AddComponent<ChallengePointView>());
 			view.ChallengeConfig = Challenges[id];
 			if (prev != null) prev.NextChallengePoint = view;
 			prev = view;
 		}
 		MakePath(Environment, "MainMenu/Container/Ocean/Assets/HumpbackWhalesStart");
+		Make<OceanPathView>("OceanPath", map);
+		for (int n = 2; n <= data.GetProperty("Config").GetProperty("Settings").GetArrayLength(); n++) Make<SettingLockView>("SettingLock" + n, map).SettingId = n;
 
 		var config = new GameObject("Config");
 		config.SetActive(false);
 		Fill(config.AddComponent<Config>(), data.GetProperty("Config"));
 		config.SetActive(true);
 		new GameObject("LanguageManager").AddComponent<QuadaTix.Framework.LanguageManager>();
+		new GameObject("UserFriendManager").AddComponent<UserFriendManager>();
 		var sound = new GameObject("BgSound");
 		sound.SetActive(false);
 		var bg = sound.AddComponent<BgSound>();
@@ -67,7 +72,119 @@ public static class Scene
 			var type = game.GetType(layer + "View");
 			if (type != null && type.IsSubclassOf(typeof(MonoBehaviour))) AddLayer(type, layer.ToString());
 		}
+		AddGameParts(Canvas.GetComponentInChildren<GameView>());
+		AddResultParts(Canvas.GetComponentInChildren<SpGameResultView>());
+		var bar = Canvas.GetComponentInChildren<ResourceBarView>();
+		foreach (var item in new[] { bar.ResourcePrefab, bar.ResourcePrefabEnergy })
+		{
+			item.AddComponent<Animator>();
+			foreach (var path in new[] { "Icon", "Amount (1)", "RefillCounter/Amount" }) MakePath(item, path).AddComponent<Image>();
+			Child(item, "Amount").AddComponent<Text>();
+		}
+		foreach (var view in new Component[] { Canvas.GetComponentInChildren<SearchOpponentView>(), Canvas.GetComponentInChildren<SpGameResultView>() })
+			((List<Text>)view.GetType().GetField("_energyTextList", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(view)).Add(Child(view.gameObject, "EnergyText").AddComponent<Text>());
+		Wire(Make<ChestView>("Chest", Environment));
+		Child(Canvas.GetComponentInChildren<UnlockSettingView>().BuyButton, "Text").AddComponent<Text>();
+		var mapView = Canvas.GetComponentInChildren<MapView>();
+		for (int n = 2; n <= data.GetProperty("Config").GetProperty("Settings").GetArrayLength(); n++) mapView.LockContainers.Add(Child(mapView.gameObject, "Lock" + n).transform);
+		var badge = Canvas.GetComponentInChildren<KnowledgePassView>().BadgePrefab;
+		badge.AddComponent<Image>();
+		badge.AddComponent<Button>();
+		Child(badge, "Locked");
+		AddCustomizingItems(Canvas.GetComponentInChildren<CustomizingView>());
+		AddShopItems(Canvas.GetComponentInChildren<ShopView>());
+		// After the views, so the store's prices reach the shop items.
+		new GameObject("InAppLibrary").AddComponent<InAppLibrary>();
+		new GameObject("InAppManager").AddComponent<InAppManager>();
+		new GameObject("AchievementManager").AddComponent<AchievementManager>();
+		Make<AdsView>("Ads", Environment);
+		new GameObject("MainThreadDispatcher").AddComponent<MainThreadDispatcher>();
+		AddCardPool();
 		return boot;
+	}
+
+	/// <summary>
+	/// The customizing item prefabs (a button with its image under a mask and the Locked, New and Active marks) and the
+	/// profile preview, which CustomizingView finds among its children in Awake.
+	/// </summary>
+	static void AddCustomizingItems(CustomizingView view)
+	{
+		foreach (var item in new[] { view.CustomizeItemPrefab, view.CustomizeBannerPrefab })
+		{
+			item.AddComponent<Button>();
+			MakePath(item, "ImageMask/Image").AddComponent<Image>();
+			foreach (var name in new[] { "Locked", "New", "Active" }) Child(item, name);
+		}
+		var profile = Wire(Make<PlayerProfileView>("PlayerProfile", view.gameObject));
+		profile.gameObject.AddComponent<Image>();
+		view.PlayerProfileView = profile;
+	}
+
+	/// <summary>The object pool with its inactive "Card" template, a photo card of the library's book pages.</summary>
+	static void AddCardPool()
+	{
+		var pool = new GameObject("ObjectPool");
+		var card = Child(pool, "Card");
+		card.SetActive(false);
+		card.AddComponent<Button>();
+		MakePath(card, "Mask/Image").AddComponent<Image>();
+		Child(card.transform.Find("Mask").gameObject, "Locked");
+		Child(card, "Notification");
+		pool.AddComponent<ObjectPool>();
+	}
+
+	/// <summary>The shop's items: a button for each store item, with its IAPConfig.</summary>
+	static void AddShopItems(ShopView shop)
+	{
+		foreach (IAPItem item in Enum.GetValues(typeof(IAPItem)))
+		{
+			var go = Child(shop.gameObject, item.ToString());
+			go.SetActive(false);
+			go.AddComponent<Button>();
+			var view = Wire(go.AddComponent<ShopIAPView>());
+			view.IAPConfig = ScriptableObject.CreateInstance<IAPConfig>();
+			view.IAPConfig.IAPItem = item;
+			view.Bought.AddComponent<Image>();
+			go.SetActive(true);
+		}
+	}
+
+	/// <summary>The result layer's three chest reward slots, each with an Amount text and a Container.</summary>
+	static void AddResultParts(SpGameResultView view)
+	{
+		var slots = (List<GameObject>)typeof(SpGameResultView).GetField("RewardSlots", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(view);
+		for (int i = 0; i < 3; i++)
+		{
+			var slot = Child(view.gameObject, "RewardSlot" + i);
+			Child(slot, "Amount").AddComponent<Text>();
+			Child(slot, "Container");
+			slots.Add(slot);
+		}
+	}
+
+	/// <summary>The game layer's parts: four answer buttons, the progress dot, timer, header and joker buttons.</summary>
+	static void AddGameParts(GameView view)
+	{
+		for (int i = 0; i < 4; i++)
+		{
+			var answer = Child(view.gameObject, "Answer" + i);
+			Child(answer, "Color");
+			Child(answer, "Text").AddComponent<Text>();
+			foreach (var slot in new[] { "Player1Slot", "Player2Slot" }) MakePath(answer, "PlayerSlotMask/" + slot + "/ProfilePic").AddComponent<Image>();
+			view.AnswerButtons.Add(answer.AddComponent<Button>());
+			answer.AddComponent<Image>();
+			answer.AddComponent<Animator>();
+			answer.AddComponent<AnswerView>().Index = i;
+		}
+		foreach (var name in new[] { "DotActive", "DotRight", "DotWrong" }) Child(view.DotPrefab, name).SetActive(false);
+		foreach (var type in new[] { typeof(TimerView), typeof(HeaderView), typeof(FiftyFiftyJokerView), typeof(TimeJokerView) })
+		{
+			var go = Child(view.gameObject, type.Name.Replace("View", ""));
+			go.SetActive(false);
+			go.AddComponent<Button>();
+			Wire(go.AddComponent(type));
+			go.SetActive(true);
+		}
 	}
 
 	/// <summary>A view object under the canvas, named after its layer, with its inspector fields wired.</summary>

@@ -94,8 +94,24 @@ static class Accounts
         return UserReply(s, r.Me);
     }
 
-    /// <summary>accounts/refresh and accounts/inapp/get: the caller's record, "inapp" included.</summary>
+    /// <summary>accounts/refresh: the caller's record, "inapp" included.</summary>
     public static JsonObject Me(State s, Req r) => UserReply(s, r.Me);
+
+    /// <summary>
+    /// Fields inappID and the store's receipt (PurchaseToken, OrderId, ProductId): the item joins "inapp" once; an
+    /// area unlock raises highestSetting, and Premium holds every area and sets premium.
+    /// </summary>
+    public static JsonObject InApp(State s, Req r)
+    {
+        string item = r.Need("inappID", "MISSING_PARAMETERS");
+        r.Need("PurchaseToken", "MISSING_PARAMETERS");
+        var inapp = r.Me.Rec["inapp"].AsArray();
+        if (!inapp.Any(i => i.ToString() == item)) inapp.Add(item);
+        int setting = item == "UnlockJungle" ? 2 : item is "UnlockGrasslands" or "Season1Pass" or "Premium" ? 3 : 0;
+        if (setting > State.Int(r.Me.Profile["highestSetting"])) r.Me.Profile["highestSetting"] = setting;
+        if (item == "Premium") r.Me.Profile["premium"] = 1;
+        return UserReply(s, r.Me);
+    }
 
     public static JsonObject SearchNickname(State s, Req r)
     {

@@ -250,6 +250,7 @@ static class Games
         return new JsonObject();
     }
 
+    /// <summary>Field gameID: the caller loses the game; the caller's side of the last round ends too.</summary>
     public static JsonObject GiveUp(State s, Req r)
     {
         MpGame game = Find(s, r, "MISSING_GAME");
@@ -257,6 +258,7 @@ static class Games
         if (index == 0) throw new Fail("USER_NOT_IN_GAME");
         if (!Open(game)) throw new Fail("GAME_ALREADY_FINISHED");
         game.GiveUp[index] = 1;
+        game.Rounds[^1].Sides[index].State = "FINISHED";
         game.State = "FINISHED";
         s.AddStat(r.Me, "nbGameGiveUp", 1);
         string other = index == 1 ? game.User2 : game.User1;
@@ -265,12 +267,12 @@ static class Games
     }
 
     /// <summary>
-    /// Fields gameIDs[] (optional): those games; else the caller's games not yet collected. "defies"
+    /// Fields gameIDs[i] (optional): those games; else the caller's games not yet collected. "defies"
     /// holds the defies other accounts sent the caller that wait for an answer.
     /// </summary>
     public static JsonObject Get(State s, Req r)
     {
-        var ids = r.Form["gameIDs[]"].Where(id => !string.IsNullOrEmpty(id)).ToList();
+        var ids = r.Fields("gameIDs").Values.Where(id => !string.IsNullOrEmpty(id)).ToList();
         var games = ids.Count > 0
             ? ids.Select(id => s.Games.GetValueOrDefault(id)).Where(g => g != null && g.Index(r.Me) > 0)
             : Mine(s, r.Me).Where(g => g.Collected[g.Index(r.Me)] == 0 && !IsDefyFor(g, r.Me));
@@ -283,11 +285,16 @@ static class Games
 
     /// <summary>
     /// Fields data[currencies|challenges|profile/level], challengeId and freegame. Points gained on
-    /// the challenges count for the leaderboards.
+    /// the challenges count for the leaderboards. A match that was not free costs its energy.
     /// </summary>
     public static JsonObject SpEnd(State s, Req r)
     {
-        r.NeedInt("challengeId", "MISSING_PARAMETERS");
+        int id = r.NeedInt("challengeId", "MISSING_PARAMETERS");
+        if (r.F("freegame") != "1")
+        {
+            r.Me.Profile["spEnergy"] = State.Int(r.Me.Profile["spEnergy"]) - State.Int(r.Me.Profile["spEnergyConfigCost"]["SP_ENERGY_COST_" + id]);
+            State.Refill(r.Me.Profile, "sp");
+        }
         int before = ChallengePoints(r.Me);
         s.Apply(r.Me, r.Fields("data"), r);
         int gained = ChallengePoints(r.Me) - before;

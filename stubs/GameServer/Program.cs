@@ -22,7 +22,7 @@ public static class ServerHost
         ("accounts/login/associate/FB", true, Accounts.AssociateFacebook),
         ("accounts/update", true, Accounts.Update),
         ("accounts/refresh", true, Accounts.Me),
-        ("accounts/inapp/get", true, Accounts.Me),
+        ("accounts/inapp/get", true, Accounts.InApp),
         ("accounts/search/nickname", true, Accounts.SearchNickname),
         ("accounts/friend/get", true, Accounts.FriendGet),
         ("accounts/friend/add", true, Accounts.FriendAdd),

@@ -161,6 +161,7 @@ sealed class State
     public JsonObject User(Account account, bool own = true)
     {
         var user = account.Rec.DeepClone().AsObject();
+        user["achievements"] = Achievements.Of(account);
         foreach (string type in Leaderboards.Types)
         {
             string key = "leaderboard-" + type.ToLower();

@@ -3,13 +3,15 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Reflection;
+using System.Threading;
 using System.Threading.Tasks;
 
 namespace UnityEngine
 {
 	/// <summary>
 	/// The host's entry: each Step advances the clock, runs Start (once) and Update, waits for pending WWW
-	/// requests, resumes coroutines, then end-of-frame coroutines, then destroys what Destroy marked.
+	/// requests, resumes coroutines, then end-of-frame coroutines, then destroys what Destroy marked. A frame runs
+	/// with the main thread's SynchronizationContext, as Unity's does: work posted to it runs at the next frame's start.
 	/// </summary>
 	public static class Frames
 	{
@@ -27,8 +29,11 @@ namespace UnityEngine
 		{
 			FrameCount++;
 			inFrame = true;
+			SynchronizationContext previous = SynchronizationContext.Current;
+			SynchronizationContext.SetSynchronizationContext(mainThread);
 			try
 			{
+				RunPosted();
 				Time.unscaledDeltaTime = deltaTime;
 				Time.deltaTime = deltaTime * Time.timeScale;
 				Time.now += (double)deltaTime * Time.timeScale;
@@ -60,6 +65,33 @@ namespace UnityEngine
 			finally
 			{
 				inFrame = false;
+				SynchronizationContext.SetSynchronizationContext(previous);
+			}
+		}
+
+		static readonly Queue<Action> posted = new Queue<Action>();
+		static readonly MainThreadContext mainThread = new MainThreadContext();
+
+		sealed class MainThreadContext : SynchronizationContext
+		{
+			public override void Post(SendOrPostCallback d, object state)
+			{
+				lock (posted) posted.Enqueue(() => d(state));
+			}
+		}
+
+		static void RunPosted()
+		{
+			for (;;)
+			{
+				Action next;
+				lock (posted)
+				{
+					if (posted.Count == 0) return;
+					next = posted.Dequeue();
+				}
+				try { next(); }
+				catch (Exception e) { Debug.LogException(e); }
 			}
 		}
 
@@ -88,6 +120,7 @@ namespace UnityEngine
 			doomed.Clear();
 			coroutines.Clear();
 			requests.Clear();
+			lock (posted) posted.Clear();
 			Time.now = Time.deltaTime = Time.unscaledDeltaTime = 0;
 			Time.timeScale = 1;
 			FrameCount = 0;

@@ -38,14 +38,31 @@ public abstract class GameTest
 		Restart();
 	}
 
-	protected void Restart()
+	/// <summary>The game's static fields as a new run of the program has them (lists by their items).</summary>
+	static readonly List<(FieldInfo, object)> statics = typeof(MainBootstrap).Assembly.GetTypes()
+		.Where(t => !t.ContainsGenericParameters)
+		.SelectMany(t => t.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+		.Where(f => !f.IsLiteral && !f.IsInitOnly)
+		.Select(f => (f, f.GetValue(null) is System.Collections.IList l && !l.IsFixedSize ? l.Cast<object>().ToList() : f.GetValue(null)))
+		.ToList();
+
+	/// <param name="build">sets what a build of the new run fixes at compile time (e.g. GeneralConfig's switches)</param>
+	protected void Restart(Action build = null)
 	{
 		Frames.Reset();
+		foreach (var (f, value) in statics)
+			if (value is List<object> items && f.GetValue(null) is System.Collections.IList list && !(f.FieldType == typeof(List<object>)))
+			{
+				list.Clear();
+				foreach (var item in items) list.Add(item);
+			}
+			else f.SetValue(null, value);
 		foreach (var type in typeof(MainBootstrap).Assembly.GetTypes().Where(t => !t.IsGenericTypeDefinition))
 			for (var b = type.BaseType; b != null; b = b.BaseType)
 				if (b.IsGenericType && (b.GetGenericTypeDefinition() == typeof(Singleton<>) || b.GetGenericTypeDefinition() == typeof(BaseView<>)))
 					foreach (var f in b.GetFields(BindingFlags.Static | BindingFlags.NonPublic | BindingFlags.Public))
 						if (f.FieldType.IsGenericType) ((System.Collections.IList)f.GetValue(null)).Clear(); else f.SetValue(null, null);
+		build?.Invoke();
 		// The Facebook SDK's state lasts as long as the program does.
 		typeof(Facebook.Unity.FB).GetProperty("IsInitialized").SetValue(null, false);
 		typeof(Facebook.Unity.AccessToken).GetProperty("CurrentAccessToken").SetValue(null, null);

@@ -22,6 +22,7 @@ namespace QuadaTix.Framework
 		public void loadLanguage(string code)
 		{
 			_current = GeneralConfig.AVAILABLE_LANGUAGES.Find(l => l.getLanguageCode() == code) ?? getCurrentDataLanguage();
+			code = _current.getLanguageCode();
 			TextManager.Instance.loadLanguage(code, new List<string> { "Languages/" + code });
 		}
 

@@ -90,8 +90,8 @@ namespace QuadaTix.Framework
 			Singleton<Timer>.Instance.Add(MonoSingleton<Config>.Instance.StartGameContentGameAfter + MonoSingleton<Config>.Instance.GameStartDelay, () => { StartGameTmp.Dispatch(); ResetTimerTmp.Dispatch (); });
 
 			MonoSingleton<BgSound>.Instance.StartGameplayMusic();
-			// Find returns null if this path changes, and SetActive would then throw.
-			GameObject.Find("Environment/MainMenu/Container/Ocean/Assets/HumpbackWhalesStart").SetActive(false);
+			// Found under the Environment, as GameObject.Find misses the whale once it is hidden.
+			GameObject.Find("Environment").transform.Find("MainMenu/Container/Ocean/Assets/HumpbackWhalesStart").gameObject.SetActive(false);
 
 			MonoSingleton<Analytics>.Instance.GameplayEvent("SpMatchStarted", 1);
 			MonoSingleton<Analytics>.Instance.GameplayEvent("ChallengePoint", challenge.ChallengeID);

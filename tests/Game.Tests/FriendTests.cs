@@ -1,0 +1,238 @@
+using System.Collections.Generic;
+using System.Linq;
+using Facebook.Unity;
+using QuadaTix.Framework;
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+
+/// <summary>Friends (Facebook friends, friends added by nickname), their profile and arrows on the map, invites, leaderboards.</summary>
+public class FriendTests : GameTest
+{
+	public FriendTests(ServerFixture server) : base(server) { }
+
+	static int count;
+
+	static string Name() { return "friendtest" + ++count; }
+
+	static string FbId() { return (880000000000 + ++count).ToString(); }
+
+	static List<User> Friends => UserFriendManager.Instance.Friends;
+
+	/// <summary>Another device makes an account with this nickname (by mail, or by Facebook id fbId) and sends data[...] fields.</summary>
+	void Account(string nickname, string fbId = null, params (string, string)[] data)
+	{
+		var d = (Dictionary<string, object>)(fbId == null
+			? Ask("accounts/create/email", ("email", nickname + "@friends.test"), ("password", "pw"), ("nickname", nickname))
+			: Ask("accounts/login/FB", ("fbToken", "stand-in-token-" + fbId), ("data[id]", fbId)))["data"];
+		var cognito = (Dictionary<string, object>)d["cognito"];
+		Ask("accounts/update", data.Concat(new[] { ("accessToken", (string)d["AccessToken"]), ("cognitoID", (string)cognito["IdentityId"]), ("data[nickname]", nickname) }).ToArray());
+	}
+
+	/// <summary>The player logs in by mail as a new account.</summary>
+	void Login(string nickname, params (string, string)[] data)
+	{
+		Account(nickname, null, data);
+		Until(() => Shown(Layer.Intro));
+		var view = View<ConnectLoginView>();
+		view.EmailInputField.text = nickname + "@friends.test";
+		view.PasswordInputField.text = "pw";
+		view.ClickMailLogin();
+		Assert.True(Until(() => CurrentUser != null));
+	}
+
+	/// <summary>Asks the server as the player's own session.</summary>
+	Dictionary<string, object> AskAsPlayer(string endpoint)
+	{
+		return (Dictionary<string, object>)Ask(endpoint, ("accessToken", CognitoManager.Instance.AccessToken), ("cognitoID", CognitoManager.Instance.CognitoId.getIdentityID()))["data"];
+	}
+
+	/// <summary>Moves a view's prefab object out of the scene, as a prefab asset is, and gives it T, wired.</summary>
+	static T Prefab<T>(GameObject prefab) where T : Component
+	{
+		var assets = new GameObject("Assets");
+		assets.SetActive(false);
+		prefab.transform.SetParent(assets.transform, false);
+		return Scene.Wire(prefab.AddComponent<T>());
+	}
+
+	/// <summary>Shows the Friends layer, whose row prefab is a FriendView button with the energy cost on its challenge buttons.</summary>
+	static FriendsView ShowFriends()
+	{
+		var view = View<FriendsView>();
+		view.Prefab.AddComponent<Button>();
+		var row = Prefab<FriendView>(view.Prefab);
+		foreach (var button in new[] { row.VSButton, row.MissingEnergyVSButton })
+			new GameObject("EnergyAmount", typeof(Text)).transform.SetParent(button.transform, false);
+		MonoSingleton<UIManager>.Instance.Switch(Layer.Friends, UIAction.Show);
+		return view;
+	}
+
+	static List<FriendView> Rows(FriendsView view)
+	{
+		return Enumerable.Range(0, view.Container.childCount).Select(i => view.Container.GetChild(i).GetComponent<FriendView>()).ToList();
+	}
+
+	[Fact]
+	public void FacebookFriendsAreListedWithTheirPoints()
+	{
+		string me = FbId(), a = FbId(), b = FbId();
+		Account(Name(), a, ("data[profile/level]", "4"));
+		Account(Name(), b, ("data[profile/level]", "7"));
+		var user = FB.TestUser;
+		FB.TestUser = new Dictionary<string, object> { { "id", me }, { "name", "Me" }, { "first_name", "Me" } };
+		FB.TestFriends.AddRange(new[] { new Dictionary<string, object> { { "id", a }, { "name", "Ann" } }, new() { { "id", b }, { "name", "Bob" } } });
+		try
+		{
+			Until(() => Shown(Layer.Intro));
+			View<ConnectLoginView>().ClickFbLogin();
+			Assert.True(Until(() => CurrentUser != null));
+			// A first login drops the Graph friends (no engine is set yet when they come); the next run's login keeps them.
+			Restart();
+			var view = ShowFriends();
+			Assert.True(Until(() => Rows(view).Count == 2));
+			Assert.Equal(new[] { "Ann 4", "Bob 7" }, Rows(view).Select(r => r.NameText.text + " " + r.PointsText.text).OrderBy(s => s));
+			Assert.True(view.InviteButton.activeSelf);
+			Assert.False(view.FbLoginButton.activeSelf);
+		}
+		finally
+		{
+			FB.TestUser = user;
+			FB.TestFriends.Clear();
+		}
+	}
+
+	[Fact]
+	public void AFriendIsAddedAndRemovedByNickname()
+	{
+		string me = Name(), friend = Name();
+		Account(friend);
+		Login(me);
+		var view = ShowFriends();
+		Get<AddFriendSignal>().Dispatch(friend);
+		Assert.True(Until(() => Rows(view).Count == 1));
+		Assert.Equal(friend, Rows(view)[0].NameText.text);
+		Assert.Equal(friend, ((Dictionary<string, object>)((List<object>)AskAsPlayer("accounts/friend/get")["friends"]).Single())["nickname"]);
+		Get<RemoveFriendSignal>().Dispatch(friend);
+		Assert.True(Until(() => Rows(view).Count == 0));
+		Assert.Empty((List<object>)AskAsPlayer("accounts/friend/get")["friends"]);
+	}
+
+	[Fact]
+	public void AddingYourselfAFriendAgainOrAnUnknownNicknameShowsTheError()
+	{
+		string me = Name(), friend = Name();
+		Account(friend);
+		Login(me);
+		Get<AddFriendSignal>().Dispatch(friend);
+		Assert.True(Until(() => Friends.Count == 1));
+		var info = MonoSingleton<ServerInfoView>.Instance;
+		foreach (var (nickname, text) in new[] { (me, "error_request_account_friend_add_cant_myself"), (friend, "error_request_account_friend_add_exist"), ("nobody" + me, "error_request_account_search_nickname_not_found") })
+		{
+			Get<AddFriendSignal>().Dispatch(nickname);
+			Assert.True(Until(() => Shown(Layer.ServerInfo)));
+			Assert.Equal(TextManager.GetText(text), info.Message.text);
+			info.PressButton1();
+		}
+		Assert.Single(Friends);
+	}
+
+	[Fact]
+	public void FriendArrowsStandAtTheChallengeEachFriendPlaysNext()
+	{
+		string me = Name(), a = Name(), b = Name();
+		Account(a, null, ("data[challenges]", "{\"progression\":{\"1\":\"{\\\"points\\\":3}\"}}"));
+		Account(b);
+		Login(me);
+		foreach (var friend in new[] { a, b })
+		{
+			Get<AddFriendSignal>().Dispatch(friend);
+			Until(() => Friends.Any(f => f.getNickname() == friend));
+		}
+		Get<UpdateFriendArrowsSignal>().Dispatch();
+		Assert.Equal(a, Scene.Points[2].GetComponentInChildren<TextMesh>()?.text);
+		Assert.Equal(b, Scene.Points[1].GetComponentInChildren<TextMesh>()?.text);
+		Get<RemoveFriendSignal>().Dispatch(a);
+		Until(() => Friends.Count == 1);
+		Get<UpdateFriendArrowsSignal>().Dispatch();
+		Assert.Null(Scene.Points[2].GetComponentInChildren<TextMesh>());
+		Assert.Equal(b, Scene.Points[1].GetComponentInChildren<TextMesh>()?.text);
+	}
+
+	[Fact]
+	public void ClickingAFriendShowsTheirProfile()
+	{
+		string me = Name(), friend = Name();
+		Account(friend, null, ("data[profile/level]", "6"));
+		Login(me);
+		var pass = View<KnowledgePassView>();
+		var go = new GameObject("PlayerProfile", typeof(RectTransform), typeof(Image));
+		go.SetActive(false);
+		go.transform.SetParent(pass.transform, false);
+		var profile = go.AddComponent<PlayerProfileView>();
+		profile.ReactOnOpenProfile = true;
+		Scene.Wire(profile);
+		go.SetActive(true);
+		var view = ShowFriends();
+		Get<AddFriendSignal>().Dispatch(friend);
+		Assert.True(Until(() => Rows(view).Count == 1));
+		Frames.Step();
+		Rows(view)[0].GetComponent<Button>().onClick.Invoke();
+		Assert.True(Shown(Layer.KnowledgePass));
+		Assert.False(Shown(Layer.Friends));
+		Assert.Equal(friend + " 6", profile.NicknameText.text + " " + profile.LevelText.text);
+		Assert.True(pass.BackToFriendsButton.activeSelf);
+		Assert.False(pass.MenuButton.activeSelf);
+	}
+
+	[Fact]
+	public void InviteWithoutFacebookLinksFacebookAndListsItsFriends()
+	{
+		string me = FbId(), pal = FbId();
+		Account(Name(), pal, ("data[profile/level]", "5"));
+		var user = FB.TestUser;
+		FB.TestUser = new Dictionary<string, object> { { "id", me }, { "name", "Me" }, { "first_name", "Me" } };
+		FB.TestFriends.Add(new Dictionary<string, object> { { "id", pal }, { "name", "Pal" } });
+		try
+		{
+			Login(Name());
+			var view = ShowFriends();
+			Assert.True(view.FbLoginButton.activeSelf);
+			view.ClickInvite();
+			Assert.True(Until(() => Rows(view).Count == 1));
+			Assert.Equal("Pal 5", Rows(view)[0].NameText.text + " " + Rows(view)[0].PointsText.text);
+			Assert.Equal(me, ((Dictionary<string, object>)AskAsPlayer("accounts/refresh")["user"])["facebook_id"]);
+			Assert.True(view.InviteButton.activeSelf);
+		}
+		finally
+		{
+			FB.TestUser = user;
+			FB.TestFriends.Clear();
+		}
+	}
+
+	[Fact]
+	public void RankingShowsTheTopFiveAndTheTenAroundThePlayerForEachPeriod()
+	{
+		var best = Enumerable.Range(0, 7).Select(i => Name()).ToList();
+		for (int i = 0; i < best.Count; i++) Account(best[i], null, ("data[addRanks]", (1000000000 - i * 1000).ToString()));
+		string me = Name();
+		Login(me, ("data[addRanks]", "999992500"));
+		var view = View<RankingView>();
+		var row = Prefab<PlayerRankingView>(view.RankingPrefab);
+		row.Highlight.SetActive(false);
+		view.EmptyPrefab.transform.SetParent(row.transform.parent, false);
+		MonoSingleton<UIManager>.Instance.Switch(Layer.Ranking, UIAction.Show);
+		foreach (var (type, click) in new (string, System.Action)[] { ("all", null), ("daily", view.NextType), ("monthly", view.NextType), ("weekly", view.NextType), ("all", view.NextType), ("weekly", view.PrevType) })
+		{
+			click?.Invoke();
+			Assert.True(Until(() => view.Headline.text == TextManager.GetText("menu_leaderboards_" + type)));
+			var rows = Enumerable.Range(0, view.Items.childCount).Select(i => view.Items.GetChild(i).GetComponent<PlayerRankingView>()).ToList();
+			Assert.Equal(Enumerable.Range(0, 5).Select(i => (i + 1) + ". " + best[i] + " " + (1000000000 - i * 1000)), rows.Take(5).Select(r => r.PositionText.text + " " + r.NameText.text + " " + r.PointsText.text));
+			Assert.Null(rows[5]);
+			var mine = rows.Skip(6).Single(r => r.Highlight.activeSelf);
+			Assert.Equal("8. " + me, mine.PositionText.text + " " + mine.NameText.text);
+			Assert.InRange(rows.Count - 6, 8, 10);
+		}
+	}
+}

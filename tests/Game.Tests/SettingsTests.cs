@@ -1,0 +1,257 @@
+using System.Collections.Generic;
+using System.Linq;
+using Amazon.DynamoDBv2.Model;
+using QuadaTix.Framework;
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+
+/// <summary>Settings (language, sound, push), library, customizing and profile, badges and god mode.</summary>
+public class SettingsTests : GameTest
+{
+	public SettingsTests(ServerFixture server) : base(server) { }
+
+	static int next;
+	string mail;
+
+	/// <summary>Registers a fresh mail account through the register screen.</summary>
+	void Register()
+	{
+		Assert.True(Until(() => Shown(Layer.Intro)));
+		var v = View<ConnectRegisterView>();
+		mail = "set" + ++next + System.Guid.NewGuid().ToString("N").Substring(0, 8) + "@test.com";
+		v.EmailInputField.text = mail; v.PasswordInputField.text = "secret1"; v.NicknameInputField.text = "n" + mail.Substring(0, 14);
+		bool done = false;
+		Get<LoginSuccessfulSignal>().AddListener(() => done = true);
+		v.ClickRegister();
+		Assert.True(Until(() => done));
+	}
+
+	/// <summary>Another device logs in to the account: the reply's data (user, AccessToken, cognito).</summary>
+	Dictionary<string, object> Elsewhere() => (Dictionary<string, object>)Ask("accounts/login/email", ("email", mail), ("password", "secret1"))["data"];
+
+	Dictionary<string, object> Stored() => (Dictionary<string, object>)Elsewhere()["user"];
+
+	static string Field(Dictionary<string, object> user, string section, string key) => (string)((Dictionary<string, object>)user[section])[key];
+
+	/// <summary>A view the layer's object holds, with its inspector fields wired; mediated at the next frame.</summary>
+	static T Add<T>(Layer layer, params System.Type[] with) where T : Component
+	{
+		var go = new GameObject(typeof(T).Name, with);
+		go.SetActive(false);
+		go.transform.SetParent(Scene.Canvas.transform.Find(layer.ToString()), false);
+		var view = Scene.Wire(go.AddComponent<T>());
+		go.SetActive(true);
+		return view;
+	}
+
+	/// <summary>The menu's settings button, once the game services are up (a second after the start).</summary>
+	void OpenSettings()
+	{
+		Assert.True(Until(() => AchievementLibrary.Instance.Engine != null));
+		View<OpenMenuView>().ClickSettings();
+	}
+
+	/// <summary>A click during a frame, where the engine delivers it.</summary>
+	static void Click(System.Action click) => MonoSingleton<Updater>.Instance.ExecuteNextFrame(click);
+
+	[Fact]
+	public void LanguageSwitchChangesTheTextsAndTheProfileKeepsIt()
+	{
+		Assert.Equal("en_EN", TextManager.Instance.currentLanguage);
+		var label = Add<UITranslation>(Layer.Settings, typeof(Text));
+		label.translateID = "config_language_english";
+		var languages = Add<SwitchLanguagesView>(Layer.Settings);
+		Register();
+		OpenSettings();
+		Assert.Equal("English", languages.Text.text);
+		languages.ClickNext();
+		Assert.Equal("Deutsch", languages.Text.text);
+		Assert.Equal("Englisch", label.GetComponent<Text>().text);
+		languages.ClickClose();
+		Frames.Run(0.1f);
+		Assert.Equal("de_DE", Field(Stored(), "profile", "language"));
+		Restart();
+		Assert.Equal("en_EN", TextManager.Instance.currentLanguage);
+		Assert.True(Until(() => CurrentUser != null));
+		Assert.Equal("de_DE", TextManager.Instance.currentLanguage);
+		var other = Elsewhere();
+		Ask("accounts/update", ("accessToken", (string)other["AccessToken"]), ("cognitoID", Field(other, "cognito", "IdentityId")), ("data[profile/language]", "xx_XX"));
+		Restart();
+		Assert.True(Until(() => CurrentUser != null));
+		Assert.Equal("English", TextManager.GetText("config_language_english"));
+	}
+
+	[Fact]
+	public void MusicMutedStaysMutedAfterARestartAndTheBackgroundMusicFollows()
+	{
+		var music = Add<MuteSoundMusicView>(Layer.Settings);
+		Frames.Step();
+		music.ClickMuteUnmute();
+		Assert.True(music.Off.activeSelf);
+		Restart();
+		music = Add<MuteSoundMusicView>(Layer.Settings);
+		OpenSettings();
+		Assert.True(music.Off.activeSelf);
+		Assert.False(MonoSingleton<SoundManager>.Instance.AllowMusic);
+		music.ClickMuteUnmute();
+		var theme = Object.FindObjectsOfType<AudioSource>().Single(a => a.name == "Audio: AmbientTheme");
+		Assert.True(theme.isPlaying && !theme.mute && music.On.activeSelf);
+		music.ClickMuteUnmute();
+		Assert.True(theme.mute);
+	}
+
+	static List<object> Devices(string id)
+	{
+		List<object> devices = null;
+		new Amazon.DynamoDBv2.AmazonDynamoDBClient(null, null).GetItemAsync(GeneralConfig.DYNAMO_TABLE_QE_USER, new Dictionary<string, AttributeValue> { ["id"] = new AttributeValue(id) },
+			r => devices = r.Response.Item.TryGetValue("devices", out var d) ? (List<object>)MiniJSON.Json.Deserialize(d.S) : new List<object>());
+		return devices;
+	}
+
+	[Fact]
+	public void PushOnAndOffReachTheServerAndTheDeviceListAndShowAfterARestart()
+	{
+		Register();
+		var settings = View<SettingsView>();
+		string id = CurrentUser.getId();
+		Click(settings.ClickPushLogin);
+		Click(settings.ClickPushLogin);
+		Assert.True(Until(() => Field(Stored(), "push", "pushid") != "", 5));
+		string pushId = Field(Stored(), "push", "pushid");
+		Assert.Equal(new object[] { pushId }, Devices(id));
+		Click(settings.ClickPushLogout);
+		Assert.True(Until(() => Field(Stored(), "push", "pushid") == "", 5));
+		Assert.Empty(Devices(id));
+		Click(settings.ClickPushLogin);
+		Assert.True(Until(() => Field(Stored(), "push", "pushid") == pushId, 5));
+		Restart();
+		Assert.True(Until(() => CurrentUser != null));
+		Assert.True(View<SettingsView>().PushOnButton.activeSelf);
+	}
+
+	[Fact]
+	public void LibraryCountsTheBooksPhotosOpensAPhotoAndSharesIt()
+	{
+		var book = Add<LibraryBookView>(Layer.Library, typeof(Button));
+		book.World = World.BluePlanet;
+		Register();
+		CurrentUser.profile.Photo.AddUnlocked("lib_7_2_thumb.png", false);
+		View<LibraryView>().Show();
+		Assert.Equal("1/3", book.UnlockCounter.text);
+		book.ClickBook();
+		Assert.True(Shown(Layer.BookPages) && !Shown(Layer.Library));
+		var cards = View<BookPagesView>().Container;
+		Assert.Equal(3, cards.childCount);
+		cards.GetChild(0).GetComponent<Button>().onClick.Invoke();
+		Assert.True(cards.GetChild(0).Find("Mask/Locked").gameObject.activeSelf && Shown(Layer.BookPages));
+		var card = cards.GetChild(1);
+		Assert.True(card.Find("Notification").gameObject.activeSelf);
+		Assert.True(Until(() => card.Find("Mask/Image").GetComponent<Image>().sprite?.name == "lib_7_2_thumb.png"));
+		card.GetComponent<Button>().onClick.Invoke();
+		Assert.Equal(UnlockedStatus.UnlockedRewarded, CurrentUser.profile.Photo.HasUnlocked("lib_7_2_thumb.png"));
+		var detail = View<BookDetailView>();
+		Assert.True(Shown(Layer.BookDetail));
+		Assert.True(Until(() => detail.Picture.activeSelf));
+		Assert.Equal("lib_7_2.png", detail.Image.sprite.name);
+		string[] shared = null;
+		Get<ShareTextAndImageSignal>().AddListener(d => shared = d);
+		detail.ClickShare();
+		Assert.Equal(new[] { "Look at my photo from the Blue Planet!", "lib_7_2.png" }, shared);
+	}
+
+	[Fact]
+	public void CustomizingPreviewsTheChosenAvatarAndBackSavesIt()
+	{
+		Register();
+		CurrentUser.profile.Avatar.AddUnlocked("Avatar03", false);
+		Get<UserUpdatedProfileSignal>().Dispatch();
+		Frames.Step();
+		var view = View<CustomizingView>();
+		var item = view.AvatarContainer.Find("Avatar03");
+		Assert.True(item.Find("New").gameObject.activeSelf);
+		Assert.False(view.AvatarContainer.Find("Avatar01").GetComponent<Button>().interactable);
+		item.GetComponent<Button>().onClick.Invoke();
+		Assert.Equal("Avatar03", view.PlayerProfileView.PlayerAvatar.sprite.name);
+		Assert.True(item.Find("Active").gameObject.activeSelf);
+		view.BackButton.onClick.Invoke();
+		Frames.Run(0.1f);
+		Assert.Equal("Avatar03", Field(Stored(), "profile", "currentAvatar"));
+		Assert.Equal(UnlockedStatus.UnlockedRewarded, CurrentUser.profile.Avatar.HasUnlocked("Avatar03"));
+	}
+
+	[Fact]
+	public void OwnProfileShowsTheNicknameLevelAndBanner()
+	{
+		var profile = Add<PlayerProfileView>(Layer.KnowledgePass, typeof(Image));
+		profile.ReactOnOpenProfile = true;
+		Register();
+		profile.NicknameText.text = profile.LevelText.text = "";
+		View<KnowledgePassView>().ShowOwnProfile();
+		Assert.True(Shown(Layer.KnowledgePass));
+		Assert.Equal(CurrentUser.getNickname(), profile.NicknameText.text);
+		Assert.Equal("1", profile.LevelText.text);
+		Assert.Equal(CurrentUser.profile.Banner.Get(), profile.PlayerBanner.sprite.name);
+	}
+
+	[Fact]
+	public void BadgesCountTheNewRewardsAndHideAtZero()
+	{
+		var badges = new[] { NotificationType.KnowledgePass, NotificationType.Library, NotificationType.Shop, NotificationType.Everything }.Select(t =>
+		{
+			var badge = Add<NotificationView>(Layer.OpenMenu);
+			badge.NotificationType = t;
+			new GameObject("Text", typeof(Text)).transform.SetParent(badge.transform, false);
+			return badge;
+		}).ToArray();
+		Register();
+		CurrentUser.profile.Avatar.AddUnlocked("Avatar02", false);
+		CurrentUser.profile.Photo.AddUnlocked("lib_3_1_thumb.png", false);
+		CurrentUser.profile.Photo.AddUnlocked("lib_5_1_thumb.png", false);
+		Get<DoNotificationsSignal>().Dispatch();
+		Assert.Equal(new[] { "1", "2", null, "3" }, badges.Select(b => b.gameObject.activeSelf ? b.GetComponentInChildren<Text>().text : null));
+	}
+
+	[Theory]
+	[InlineData(typeof(OpenLibrarySignal), Layer.TutorialPhotoAlbums, "TutorialPhotoAlbums")]
+	[InlineData(typeof(StartTutorialLost), Layer.TutorialLost, "TutorialLost")]
+	[InlineData(typeof(TimerTriggerFiftyFiftyTutorial), Layer.TutorialFifty01, "Tutorial5050Joker")]
+	public void ATutorialShowsAtItsTriggerUntilItsFlagIsSet(System.Type trigger, Layer tutorial, string flag)
+	{
+		Register();
+		((strange.extensions.signal.impl.Signal)Context.injectionBinder.GetInstance(trigger)).Dispatch();
+		Assert.True(Shown(tutorial) && Singleton<DataManagement>.Instance.CheckItem(flag));
+		MonoSingleton<UIManager>.Instance.Switch(tutorial, UIAction.Hide);
+		Restart();
+		((strange.extensions.signal.impl.Signal)Context.injectionBinder.GetInstance(trigger)).Dispatch();
+		Assert.False(Shown(tutorial));
+	}
+
+	[Fact]
+	public void GodModeButtonsChangeResourcesTimeAndChallengesAndResetTheData()
+	{
+		Register();
+		MonoSingleton<UIManager>.Instance.Switch(Layer.GodMode, UIAction.Toggle);
+		var god = View<GodModeView>();
+		Assert.True(Shown(Layer.GodMode));
+		int jokers = CurrentUser.currency.get(ResourceType.FiftyFiftyJoker);
+		god.ClickIncreaseResources();
+		god.ClickFasterTime();
+		Assert.Equal(2f, Time.timeScale);
+		god.ClickSlowerTime();
+		Assert.Equal(1f, Time.timeScale);
+		bool locked = false;
+		Get<DebugLockAllSignal>().AddListener(() => locked = true);
+		god.ClickLockAll();
+		Assert.True(Until(() => locked));
+		var stored = Stored();
+		Assert.Equal((jokers + 10).ToString(), ((Dictionary<string, object>)stored["currencies"])["fiftyfiftyjoker"].ToString());
+		Assert.Empty((Dictionary<string, object>)((Dictionary<string, object>)stored["challenges"])["progression"]);
+		god.ClickRestore();
+		Assert.True(Shown(Layer.ServerInfo));
+		god.OnClearSaveGame();
+		Restart();
+		Assert.True(Until(() => Shown(Layer.Intro)));
+		Assert.Null(CurrentUser);
+	}
+}

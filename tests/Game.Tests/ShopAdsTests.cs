@@ -1,0 +1,325 @@
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using QuadaTix.Framework;
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+
+/// <summary>Shop and in-app purchases, restore, rewarded and interstitial ads, achievements and game services.</summary>
+public class ShopAdsTests : GameTest
+{
+	public ShopAdsTests(ServerFixture server) : base(server)
+	{
+		// The store account of the billing stand-in owns nothing yet.
+		((IList)typeof(Prime31.IAP).GetField("purchases", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null)).Clear();
+		Until(() => Shown(Layer.Intro));
+		foreach (var key in typeof(Config).GetFields().Where(f => f.Name.StartsWith("KeyTutorial"))) Singleton<DataManagement>.Instance.Set((string)key.GetValue(null), 1);
+		View<ConnectHomeView>().ClickNewGame();
+		Assert.True(Until(() => CurrentUser != null));
+		Frames.Run(1f);
+		Singleton<Events>.Instance.OnLayerChange += (layer, action) => { if (layer == Layer.ServerInfo && action == UIAction.Show) Popups.Add(MonoSingleton<ServerInfoView>.Instance.Message.text); };
+	}
+
+	/// <summary>The popups shown, by their message.</summary>
+	readonly List<string> Popups = new List<string>();
+
+	static string Text(string key) => TextManager.GetText("error_popup_inapp_" + key);
+
+	static ShopIAPView Tile(IAPItem item) => UnityEngine.Object.FindObjectsOfType<ShopIAPView>().First(t => t.IAPConfig.IAPItem == item);
+
+	static int FirstChallenge(int setting) => MonoSingleton<Config>.Instance.Settings[setting - 1].FirstChallengePoint.ChallengeConfig.ChallengeID;
+
+	List<object> ServerInApps()
+	{
+		var data = (Dictionary<string, object>)Ask("accounts/refresh", ("accessToken", MonoSingleton<AuthManager>.Instance.engine.getToken()), ("cognitoID", MonoSingleton<CognitoManager>.Instance.CognitoId.getIdentityID()))["data"];
+		return (List<object>)((Dictionary<string, object>)data["user"])["inapp"];
+	}
+
+	static void Paid(Action run)
+	{
+		Prime31.IAP.TestPurchasesPaid = true;
+		try { run(); } finally { Prime31.IAP.TestPurchasesPaid = false; }
+	}
+
+	void Buy(IAPItem item)
+	{
+		Tile(item).GetComponent<Button>().onClick.Invoke();
+		Assert.True(Shown(Layer.ShopInfo));
+		View<ShopInfoView>().ClickBuy();
+		Assert.True(Until(() => Popups.Any()));
+	}
+
+	[Fact]
+	public void StorePricesReachTheShop()
+	{
+		Assert.Equal("0.99", Tile(IAPItem.Premium).Price.text);
+	}
+
+	[Fact]
+	public void UnpaidPurchaseFailsAndUnlocksNothing()
+	{
+		Buy(IAPItem.UnlockJungle);
+		Frames.Run(1f);
+		Assert.Equal(new[] { Text("purchase_failed") }, Popups);
+		Assert.Empty(CurrentUser.inApp);
+		Assert.Empty(ServerInApps());
+		Assert.Null(CurrentUser.challenges.GetChallenge(FirstChallenge(2)));
+	}
+
+	[Theory]
+	[InlineData(IAPItem.UnlockJungle, 2)]
+	[InlineData(IAPItem.UnlockGrasslands, 3)]
+	[InlineData(IAPItem.Season1Pass, 3)]
+	[InlineData(IAPItem.Premium, 3)]
+	public void PaidPurchaseIsStoredAndUnlocksItsArea(IAPItem item, int setting)
+	{
+		Paid(() => Buy(item));
+		Assert.True(Until(() => CurrentUser.challenges.GetChallenge(FirstChallenge(setting)) != null));
+		Assert.Equal(new[] { Text("purchase_succeeded") }, Popups);
+		Assert.Equal(setting, CurrentUser.profile.HighestSetting);
+		Assert.Contains(item.ToString(), CurrentUser.inApp);
+		Assert.Contains(item.ToString(), ServerInApps());
+		Assert.True(Tile(item).Bought.activeSelf);
+		Assert.Equal(item == IAPItem.Premium, CurrentUser.profile.HasPremium());
+	}
+
+	[Theory]
+	[InlineData(2)]
+	[InlineData(3)]
+	public void BuyingALockedAreaUnlocksItOnlyWhenPaid(int setting)
+	{
+		var view = View<UnlockSettingView>();
+		Get<OpenSettingLockSignal>().Dispatch(setting);
+		Assert.True(view.BuyButton.activeSelf);
+		Assert.Equal(string.Format(TextManager.GetText("UnlockPrice"), "0.99"), view.BuyButton.GetComponentInChildren<Text>().text);
+		view.ClickBuy();
+		Assert.Null(CurrentUser.challenges.GetChallenge(FirstChallenge(setting)));
+		Paid(view.ClickBuy);
+		Assert.True(Until(() => CurrentUser.challenges.GetChallenge(FirstChallenge(setting)) != null && !Shown(Layer.UnlockSetting)));
+		Frames.Run(1f);
+		Assert.Equal(new[] { Text("purchase_failed"), Text("purchase_succeeded") }, Popups);
+	}
+
+	[Fact]
+	public void RestoreAddsWhatTheStoreOwns()
+	{
+		View<SettingsView>().ClickRestorePurchases();
+		Assert.Equal(new[] { Text("restore_failed") }, Popups);
+		// Bought with this store account on another device.
+		Paid(() => Prime31.IAP.purchaseNonconsumableProduct("unlock_jungle", (paid, error) => { }));
+		View<GodModeView>().ClickRestore();
+		Assert.True(Until(() => CurrentUser.challenges.GetChallenge(FirstChallenge(2)) != null));
+		Assert.Equal(new[] { Text("restore_failed"), Text("restore_succeeded") }, Popups);
+		Assert.Contains("UnlockJungle", CurrentUser.inApp);
+		Assert.Contains("UnlockJungle", ServerInApps());
+	}
+
+	/// <summary>Matches started in a run with ads.</summary>
+	int Starts;
+
+	/// <summary>A new run with ads on offer: the start fetches a rewarded video.</summary>
+	void WithAds(Action run)
+	{
+		Heyzap.HZIncentivizedAd.TestAdAvailable = Heyzap.HZInterstitialAd.TestAdAvailable = true;
+		try
+		{
+			Restart();
+			Assert.True(Until(() => CurrentUser != null));
+			Frames.Run(1f);
+			Get<OpenStartGameLayerSignal>().AddListener(() => Starts++);
+			run();
+		}
+		finally { Heyzap.HZIncentivizedAd.TestAdAvailable = Heyzap.HZInterstitialAd.TestAdAvailable = false; }
+	}
+
+	/// <summary>Sets the user's resources, saved as a spend would save them.</summary>
+	void Have(int amount, params ResourceType[] types)
+	{
+		foreach (var type in types) CurrentUser.currency.set(type, amount);
+		Get<IUserService>().UpdateUser(UpdateType.Complete);
+		Frames.Run(0.5f);
+	}
+
+	static readonly ResourceType[] Jokers = { ResourceType.FiftyFiftyJoker, ResourceType.IncreaseTimeJoker };
+
+	/// <summary>Runs start, then waits until the match is on.</summary>
+	void Live(Action start)
+	{
+		bool live = false;
+		Get<StartGameSignal>().AddListener(() => live = true);
+		start();
+		Assert.True(Until(() => live));
+	}
+
+	/// <summary>Picks the first challenge; returns the search layer once its button is set.</summary>
+	SearchOpponentView Search()
+	{
+		Scene.Points[1].OnPointerClick(null);
+		var view = View<SearchOpponentView>();
+		Assert.True(Until(() => view.StartButton.activeSelf || view.WatchAdButton.activeSelf || view.MissingResources.activeSelf));
+		return view;
+	}
+
+	void GiveUp()
+	{
+		Assert.True(Until(() => Shown(Layer.Game)));
+		Get<ConfirmGiveUpSignal>().Dispatch();
+		Assert.True(Until(() => Shown(Layer.SpGameResult)));
+		Frames.Run(1f);
+	}
+
+	[Fact]
+	public void FreeGameAdStartsOneMatchWhenEnergyIsShort() => WithAds(() =>
+	{
+		Have(0, ResourceType.SpEnergy);
+		Search().ClickWatchAd();
+		GiveUp();
+		Assert.Equal(1, Starts);
+		Assert.Equal(0, CurrentUser.currency.get(ResourceType.SpEnergy));
+		View<SpGameResultView>().ClickClose();
+		Frames.Run(1f);
+		Assert.True(Search().MissingResources.activeSelf);
+		Used("lastFreeGame", MonoSingleton<Config>.Instance.FreeGameMinutes);
+		Assert.True(Search().WatchAdButton.activeSelf);
+	});
+
+	[Fact]
+	public void RetryAdAfterTheResultStartsOneFreeMatch() => WithAds(() =>
+	{
+		Have(0, Jokers);
+		Have(1, ResourceType.SpEnergy);
+		Search().ClickStart();
+		GiveUp();
+		var result = View<SpGameResultView>();
+		Assert.True(result.WatchAdButton.activeSelf);
+		Live(result.ClickWatchAd);
+		Frames.Run(5f);
+		Assert.Equal(2, Starts);
+		Assert.True(AdsMediator.CurrentGameIsFree);
+		// A later rewarded video grants only its own reward: the match goes on.
+		var game = Singleton<CurrentGameModel>.Instance.GetGame();
+		View<FiftyFiftyJokerView>().OnJokerClicked();
+		Frames.Run(1f);
+		Assert.Same(game, Singleton<CurrentGameModel>.Instance.GetGame());
+	});
+
+	static void Used(string key, double minutesAgo) => Singleton<DataManagement>.Instance.Set(key, DateTime.Now.AddMinutes(-minutesAgo).ToBinary().ToString());
+
+	[Fact]
+	public void FreeJokerAdGivesOneUseAndWaitsBeforeTheNext() => WithAds(() =>
+	{
+		var used = new List<JokerType>();
+		Get<UseJokerSignal>().AddListener(used.Add);
+		var fifty = View<FiftyFiftyJokerView>();
+		var time = View<TimeJokerView>();
+		Have(0, Jokers);
+		Live(() => Search().ClickStart());
+		Assert.True(fifty.WatchAd.activeSelf && time.WatchAd.activeSelf);
+		fifty.OnJokerClicked();
+		Assert.Equal(new[] { JokerType.FiftyFifty }, used);
+		Assert.Equal(2, Singleton<CurrentGameModel>.Instance.GetGame().GetCurrentQuestion().Answers.Count(a => a.IsVisible));
+		Assert.Equal(0, CurrentUser.currency.get(ResourceType.FiftyFiftyJoker));
+		Assert.False(time.WatchAd.activeSelf || time.GetComponent<Button>().interactable);
+		GiveUp();
+		View<SpGameResultView>().ClickClose();
+		Frames.Run(1f);
+		Used("lastFreeJoker", MonoSingleton<Config>.Instance.FreeJokerMinutes);
+		Live(() => Search().ClickStart());
+		Assert.True(time.WatchAd.activeSelf);
+	});
+
+	[Fact]
+	public void WithoutAnAdNoFreeGameOrJokerIsGiven()
+	{
+		Have(0, ResourceType.SpEnergy);
+		Search().ClickWatchAd();
+		Frames.Run(3f);
+		Assert.False(Shown(Layer.Game));
+		Have(0, Jokers);
+		Have(1, ResourceType.SpEnergy);
+		Live(() => Search().ClickStart());
+		var fifty = View<FiftyFiftyJokerView>();
+		Assert.False(fifty.WatchAd.activeSelf || fifty.GetComponent<Button>().interactable);
+	}
+
+	/// <summary>What run printed (the stand-ins' screens and the game's log).</summary>
+	static string Log(Action run)
+	{
+		var old = Console.Out;
+		var log = new StringWriter();
+		Console.SetOut(log);
+		try { run(); } finally { Console.SetOut(old); }
+		return log.ToString();
+	}
+
+	[Fact]
+	public void InterstitialShowsWithinTheLostCounts() => WithAds(() =>
+	{
+		var config = MonoSingleton<Config>.Instance;
+		var shown = new List<int>();
+		for (int game = 1; game <= config.InterstitialLostMax; game++)
+			shown.Add(Log(() =>
+			{
+				Live(() => Search().ClickStart());
+				GiveUp();
+				View<SpGameResultView>().ClickClose();
+				Frames.Run(1f);
+			}).Split("InterstitialAdsStarted").Length - 1);
+		Assert.Equal(0, shown.Take(config.InterstitialLostMin - 1).Sum());
+		Assert.Equal(1, shown.Sum());
+	});
+
+	[Fact]
+	public void AReachedAchievementIsCollectedOnce()
+	{
+		var collected = new List<string>();
+		Get<CollectBadgeSignal>().AddListener(a => collected.Add(a.getClass()));
+		CurrentUser.challenges.Unlock(1).Points = Scene.Challenges[1].CorrectAnswers;
+		Get<IUserService>().UpdateUser(UpdateType.Challenges);
+		Assert.True(Until(() => Shown(Layer.CollectBadge)));
+		Assert.Equal(new[] { "UserAchievementWinChallenges1" }, collected);
+		Assert.Equal("Win 1 challenges", View<CollectBadgeView>().BadgeName.text);
+		Assert.Equal("GettingIt01", View<CollectBadgeView>().BadgeImage.sprite.name);
+		Get<IUserService>().UpdateUser(UpdateType.Challenges);
+		Frames.Run(4f);
+		Assert.False(Shown(Layer.CollectBadge));
+		Assert.Single(collected);
+	}
+
+	[Fact]
+	public void KnowledgePassListsTheBadgesAndABadgeOpensItsInfo()
+	{
+		var view = View<KnowledgePassView>();
+		view.ShowOwnProfile();
+		Frames.Step();
+		Assert.True(Shown(Layer.KnowledgePass));
+		Assert.Equal(CurrentUser.achievements.achievements.Count, view.Container.childCount);
+		var badge = view.Container.GetChild(0);
+		Assert.True(badge.Find("Locked").gameObject.activeSelf);
+		badge.GetComponent<Button>().onClick.Invoke();
+		Assert.True(Shown(Layer.BadgeInfo));
+		Assert.Equal("Win 1 challenges", View<BadgeInfoView>().BadgeName.text);
+		Assert.True(View<BadgeInfoView>().Mask.activeSelf);
+	}
+
+	[Fact]
+	public void SettingsSignServicesInAndOutAndShowTheirScreens()
+	{
+		Get<OpenSettingsSignal>().Dispatch();
+		var view = View<SettingsView>();
+		Assert.True(view.ServicesOnButton.activeSelf);
+		string log = Log(() => { view.ClickLeaderboard(); view.ClickAchievements(); });
+		Assert.Contains("PlayGameServices: leaderboard " + MonoSingleton<Config>.Instance.LeaderboardIDAndroid, log);
+		Assert.Contains("PlayGameServices: achievements", log);
+		view.ClickServicesLogout();
+		Assert.False(Prime31.PlayGameServices.isSignedIn());
+		Assert.True(view.ServicesOffButton.activeSelf);
+		view.ClickServicesLogin();
+		Assert.True(Prime31.PlayGameServices.isSignedIn());
+		Assert.True(view.ServicesOnButton.activeSelf);
+	}
+}

@@ -1,0 +1,344 @@
+using System.Collections.Generic;
+using System.Linq;
+using QuadaTix.Framework;
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+
+/// <summary>Single player: pick a challenge, play, jokers, give up, result and chests, energy, settings, map.</summary>
+public class SingleplayerTests : GameTest
+{
+	public SingleplayerTests(ServerFixture server) : base(server) { Until(() => Shown(Layer.Intro)); }
+
+	ICurrentUserModel User => Get<ICurrentUserModel>();
+
+	/// <summary>A new guest account from the home screen; with tutorialsSeen no tutorial pauses the match.</summary>
+	void LogIn(bool tutorialsSeen = true)
+	{
+		if (tutorialsSeen)
+			foreach (var key in typeof(Config).GetFields().Where(f => f.Name.StartsWith("KeyTutorial"))) DataManagement.Instance.Set((string)key.GetValue(null), 1);
+		View<ConnectHomeView>().ClickNewGame();
+		Assert.True(Until(() => CurrentUser != null));
+		Frames.Run(1f);
+	}
+
+	/// <summary>Picks a challenge and starts its match; returns once answers are live.</summary>
+	Game Play(int id = 1)
+	{
+		Scene.Points[id].OnPointerClick(null);
+		var search = View<SearchOpponentView>();
+		Assert.True(Until(() => search.StartButton.activeSelf));
+		bool live = false;
+		Get<StartGameSignal>().AddListener(() => live = true);
+		search.ClickStart();
+		Assert.True(Until(() => live));
+		return CurrentGameModel.Instance.GetGame();
+	}
+
+	/// <summary>Answers the question on screen right or wrong; returns when it is scored.</summary>
+	void Answer(Game game, bool right)
+	{
+		Assert.True(Until(() => View<AnswerView>().GetComponent<Button>().interactable));
+		int index = game.CurrentQuestionIndex;
+		var question = game.GetCurrentQuestion();
+		Object.FindObjectsOfType<AnswerView>().First(a => question.Answers[a.Index].IsVisible && (question.Answers[a.Index].ID == question.GetRightAnswer()) == right).PressAnswerButton();
+		Assert.True(Until(() => game.CurrentQuestionIndex > index));
+	}
+
+	static Dictionary<string, object> D(object o) => (Dictionary<string, object>)o;
+
+	/// <summary>A part of the user record the server holds, read as another device would.</summary>
+	Dictionary<string, object> Stored(string part) => D(D(D(Ask("accounts/refresh", Session())["data"])["user"])[part]);
+
+	static (string, string)[] Session() => new[] { ("accessToken", MonoSingleton<AuthManager>.Instance.engine.getToken()), ("cognitoID", MonoSingleton<CognitoManager>.Instance.CognitoId.getIdentityID()) };
+
+	int Has(ResourceType type) => User.currency.get(type);
+
+	[Theory]
+	[InlineData(true)]
+	[InlineData(false)]
+	public void TooLittleEnergyOffersTheFreeGameOrShowsItMissing(bool freeGameLeft)
+	{
+		LogIn();
+		User.currency.set(ResourceType.SpEnergy, 0);
+		Ask("accounts/update", Session().Append(("data[profile/spEnergy]", "0")).ToArray());
+		if (!freeGameLeft) AdsMediator.SetLastFreeGame();
+		Scene.Points[1].OnPointerClick(null);
+		var view = View<SearchOpponentView>();
+		Assert.Equal(freeGameLeft, Until(() => view.WatchAdButton.activeSelf, 5f));
+		Assert.Equal(!freeGameLeft, view.MissingResources.activeSelf);
+		if (!freeGameLeft) return;
+		// The free game after the ad: no energy is spent.
+		Heyzap.HZIncentivizedAd.TestAdAvailable = true;
+		try
+		{
+			Heyzap.HZIncentivizedAd.Fetch();
+			view.ClickWatchAd();
+			Assert.True(Until(() => Shown(Layer.Game)));
+			View<GameView>().CloseButton.onClick.Invoke();
+			View<GiveUpView>().ClickConfirm();
+			Assert.True(Until(() => Shown(Layer.SpGameResult)));
+			Assert.Equal(0, Has(ResourceType.SpEnergy));
+			Assert.Equal(0, System.Convert.ToInt32(Stored("profile")["spEnergy"]));
+		}
+		finally { Heyzap.HZIncentivizedAd.TestAdAvailable = false; }
+	}
+
+	[Fact]
+	public void PickAChallengeShowsItsCostThenStartShowsQuestionAnswersAndTimerAfterTheDelays()
+	{
+		LogIn();
+		Scene.Points[1].OnPointerClick(null);
+		Assert.True(Shown(Layer.SearchOpponent));
+		var search = View<SearchOpponentView>();
+		Assert.Equal("1", search.transform.Find("EnergyText").GetComponent<Text>().text);
+		Assert.True(Until(() => search.StartButton.activeSelf));
+		Assert.NotEqual("", search.OpponentName.text);
+		search.ClickStart();
+		var game = CurrentGameModel.Instance.GetGame();
+		var config = Config.Instance;
+		Frames.Run(config.StartGameContentGameAfter + 0.1f);
+		Assert.True(Shown(Layer.Game) && !Shown(Layer.SearchOpponent));
+		Assert.Equal(game.GetCurrentQuestion().GetTxtQuestion(), View<GameView>().QuestionText.text);
+		var answer = View<AnswerView>().GetComponent<Button>();
+		Assert.False(answer.interactable);
+		Frames.Run(config.GameStartDelay + 1.5f);
+		Assert.True(answer.interactable);
+		Assert.Equal("9", View<TimerView>().TimerText.text);
+	}
+
+	[Fact]
+	public void AnswersAreScoredATimeOutCountsAsNoneAndTheLastEndsTheMatch()
+	{
+		LogIn();
+		var game = Play();
+		int ended = 0;
+		Get<EndSingleplayerGameSignal>().AddListener(() => ended++);
+		var header = View<HeaderView>();
+		Answer(game, true);
+		Assert.Equal("1", header.MyScoreText.text);
+		Answer(game, false);
+		Assert.Equal("1", header.MyScoreText.text);
+		Assert.Equal(new[] { true, false }, Enumerable.Range(0, 2).Select(i => View<GameView>().DotContainer.GetChild(i).Find("DotRight").gameObject.activeSelf));
+		Assert.True(Until(() => View<GameView>().TimesUp.activeSelf, 20f));
+		Assert.True(Until(() => game.CurrentQuestionIndex == 3));
+		Assert.Equal(-1, game.UserAnswers[2]);
+		Assert.Equal("1", header.MyScoreText.text);
+		Answer(game, true);
+		Assert.Equal(0, ended);
+		Answer(game, true);
+		Assert.Equal(1, ended);
+		Assert.Equal(3, game.GetMyScore());
+	}
+
+	[Theory]
+	[InlineData(2, false, 1)]
+	[InlineData(2, true, 2)]
+	[InlineData(0, false, 0)]
+	public void JokersHideTwoWrongAnswersAndAddTimeOncePerGame(int jokers, bool premium, int left)
+	{
+		LogIn();
+		User.currency.set(ResourceType.FiftyFiftyJoker, jokers);
+		User.currency.set(ResourceType.IncreaseTimeJoker, jokers);
+		var game = Play();
+		if (premium) User.profile.setInt("premium", 1);
+		for (int i = 0; i < 2; i++)
+		{
+			View<FiftyFiftyJokerView>().OnJokerClicked();
+			View<TimeJokerView>().OnJokerClicked();
+		}
+		Frames.Run(2f);
+		bool used = jokers > 0 || premium;
+		var question = game.GetCurrentQuestion();
+		Assert.True(question.Answers.Single(a => a.ID == question.GetRightAnswer()).IsVisible);
+		Assert.Equal(used ? 2 : 0, Object.FindObjectsOfType<AnswerView>().Count(a => !a.GetComponent<Button>().interactable));
+		Assert.Equal((left, left), (Has(ResourceType.FiftyFiftyJoker), Has(ResourceType.IncreaseTimeJoker)));
+		Assert.Equal(used ? 18 : 8, int.Parse(View<TimerView>().TimerText.text));
+	}
+
+	[Fact]
+	public void GiveUpCancelGoesOnConfirmLosesAndRetryStartsAgain()
+	{
+		LogIn();
+		var game = Play();
+		var timer = View<TimerView>().TimerText;
+		View<GameView>().CloseButton.onClick.Invoke();
+		Assert.True(Shown(Layer.GiveUp));
+		string paused = timer.text;
+		Frames.Run(2f);
+		Assert.Equal(paused, timer.text);
+		View<GiveUpView>().ClickCancel();
+		Assert.False(Shown(Layer.GiveUp));
+		Frames.Run(2f);
+		Assert.NotEqual(paused, timer.text);
+		Answer(game, true);
+		Assert.True(Until(() => View<GameView>().CloseButton.interactable));
+		View<GameView>().CloseButton.onClick.Invoke();
+		View<GiveUpView>().ClickConfirm();
+		Assert.True(Until(() => Shown(Layer.SpGameResult)));
+		var result = View<SpGameResultView>();
+		Assert.True(result.LostText.activeSelf);
+		Assert.Equal("0", result.PlayerPointCounter.text);
+		Assert.Empty(User.profile.ChestReward);
+		Assert.True(result.RetryButton.activeSelf);
+		result.ClickRetry();
+		Assert.True(Until(() => !Shown(Layer.SpGameResult) && Shown(Layer.Game)));
+		var again = CurrentGameModel.Instance.GetGame();
+		Assert.True(again != game && again.ChallengeConfig.ChallengeID == 1);
+	}
+
+	[Fact]
+	public void AWinSpendsEnergyUnlocksTheNextChallengeAndItsChestPaysOut()
+	{
+		LogIn();
+		int energy = Has(ResourceType.SpEnergy);
+		var game = Play();
+		foreach (var right in new[] { true, true, true, false, false }) Answer(game, right);
+		var result = View<SpGameResultView>();
+		Assert.True(Until(() => Shown(Layer.SpGameResult)));
+		Assert.True(result.WinText.activeSelf && result.CollectButton.activeSelf);
+		Assert.True(Until(() => result.PlayerPointCounter.text == "3"));
+		Assert.Equal(energy - 1, Has(ResourceType.SpEnergy));
+		Assert.Equal(energy - 1, System.Convert.ToInt32(Stored("profile")["spEnergy"]));
+		var progression = D(Stored("challenges")["progression"]);
+		Assert.Contains("\"points\":3", progression["1"].ToString().Replace(" ", ""));
+		Assert.True(progression.ContainsKey("2"));
+		// The bronze chest: energy, a joker, an avatar or banner.
+		int jokers = Has(ResourceType.FiftyFiftyJoker) + Has(ResourceType.IncreaseTimeJoker);
+		result.ClickCollectRewards();
+		result.ClickGetRewardRewards();
+		Assert.True(Until(() => User.profile.ChestReward.Count == 0 && !Shown(Layer.SpGameResult)));
+		Assert.Equal(energy, Has(ResourceType.SpEnergy));
+		Assert.Equal(jokers + 1, Has(ResourceType.FiftyFiftyJoker) + Has(ResourceType.IncreaseTimeJoker));
+		var currencies = Stored("currencies");
+		Assert.Equal(jokers + 1, System.Convert.ToInt32(currencies["fiftyfiftyjoker"]) + System.Convert.ToInt32(currencies["increasetimejoker"]));
+		// Back on the map the next point opens.
+		Assert.True(Until(() => Scene.Points[2].Status == ChallengeStatus.Active && Scene.Points[3].Status == ChallengeStatus.Locked, 5f));
+		Assert.Equal(ChallengeStatus.Done, Scene.Points[1].Status);
+	}
+
+	[Fact]
+	public void EnergyBelowMaxGrowsByTheProfilesIntervalAndAmount()
+	{
+		LogIn();
+		var energy = User.profile.SpEnergy;
+		energy.SetEnergy(8);
+		energy.SetEnergyTimeLeft(3);
+		int progress = 0, amount = 0;
+		Get<UserUpdatedEnergyProgressSignal>().AddListener(() => progress++);
+		Get<UserUpdatedEnergyAmountSignal>().AddListener(() => amount++);
+		Frames.Run(3f);
+		Assert.Equal(9, energy.GetEnergyAmount());
+		Assert.Equal(energy.GetEnergyConfigIntervalTime(), energy.GetEnergyTimeLeft());
+		Assert.Equal((1, 3), (amount, progress));
+		energy.SetEnergy(energy.GetEnergyMax());
+		Frames.Run(3f);
+		Assert.Equal(energy.GetEnergyMax(), energy.GetEnergyAmount());
+		Assert.Equal(1, amount);
+	}
+
+	[Fact]
+	public void APerfectRunsGoldChestGivesAStarThatUnlocksTheNextSetting()
+	{
+		LogIn();
+		var lockView = Object.FindObjectsOfType<SettingLockView>().Single(v => v.SettingId == 2);
+		var unlock = View<UnlockSettingView>();
+		lockView.OnPointerClick(null);
+		Assert.True(Shown(Layer.UnlockSetting));
+		Assert.False(unlock.UnlockButton.activeSelf);
+		Assert.True(unlock.BuyButton.activeSelf);
+		var game = Play();
+		for (int i = 0; i < 5; i++) Answer(game, true);
+		var result = View<SpGameResultView>();
+		Assert.True(Until(() => Shown(Layer.SpGameResult)));
+		result.ClickCollectRewards();
+		result.ClickGetRewardRewards();
+		Assert.True(Until(() => User.profile.ChestReward.Count == 1));
+		result.ClickGetRewardRewards();
+		Assert.True(Until(() => User.profile.ChestReward.Count == 0 && !Shown(Layer.SpGameResult)));
+		Assert.Equal(2, User.profile.GetLevel());
+		lockView.OnPointerClick(null);
+		Assert.True(unlock.UnlockButton.activeSelf);
+		unlock.ClickUnlock();
+		Assert.True(Until(() => !Shown(Layer.UnlockSetting)));
+		Assert.Equal(2, User.profile.HighestSetting);
+		Assert.NotNull(User.challenges.GetChallenge(4));
+		Assert.False(lockView.gameObject.activeSelf);
+		Assert.False(View<MapView>().LockContainers[0].gameObject.activeSelf);
+		Assert.Equal("2", Stored("profile")["highestSetting"].ToString());
+		Assert.True(D(Stored("challenges")["progression"]).ContainsKey("4"));
+	}
+
+	[Fact]
+	public void MapPointsShowTheStoredProgress()
+	{
+		LogIn();
+		Ask("accounts/update", Session().Append(("data[challenges]", "{\"progression\":{\"1\":\"{\\\"points\\\":3}\",\"2\":\"{\\\"points\\\":1}\"}}")).ToArray());
+		Restart();
+		Assert.True(Until(() => CurrentUser != null));
+		Frames.Run(1f);
+		Assert.Equal(new[] { ChallengeStatus.Done, ChallengeStatus.Active, ChallengeStatus.Locked, ChallengeStatus.Invisible }, new[] { 1, 2, 3, 4 }.Select(i => Scene.Points[i].Status));
+		var markers = Scene.Points[1].transform.Find("Done/Waypoint/WaypointCenter");
+		Assert.Equal(5, markers.childCount);
+		Assert.Equal(3, Enumerable.Range(0, 5).Count(i => !markers.GetChild(i).Find("Wrong").gameObject.activeSelf));
+		Assert.True(View<OceanPathView>().gameObject.activeSelf);
+		Scene.Points[3].OnPointerClick(null);
+		Assert.False(Shown(Layer.SearchOpponent));
+		Scene.Points[1].OnPointerClick(null);
+		Assert.True(Shown(Layer.SearchOpponent));
+	}
+
+	[Fact]
+	public void OnAFirstLoginTheTutorialShowsTheOceanPathWithTheFirstPointUnlocked()
+	{
+		var path = View<OceanPathView>();
+		LogIn(tutorialsSeen: false);
+		Assert.False(path.gameObject.activeSelf);
+		View<TutorialText06View>().Show();
+		Assert.True(path.gameObject.activeSelf);
+		Assert.Equal(ChallengeStatus.Locked, Scene.Points[1].Status);
+		View<TutorialStartChallenge01View>().Show();
+		Assert.Equal(ChallengeStatus.Unlocked, Scene.Points[1].Status);
+		Scene.Points[1].OnPointerClick(null);
+		Assert.True(Shown(Layer.SearchOpponent));
+	}
+
+	[Theory]
+	[InlineData("TTTFF", 2)]
+	[InlineData("TTFFF", 3)]
+	[InlineData("FFFFF", 5)]
+	public void TheOpponentsScoreFollowsThePlayersResult(string rounds, int opponent)
+	{
+		var score = new OpponentScore { QuestionCount = 5, CorrectNeeded = 3 };
+		foreach (char round in rounds) score.Calculate(round == 'T');
+		Assert.Equal(opponent, score.GetScore());
+	}
+
+	[Theory]
+	[InlineData(0, 2, SpGameResultStatus.Lost, "")]
+	[InlineData(3, 5, SpGameResultStatus.WinWithReward, "PlayerLevelUp")]
+	[InlineData(3, 4, SpGameResultStatus.WinWithoutReward, "")]
+	public void AWinNeedsTheCorrectAnswersAndOnlyANewBestBringsChests(int best, int score, SpGameResultStatus status, string chests)
+	{
+		LogIn();
+		User.challenges.Unlock(1).Points = best;
+		var game = Play();
+		for (int i = 0; i < 5; i++) Answer(game, i < score);
+		var result = View<SpGameResultView>();
+		Assert.True(Until(() => Shown(Layer.SpGameResult)));
+		Assert.Equal((status != SpGameResultStatus.Lost, status == SpGameResultStatus.WinWithReward, status == SpGameResultStatus.WinWithoutReward),
+			(result.WinText.activeSelf, result.CollectButton.activeSelf, result.ChestCollectedInfo.activeSelf));
+		// Bronze chests start with energy, gold ones with a star.
+		Assert.Equal(chests, string.Join(" ", User.profile.ChestReward.Select(c => c.GetRewardConfigs()[0].RewardType)));
+		Assert.Equal(System.Math.Max(best, score), User.challenges.GetChallenge(1).Points);
+	}
+
+	[Fact]
+	public void AChestDrawsOneRewardPerSlotByItsPercent()
+	{
+		var draws = Enumerable.Range(0, 200).Select(_ => new ChestReward(ChestColor.Bronze).GetRewardConfigs().Select(c => c.RewardType).ToArray()).ToList();
+		Assert.All(draws, d => Assert.Equal(RewardType.Energy, d[0]));
+		Assert.Equal(new[] { RewardType.Joker5050, RewardType.JokerTimer }, draws.Select(d => d[1]).Distinct().OrderBy(t => t));
+		Assert.Equal(new[] { RewardType.Avatar, RewardType.Banner }, draws.Select(d => d[2]).Distinct().OrderBy(t => t));
+	}
+}
