@@ -121,7 +121,7 @@ public class UserFriendManager : MonoSingletonView<UserFriendManager>
     IEnumerator UserImage(long fbUserId)
     {
         int widthHeight = 256;
-        var url = new WWW("https://graph.facebook.com/" + fbUserId + "/picture?type=square&height=" + widthHeight + "&width=" + widthHeight);
+        var url = new WWW(GeneralConfig.FACEBOOK_GRAPH_URI + fbUserId + "/picture?type=square&height=" + widthHeight + "&width=" + widthHeight);
         var texture = new Texture2D(widthHeight, widthHeight, TextureFormat.DXT5, false);
         yield return url;
 

@@ -38,6 +38,10 @@ public class GeneralConfig {
     /// The server's address, ending in a slash.
     /// </summary>
     public static string REST_SERVER_URI = "http://quiz-api-dev.example/v1/";
+    /// <summary>
+    /// Where Facebook profile pictures are loaded from, ending in a slash.
+    /// </summary>
+    public static string FACEBOOK_GRAPH_URI = "https://graph.facebook.com/";
 
     public static string REST_BASE_URI
     {

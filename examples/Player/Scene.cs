@@ -27,6 +27,7 @@ public static class Scene
 	{
 		Frames.Reset();
 		GeneralConfig.REST_SERVER_URI = serverAddress;
+		GeneralConfig.FACEBOOK_GRAPH_URI = serverAddress;
 		Config.QuestionImagePath = serverAddress + "images/";
 		var data = JsonDocument.Parse(File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "Resources", "Config.json"))).RootElement;
 

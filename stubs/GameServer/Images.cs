@@ -1,4 +1,5 @@
-// Stand-in for the game's server: images.json and blank placeholder images for the image downloads.
+// Stand-in for the game's server: images.json and blank placeholder images for the image downloads, and for
+// Facebook's profile pictures (<id>/picture).
 using System.Text.Json.Nodes;
 
 namespace GameServer;
@@ -26,7 +27,7 @@ static class Images
             ctx.Response.ContentType = "application/json";
             await ctx.Response.WriteAsync(Index.ToJsonString());
         }
-        else if (Files.Contains(name))
+        else if (Files.Contains(name) || name == "picture")
         {
             ctx.Response.ContentType = "image/png";
             await ctx.Response.Body.WriteAsync(Png);

@@ -70,7 +70,7 @@ public static class ServerHost
     {
         string path = ctx.Request.Path.Value.Trim('/');
         string name = path.Substring(path.LastIndexOf('/') + 1);
-        if (name.Contains('.'))
+        if (name.Contains('.') || name == "picture")
         {
             await Images.Serve(ctx, name);
             return;

@@ -18,8 +18,11 @@ namespace strange.extensions.mediation.impl
 
 		protected virtual void Awake() {}
 
+		/// <summary>A view registers once, as in StrangeIoC, however often Start is called.</summary>
 		protected virtual void Start()
 		{
+			if (registeredContext != null)
+				return;
 			registeredContext = Context.firstContext;
 			for (Transform t = transform; t != null; t = t.parent)
 			{
