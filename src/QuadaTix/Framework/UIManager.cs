@@ -9,7 +9,8 @@ namespace QuadaTix.Framework
 		public GameEnvironment ActiveEnvironment { get; private set; }
 
 		/// <summary>
-		/// Toggle hides a shown layer and shows any other; listeners get the resolved action.
+		/// Toggle hides a shown layer and shows any other; listeners get the resolved action. Hiding a
+		/// hidden layer changes nothing.
 		/// </summary>
 		public void Switch(Layer layer, UIAction action, float delay = 0f)
 		{
@@ -22,6 +23,10 @@ namespace QuadaTix.Framework
 			if (action == UIAction.Toggle)
 			{
 				action = entry.Action == UIAction.Show ? UIAction.Hide : UIAction.Show;
+			}
+			if (action == UIAction.Hide && entry.Action == UIAction.Hide)
+			{
+				return;
 			}
 			entry.Action = action;
 			Singleton<Events>.Instance.RaiseLayerChange(layer, action);
