@@ -30,7 +30,7 @@ namespace UnityEngine
 			FrameCount++;
 			inFrame = true;
 			SynchronizationContext previous = SynchronizationContext.Current;
-			SynchronizationContext.SetSynchronizationContext(mainThread);
+			SynchronizationContext.SetSynchronizationContext(MainThread);
 			try
 			{
 				RunPosted();
@@ -70,7 +70,8 @@ namespace UnityEngine
 		}
 
 		static readonly Queue<Action> posted = new Queue<Action>();
-		static readonly MainThreadContext mainThread = new MainThreadContext();
+		/// <summary>The main thread's context: what is posted to it runs at the next frame's start (SDK callbacks come back this way).</summary>
+		public static readonly SynchronizationContext MainThread = new MainThreadContext();
 
 		sealed class MainThreadContext : SynchronizationContext
 		{
@@ -80,16 +81,17 @@ namespace UnityEngine
 			}
 		}
 
+		/// <summary>Runs what was posted before this frame; what that posts waits for the next frame.</summary>
 		static void RunPosted()
 		{
-			for (;;)
+			Action[] due;
+			lock (posted)
 			{
-				Action next;
-				lock (posted)
-				{
-					if (posted.Count == 0) return;
-					next = posted.Dequeue();
-				}
+				due = posted.ToArray();
+				posted.Clear();
+			}
+			foreach (Action next in due)
+			{
 				try { next(); }
 				catch (Exception e) { Debug.LogException(e); }
 			}

@@ -1,4 +1,5 @@
 // Stand-in for the Facebook SDK for Unity (Facebook.Unity): sign-in and Graph reads for a local account that tests may set.
+using System;
 using System.Collections.Generic;
 using System.Linq;
 
@@ -70,7 +71,13 @@ namespace Facebook.Unity
 		public static void Init(InitDelegate onInitComplete, HideUnityDelegate onHideUnity)
 		{
 			IsInitialized = true;
-			if (onInitComplete != null) onInitComplete();
+			if (onInitComplete != null) Answer(() => onInitComplete());
+		}
+
+		/// <summary>The SDK answers on the main thread in a later frame, after its own round trip.</summary>
+		static void Answer(Action callback)
+		{
+			UnityEngine.Frames.MainThread.Post(_ => callback(), null);
 		}
 
 		public static void ActivateApp()
@@ -85,7 +92,7 @@ namespace Facebook.Unity
 			if (user != null) AccessToken.CurrentAccessToken = new AccessToken { TokenString = "stand-in-token-" + user["id"] };
 			Result result = user == null ? Result.Ok(new Dictionary<string, object> { { "cancelled", true } })
 				: Result.Ok(new Dictionary<string, object> { { "user_id", user["id"] }, { "access_token", AccessToken.CurrentAccessToken.TokenString }, { "granted_permissions", permissions.ToList() } });
-			if (callback != null) callback(result);
+			if (callback != null) Answer(() => callback(result));
 		}
 
 		public static void LogOut()
@@ -96,7 +103,8 @@ namespace Facebook.Unity
 		/// <summary>Answers "me" or "&lt;id&gt;" (with "?fields=a,b", default id,name) and "me/friends" from TestUser and TestFriends.</summary>
 		public static void API(string query, HttpMethod method, FacebookDelegate<IGraphResult> callback, IDictionary<string, string> formData = null)
 		{
-			if (callback != null) callback(Graph(query));
+			Result result = Graph(query);
+			if (callback != null) Answer(() => callback(result));
 		}
 
 		static Result Graph(string query)
@@ -125,7 +133,7 @@ namespace Facebook.Unity
 		{
 			List<object> recipients = to != null ? to.Cast<object>().ToList() : TestFriends.Select(f => f["id"]).ToList();
 			Result result = Result.Ok(new Dictionary<string, object> { { "request", (++requestCount).ToString() }, { "to", recipients } });
-			if (callback != null) callback(result);
+			if (callback != null) Answer(() => callback(result));
 		}
 	}
 }
