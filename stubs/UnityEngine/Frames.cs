@@ -61,6 +61,7 @@ namespace UnityEngine
 					doomed.Clear();
 					foreach (Object o in list) Kill(o);
 				}
+				Input.EndFrame();
 			}
 			finally
 			{
@@ -123,6 +124,8 @@ namespace UnityEngine
 			coroutines.Clear();
 			requests.Clear();
 			lock (posted) posted.Clear();
+			Input.Hold(false);
+			Input.EndFrame();
 			Time.now = Time.deltaTime = Time.unscaledDeltaTime = 0;
 			Time.timeScale = 1;
 			FrameCount = 0;

@@ -1,5 +1,6 @@
 // Stand-in for the Unity engine (Application, Debug, Time, Screen, Input, Resources, TextAsset, Android bridge): plain platform state.
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Text;
@@ -60,13 +61,24 @@ namespace UnityEngine
 	/// <summary>Nothing is ever pressed or touched.</summary>
 	public static class Input
 	{
-		public static bool GetKeyDown(KeyCode key) { return false; }
+		static readonly HashSet<KeyCode> pressed = new HashSet<KeyCode>();
+		static bool held, released;
 
-		public static bool GetMouseButton(int button) { return false; }
+		/// <summary>The host presses a key: GetKeyDown answers true for it during the next frame.</summary>
+		public static void PressKey(KeyCode key) { pressed.Add(key); }
 
-		public static bool GetMouseButtonUp(int button) { return false; }
+		/// <summary>The host holds the touch (mouse button 0) down at mousePosition, or lifts it.</summary>
+		public static void Hold(bool down) { released = held && !down; held = down; }
 
-		public static Vector3 mousePosition { get { return Vector3.zero; } }
+		internal static void EndFrame() { pressed.Clear(); released = false; }
+
+		public static bool GetKeyDown(KeyCode key) { return pressed.Contains(key); }
+
+		public static bool GetMouseButton(int button) { return button == 0 && held; }
+
+		public static bool GetMouseButtonUp(int button) { return button == 0 && released; }
+
+		public static Vector3 mousePosition { get; set; }
 
 		public static int touchCount { get { return 0; } }
 

@@ -230,10 +230,25 @@ public class SettingsTests : GameTest
 	[Fact]
 	public void GodModeButtonsChangeResourcesTimeAndChallengesAndResetTheData()
 	{
+		Restart(() => InitManager.StaticDebug = true);
 		Register();
-		MonoSingleton<UIManager>.Instance.Switch(Layer.GodMode, UIAction.Toggle);
-		var god = View<GodModeView>();
+		// In a debug build, a touch held 3 s at the bottom of the screen opens it (a shorter one does not), G closes it.
+		Input.mousePosition = new Vector3(500, 100, 0);
+		Input.Hold(true);
+		Frames.Run(2f);
+		Input.Hold(false);
+		Frames.Step();
+		Input.Hold(true);
+		Frames.Run(2f);
+		Assert.False(Shown(Layer.GodMode));
+		Frames.Run(1.1f);
+		Input.Hold(false);
 		Assert.True(Shown(Layer.GodMode));
+		Input.PressKey(KeyCode.G);
+		Frames.Step();
+		Assert.False(Shown(Layer.GodMode));
+		MonoSingleton<UIManager>.Instance.Switch(Layer.GodMode, UIAction.Show);
+		var god = View<GodModeView>();
 		int jokers = CurrentUser.currency.get(ResourceType.FiftyFiftyJoker);
 		god.ClickIncreaseResources();
 		god.ClickFasterTime();
