@@ -1,5 +1,3 @@
-using QuadaTix.Framework;
-
 /// <summary>
 /// Unlocks the next challenge point after a won match, at once, so the match end sent next already
 /// holds it. A point that has a record already is left as it is.

@@ -2,7 +2,7 @@ using System.Collections.Generic;
 
 /// <summary>
 /// Base of the server-side records: a JSON dictionary with typed getters that fall back to a
-/// default on a missing key. create sets the data, then runs onCreated and buildData.
+/// default on a missing key.
 /// </summary>
 public class DataObject
 {
@@ -47,9 +47,6 @@ public class DataObject
 	{
 	}
 
-	/// <summary>
-	/// Merges the given keys into data, replacing existing values.
-	/// </summary>
 	public void updateData(Dictionary<string, object> newData)
 	{
 		foreach (KeyValuePair<string, object> pair in newData)

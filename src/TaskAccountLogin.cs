@@ -1,6 +1,5 @@
 /// <summary>
 /// Base of the tasks an AuthEngine holds as taskLogin (login by mail or Facebook, account creation).
-/// Not a TaskRequest, because the login requests have no parameterless constructor in common.
 /// </summary>
 public abstract class TaskAccountLogin : Task
 {

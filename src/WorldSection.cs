@@ -1,7 +1,7 @@
 namespace DragContent
 {
     /// <summary>
-    /// The three worlds in setting order (as UserChallenges.IsSettingUnlocked numbers them), as World values (the keys of the world-complete stats).
+    /// The three worlds in setting order, as World values (the keys of the world-complete stats).
     /// </summary>
     public static class WorldSection
     {

@@ -1,5 +1,4 @@
 // Stand-in for StrangeIoC's implementation: the api types the project's strange/**/api files refer to.
-using System;
 using strange.extensions.command.api;
 
 namespace strange.framework.api
@@ -8,19 +7,12 @@ namespace strange.framework.api
 	public interface IBinding {}
 	public interface IManagedList {}
 
-	public interface IInstanceProvider
-	{
-		T GetInstance<T>();
-		object GetInstance(Type key);
-	}
+	public interface IInstanceProvider {}
 }
 
 namespace strange.extensions.injector.api
 {
-	public interface IInjectionBinder : strange.framework.api.IInstanceProvider
-	{
-		IInjectionBinding Bind<T>();
-	}
+	public interface IInjectionBinder : strange.framework.api.IInstanceProvider {}
 
 	public interface IInjectionBinding
 	{

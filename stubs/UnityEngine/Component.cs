@@ -1,5 +1,4 @@
 // Stand-in for the Unity engine (UnityEngine.Component, Behaviour, Transform, RectTransform): hierarchy and plain positions.
-using System;
 using System.Collections.Generic;
 
 namespace UnityEngine
@@ -16,8 +15,6 @@ namespace UnityEngine
 		internal override string Name { get { return owner.name; } set { owner.name = value; } }
 
 		public T GetComponent<T>() { return owner.GetComponent<T>(); }
-
-		public Component GetComponent(Type type) { return owner.GetComponent(type); }
 
 		public T GetComponentInChildren<T>() { return transform.FindInChildren<T>(); }
 	}
@@ -64,8 +61,6 @@ namespace UnityEngine
 		public Vector3 localScale { get { return m_LocalScale; } set { m_LocalScale = value; } }
 
 		public Quaternion rotation { get { return m_Rotation; } set { m_Rotation = value; } }
-
-		public void SetParent(Transform parent) { SetParent(parent, true); }
 
 		public void SetParent(Transform parent, bool worldPositionStays)
 		{

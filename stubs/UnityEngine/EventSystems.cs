@@ -1,4 +1,4 @@
-// Stand-in for the Unity engine (UnityEngine.EventSystems): event data, the selection holder and the handler interfaces; no raycasting.
+// Stand-in for the Unity engine (UnityEngine.EventSystems): event data, EventSystem and the handler interfaces; no raycasting or selection.
 namespace UnityEngine.EventSystems
 {
 	public class UIBehaviour : MonoBehaviour { }
@@ -8,9 +8,7 @@ namespace UnityEngine.EventSystems
 	{
 		public static EventSystem current { get; set; }
 
-		public GameObject currentSelectedGameObject { get; private set; }
-
-		public void SetSelectedGameObject(GameObject selected, BaseEventData pointer) { currentSelectedGameObject = selected; }
+		public void SetSelectedGameObject(GameObject selected, BaseEventData pointer) { }
 	}
 
 	public class BaseEventData

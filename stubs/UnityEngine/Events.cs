@@ -16,8 +16,6 @@ namespace UnityEngine.Events
 	{
 		public void AddListener(UnityAction call) { listeners.Add(call); }
 
-		public void RemoveListener(UnityAction call) { listeners.Remove(call); }
-
 		/// <summary>Calls the listeners in the order they were added.</summary>
 		public void Invoke()
 		{

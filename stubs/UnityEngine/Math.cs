@@ -174,7 +174,5 @@ namespace UnityEngine
 
 		/// <summary>min inclusive, max exclusive (max when they are equal).</summary>
 		public static int Range(int min, int max) { return min >= max ? min : random.Next(min, max); }
-
-		public static float Range(float min, float max) { return min + (float)random.NextDouble() * (max - min); }
 	}
 }

@@ -120,26 +120,19 @@ namespace UnityEngine
 		public AnimationClip[] animationClips { get; set; } = new AnimationClip[0];
 	}
 
-	/// <summary>Remembers the state played last (playedState) so a test can read it.</summary>
 	public class Animator : Behaviour
 	{
 		[field: SerializeField] public float speed { get; set; } = 1f;
 
 		[field: SerializeField] public RuntimeAnimatorController runtimeAnimatorController { get; set; }
 
-		public string playedState { get; private set; }
+		public void Play(string stateName) { }
 
-		public void Play(string stateName) { playedState = stateName; }
-
-		public void Play(string stateName, int layer, float normalizedTime) { playedState = stateName; }
+		public void Play(string stateName, int layer, float normalizedTime) { }
 	}
-
-	public class AudioClip : Object { }
 
 	public class AudioSource : Behaviour
 	{
-		[field: SerializeField] public AudioClip clip { get; set; }
-
 		[field: SerializeField] public bool loop { get; set; }
 
 		[field: SerializeField] public float volume { get; set; } = 1f;

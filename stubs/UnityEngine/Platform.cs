@@ -20,9 +20,9 @@ namespace UnityEngine
 			set { dataPath = value; }
 		}
 
-		public static string productName { get; set; } = "Game";
+		public static string productName { get; } = "Game";
 
-		public static SystemLanguage systemLanguage { get; set; } = SystemLanguage.English;
+		public static SystemLanguage systemLanguage { get; } = SystemLanguage.English;
 	}
 
 	/// <summary>Writes to the console with the level in front.</summary>
@@ -53,12 +53,12 @@ namespace UnityEngine
 
 	public static class Screen
 	{
-		public static int width { get; set; } = 1080;
+		public static int width { get; } = 1080;
 
-		public static int height { get; set; } = 1920;
+		public static int height { get; } = 1920;
 	}
 
-	/// <summary>Nothing is ever pressed or touched.</summary>
+	/// <summary>Nothing is touched; the host presses keys and holds the mouse button.</summary>
 	public static class Input
 	{
 		static readonly HashSet<KeyCode> pressed = new HashSet<KeyCode>();
@@ -89,12 +89,12 @@ namespace UnityEngine
 
 	public struct Touch
 	{
-		public TouchPhase phase { get; set; }
+		public TouchPhase phase { get; }
 
-		public Vector2 deltaPosition { get; set; }
+		public Vector2 deltaPosition { get; }
 	}
 
-	public enum TouchPhase { Began, Moved, Stationary, Ended, Canceled }
+	public enum TouchPhase { Moved }
 
 	public enum KeyCode { G = 103, F8 = 289, F9 = 290 }
 

@@ -1,10 +1,10 @@
 // Stand-in for the Unity engine (UnityEngine.SocialPlatforms): the game imports these namespaces but uses nothing from them; one type each makes them exist.
 namespace UnityEngine.SocialPlatforms
 {
-	public enum UserScope { Global, FriendsOnly }
+	class NamespaceMarker { }
 }
 
 namespace UnityEngine.SocialPlatforms.Impl
 {
-	public class LocalUser { }
+	class NamespaceMarker { }
 }

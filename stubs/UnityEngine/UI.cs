@@ -50,7 +50,7 @@ namespace UnityEngine.UI
 
 	public class InputField : Selectable, IPointerClickHandler
 	{
-		public enum ContentType { Standard, Password = 7 }
+		public enum ContentType { Password = 7 }
 
 		[field: SerializeField] public string text { get; set; } = "";
 

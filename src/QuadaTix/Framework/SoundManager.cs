@@ -21,8 +21,6 @@ namespace QuadaTix.Framework
 		/// </summary>
 		public event Action OnMusicPlay;
 
-		public List<AudioClip> Clips = new List<AudioClip>();
-
 		private readonly Dictionary<AudioSource, SoundType> _sources = new Dictionary<AudioSource, SoundType>();
 
 		public bool AllowMusic { get { return GetStatus(SoundType.Music); } }
@@ -44,13 +42,12 @@ namespace QuadaTix.Framework
 				source.transform.SetParent(transform, false);
 			}
 			_sources[source] = type;
-			source.clip = Clips.Find(c => c.name == clip);
 			source.loop = loop;
 			source.volume = volume;
 			source.mute = !GetStatus(type);
 			if (delay > 0f)
 			{
-				Singleton<Timer>.Instance.Add(delay, () => { if (source != null) source.Play(); });
+				Singleton<Timer>.Instance.Add(delay, () => source.Play());
 			}
 			else
 			{
@@ -87,7 +84,7 @@ namespace QuadaTix.Framework
 			Singleton<DataManagement>.Instance.Set(MuteKey(type), !enable);
 			foreach (KeyValuePair<AudioSource, SoundType> pair in _sources)
 			{
-				if (pair.Key != null && pair.Value == type)
+				if (pair.Value == type)
 				{
 					pair.Key.mute = !enable;
 				}
