@@ -286,6 +286,15 @@ public static class Scene
 
 	static GameObject assets;
 
+	/// <summary>A view's prefab: moved under the inactive asset holder, as a prefab asset is, with these components wired.</summary>
+	static GameObject Asset(GameObject prefab, params Type[] components)
+	{
+		if (assets == null) { assets = new GameObject("Assets"); assets.SetActive(false); }
+		prefab.transform.SetParent(assets.transform, false);
+		foreach (var type in components) Wire(prefab.AddComponent(type));
+		return prefab;
+	}
+
 	/// <summary>Prefabs are kept under an inactive holder, so only their instances take part in the game.</summary>
 	static GameObject Prefab(JsonElement json, GameObject parent = null)
 	{
