@@ -93,6 +93,8 @@ public static class Scene
 		badge.AddComponent<Button>();
 		Child(badge, "Locked");
 		AddCustomizingItems(Canvas.GetComponentInChildren<CustomizingView>());
+		AddListPrefabs();
+		AddProfile(Canvas.GetComponentInChildren<KnowledgePassView>().gameObject).ReactOnOpenProfile = true;
 		AddShopItems(Canvas.GetComponentInChildren<ShopView>());
 		// After the views, so the store's prices reach the shop items.
 		new GameObject("InAppLibrary").AddComponent<InAppLibrary>();
@@ -116,9 +118,32 @@ public static class Scene
 			MakePath(item, "ImageMask/Image").AddComponent<Image>();
 			foreach (var name in new[] { "Locked", "New", "Active" }) Child(item, name);
 		}
-		var profile = Wire(Make<PlayerProfileView>("PlayerProfile", view.gameObject));
+		view.PlayerProfileView = AddProfile(view.gameObject);
+	}
+
+	/// <summary>A player profile (nickname, level, avatar under an image frame, banner).</summary>
+	static PlayerProfileView AddProfile(GameObject parent)
+	{
+		var profile = Wire(Make<PlayerProfileView>("PlayerProfile", parent));
 		profile.gameObject.AddComponent<Image>();
-		view.PlayerProfileView = profile;
+		return profile;
+	}
+
+	/// <summary>
+	/// The row prefabs of the lists: lobby games and defies (a button with the opponent's name; a defy with Accept and
+	/// Decline), favourite categories, friends (with the energy cost on both challenge buttons) and ranking rows.
+	/// </summary>
+	static void AddListPrefabs()
+	{
+		var lobby = Canvas.GetComponentInChildren<MultiplayerView>();
+		foreach (var prefab in new[] { lobby.GamePrefab, lobby.DefyPrefab, Canvas.GetComponentInChildren<FavouriteCategoryView>().Prefab })
+			Asset(prefab, typeof(Button), typeof(Text));
+		foreach (var name in new[] { "Accept", "Decline" }) Child(lobby.DefyPrefab, name).AddComponent<Button>();
+		var friend = Asset(Canvas.GetComponentInChildren<FriendsView>().Prefab, typeof(Button), typeof(FriendView)).GetComponent<FriendView>();
+		foreach (var button in new[] { friend.VSButton, friend.MissingEnergyVSButton }) Child(button.gameObject, "EnergyAmount").AddComponent<Text>();
+		var ranking = Canvas.GetComponentInChildren<RankingView>();
+		Asset(ranking.RankingPrefab, typeof(PlayerRankingView)).GetComponent<PlayerRankingView>().Highlight.SetActive(false);
+		Asset(ranking.EmptyPrefab);
 	}
 
 	/// <summary>The object pool with its inactive "Card" template, a photo card of the library's book pages.</summary>

@@ -47,25 +47,11 @@ public class FriendTests : GameTest
 		return (Dictionary<string, object>)Ask(endpoint, ("accessToken", CognitoManager.Instance.AccessToken), ("cognitoID", CognitoManager.Instance.CognitoId.getIdentityID()))["data"];
 	}
 
-	/// <summary>Moves a view's prefab object out of the scene, as a prefab asset is, and gives it T, wired.</summary>
-	static T Prefab<T>(GameObject prefab) where T : Component
-	{
-		var assets = new GameObject("Assets");
-		assets.SetActive(false);
-		prefab.transform.SetParent(assets.transform, false);
-		return Scene.Wire(prefab.AddComponent<T>());
-	}
-
-	/// <summary>Shows the Friends layer, whose row prefab is a FriendView button with the energy cost on its challenge buttons.</summary>
+	/// <summary>Opens the Friends layer from the menu.</summary>
 	static FriendsView ShowFriends()
 	{
-		var view = View<FriendsView>();
-		view.Prefab.AddComponent<Button>();
-		var row = Prefab<FriendView>(view.Prefab);
-		foreach (var button in new[] { row.VSButton, row.MissingEnergyVSButton })
-			new GameObject("EnergyAmount", typeof(Text)).transform.SetParent(button.transform, false);
-		MonoSingleton<UIManager>.Instance.Switch(Layer.Friends, UIAction.Show);
-		return view;
+		View<OpenMenuView>().ClickFriends();
+		return View<FriendsView>();
 	}
 
 	static List<FriendView> Rows(FriendsView view)
@@ -166,13 +152,7 @@ public class FriendTests : GameTest
 		Account(friend, null, ("data[profile/level]", "6"));
 		Login(me);
 		var pass = View<KnowledgePassView>();
-		var go = new GameObject("PlayerProfile", typeof(RectTransform), typeof(Image));
-		go.SetActive(false);
-		go.transform.SetParent(pass.transform, false);
-		var profile = go.AddComponent<PlayerProfileView>();
-		profile.ReactOnOpenProfile = true;
-		Scene.Wire(profile);
-		go.SetActive(true);
+		var profile = pass.GetComponentInChildren<PlayerProfileView>();
 		var view = ShowFriends();
 		Get<AddFriendSignal>().Dispatch(friend);
 		Assert.True(Until(() => Rows(view).Count == 1));
@@ -219,10 +199,7 @@ public class FriendTests : GameTest
 		string me = Name();
 		Login(me, ("data[addRanks]", "999992500"));
 		var view = View<RankingView>();
-		var row = Prefab<PlayerRankingView>(view.RankingPrefab);
-		row.Highlight.SetActive(false);
-		view.EmptyPrefab.transform.SetParent(row.transform.parent, false);
-		MonoSingleton<UIManager>.Instance.Switch(Layer.Ranking, UIAction.Show);
+		view.Show();
 		foreach (var (type, click) in new (string, System.Action)[] { ("all", null), ("daily", view.NextType), ("monthly", view.NextType), ("weekly", view.NextType), ("all", view.NextType), ("weekly", view.PrevType) })
 		{
 			click?.Invoke();

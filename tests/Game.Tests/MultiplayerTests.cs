@@ -15,14 +15,6 @@ public class MultiplayerTests : GameTest
 		View<ConnectHomeView>().ClickNewGame();
 		Assert.True(Until(() => CurrentUser != null));
 		Frames.Run(1f);
-		// The slot prefabs the scene's lobby and category layer hold.
-		var lobby = View<MultiplayerView>();
-		foreach (var prefab in new[] { lobby.GamePrefab, lobby.DefyPrefab, View<FavouriteCategoryView>().Prefab })
-		{
-			prefab.AddComponent<Button>();
-			prefab.AddComponent<Text>();
-		}
-		foreach (var name in new[] { "Accept", "Decline" }) new GameObject(name, typeof(RectTransform), typeof(Button)).transform.SetParent(lobby.DefyPrefab.transform, false);
 	}
 
 	static MultiplayerGame Game => (MultiplayerGame)CurrentGameModel.Instance.GetGame();
