@@ -382,7 +382,7 @@ public class MultiplayerGame : Game
 	}
 
 	/// <summary>
-	/// Stores per-question 1/0 results for the current user and moves CurrentQuestionIndex to the
+	/// Stores the current user's answers of the last round and moves CurrentQuestionIndex to the
 	/// end, which marks the standard ruleset as ended.
 	/// </summary>
 	public void CalculateMyScore(){
@@ -395,7 +395,7 @@ public class MultiplayerGame : Game
 		for (int i = 0; i < questionCount; i++)
 		{
 			GameRoundQuestion rQuestion = questions[i];
-			userAnswers.Add(rQuestion.RightAnswer(index));
+			userAnswers.Add(rQuestion.getUserAnswer(index));
 		}
 		
 		CurrentQuestionIndex = questionCount;

@@ -4,7 +4,7 @@ using QuadaTix.Framework;
 /// <summary>
 /// Fills the lobby from UserManager's games and defies and shows it when the games list arrives;
 /// hides it while a game's favourite category is chosen. A click on a game makes it current and,
-/// on the player's turn, opens the favourite category choice.
+/// on the player's turn, opens the favourite category choice, or shows the result of a finished game.
 /// </summary>
 public class MultiplayerMediator : Mediator
 {
@@ -14,6 +14,7 @@ public class MultiplayerMediator : Mediator
 	[Inject] public PreloadMultiplayerGameSignal PreloadMultiplayerGameSignal { get; set; }
 	[Inject] public StartAcceptDefyGameSignal StartAcceptDefyGameSignal { get; set; }
 	[Inject] public DeclineDefyGameSignal DeclineDefyGameSignal { get; set; }
+	[Inject] public CompleteMultiplayerGameSignal CompleteMultiplayerGameSignal { get; set; }
 
 	public override void OnRegister()
 	{
@@ -62,6 +63,11 @@ public class MultiplayerMediator : Mediator
 		if (game.GetUserState(UserManager.myId()) == GameUserState.YourTurn)
 		{
 			LoadFavouriteCategoryContentSignal.Dispatch();
+		}
+		else if (game.CanShowResult())
+		{
+			game.CalculateMyScore();
+			CompleteMultiplayerGameSignal.Dispatch();
 		}
 	}
 }

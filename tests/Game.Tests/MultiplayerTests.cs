@@ -145,6 +145,17 @@ public class MultiplayerTests : GameTest
 		OpponentPlays(session, game, false);
 		Assert.Equal("FINISHED", Stored(session, Game.getId())["state"]);
 		Assert.Equal(1L, At<long>(As(session, "accounts/refresh"), "user", "stats", "nbGameLose"));
+		// The finished game's slot shows the result; collecting it takes the game off the lobby.
+		string id = Game.getId();
+		Click(Slots(OpenLobby().GameContainer).Single());
+		Assert.True(Until(() => Shown(Layer.SpGameResult)));
+		Frames.Run(6f);
+		Assert.True(result.WinText.activeSelf);
+		Assert.Equal(("7", "0"), (result.PlayerPointCounter.text, result.OpponentPointCounter.text));
+		result.ClickCollectRewards();
+		result.ClickGetRewardRewards();
+		Assert.True(Until(() => Shown(Layer.Multiplayer) && Slots(View<MultiplayerView>().GameContainer).Count == 0));
+		Assert.True(Until(() => (long)Stored(session, id)["user_1_collected"] == 1));
 	}
 
 	[Theory]
@@ -159,8 +170,8 @@ public class MultiplayerTests : GameTest
 		ChooseCategory(0);
 		var result = PlayRound(win);
 		Assert.True((win ? result.WinText : result.LostText).activeSelf);
-		// The result shows user 1 on the player's side.
-		Assert.Equal(win ? "7" : "0", result.OpponentPointCounter.text);
+		// The result shows user 1 (the opponent, who played first) on the left, the player on the right.
+		Assert.Equal((win ? "0" : "7", win ? "7" : "0", CurrentUser.getDisplayName()), (result.PlayerPointCounter.text, result.OpponentPointCounter.text, result.OpponentName.text));
 		if (win)
 		{
 			result.ClickCollectRewards();
@@ -240,7 +251,9 @@ public class MultiplayerTests : GameTest
 		View<GiveUpView>().ClickConfirm();
 		Assert.True(Until(() => Shown(Layer.SpGameResult)));
 		Assert.True(View<SpGameResultView>().LostText.activeSelf);
-		var stored = Stored(session, (string)game["id"]);
-		Assert.Equal(("FINISHED", 1L), ((string)stored["state"], (long)stored["user_2_giveup"]));
+		// The round goes up with no answers, so the opponent wins it.
+		Assert.True(Until(() => (string)Stored(session, (string)game["id"])["state"] == "FINISHED"));
+		Assert.Empty(At<List<object>>(Stored(session, (string)game["id"]), "roundsUser2", 0, "roundQuestions"));
+		Assert.Equal(1L, At<long>(As(session, "accounts/refresh"), "user", "stats", "nbGameWin"));
 	}
 }

@@ -4,8 +4,8 @@ using UnityEngine.SocialPlatforms;
 namespace QuadaTix.Framework
 {
 	/// <summary>
-	/// Gives up the current match: clears the answers, stops play, then routes to the single-player
-	/// end command or gives the multiplayer game up on the server.
+	/// Gives up the current match: clears the answers, stops play, then routes to the single- or
+	/// multiplayer end command.
 	/// </summary>
 	public class ConfirmGiveUpCommand : strange.extensions.command.impl.Command
 	{
@@ -15,9 +15,6 @@ namespace QuadaTix.Framework
 
 		[Inject]
 		public EndMultiplayerGameSignal EndMultiplayerGameSignal { get; set; }
-
-		[Inject]
-		public CompleteMultiplayerGameSignal CompleteMultiplayerGameSignal { get; set; }
 
 		[Inject]
 		public StopGameSignal StopGame { get; set; }
@@ -42,11 +39,7 @@ namespace QuadaTix.Framework
 			}
 			else
 			{
-				// The server ends the game as lost for this player; its copy then shows the result.
-				CompleteMultiplayerGameSignal completeMultiplayerGameTmp = CompleteMultiplayerGameSignal;
-				TaskGameGiveUp task = MonoSingleton<RequestManager>.Instance.GiveUpMultiplayerGame(game);
-				task.onTaskSucceeded += delegate(Task sender) { completeMultiplayerGameTmp.Dispatch(); };
-				task.execute();
+				EndMultiplayerGameSignal.Dispatch();
 			}
 
 		}
