@@ -11,6 +11,9 @@ public class AddFriendCommand : global::strange.extensions.command.impl.Command
 	public UpdateFriendsLayerSignal UpdateFriendsLayerSignal { get; set; }
 
 	[Inject]
+	public UpdateFriendArrowsSignal UpdateFriendArrowsSignal { get; set; }
+
+	[Inject]
 	public string Nickname { get; set; }
 
 	public override void Execute()
@@ -23,6 +26,7 @@ public class AddFriendCommand : global::strange.extensions.command.impl.Command
 		}
 
 		UpdateFriendsLayerSignal updateFriendsLayer = UpdateFriendsLayerSignal;
+		UpdateFriendArrowsSignal updateFriendArrows = UpdateFriendArrowsSignal;
 		TaskAccountSearchNickname search = MonoSingleton<UserManager>.Instance.searchWithNickname(Nickname);
 		search.onTaskSucceeded += sender =>
 		{
@@ -32,6 +36,7 @@ public class AddFriendCommand : global::strange.extensions.command.impl.Command
 			{
 				friendManager.Friends.Add(friend);
 				updateFriendsLayer.Dispatch();
+				updateFriendArrows.Dispatch();
 			};
 			task.execute();
 		};

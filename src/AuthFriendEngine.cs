@@ -56,21 +56,20 @@ public class AuthFriendFB : AuthFriendEngine
         var dict = Json.Deserialize(result.RawResult) as Dictionary<string, object>;
         var data = DictionaryUtils.getList(dict, "data");
 
-        if (AuthManager.Instance.engine != null)
+        // Before the first login's engine is set, this service's own list keeps them.
+        var friendEngine = AuthManager.Instance.engine != null ? AuthManager.Instance.engine.friendEngine : this;
+        friendEngine.friends.Clear();
+
+        foreach (object item in data)
         {
-            AuthManager.Instance.engine.friendEngine.friends.Clear();
+            var friend = DataObject.create<AuthFriendData>(item as Dictionary<string, object>);
+            friendEngine.friends.Add(friend);
 
-            foreach (object item in data)
-            {
-                var friend = DataObject.create<AuthFriendData>(item as Dictionary<string, object>);
-                AuthManager.Instance.engine.friendEngine.friends.Add(friend);
-
-                var fbUserId = friend.getThirdPartyId();
-                UserFriendManager.Instance.LoadPicture(fbUserId);
-            }
+            var fbUserId = friend.getThirdPartyId();
+            UserFriendManager.Instance.LoadPicture(fbUserId);
         }
 
-        if(!string.IsNullOrEmpty(CognitoManager.Instance.CognitoId.getIdentityID()) && !string.IsNullOrEmpty(CognitoManager.Instance.CognitoId.getToken()))
+        if(CognitoManager.Instance.CognitoId != null && !string.IsNullOrEmpty(CognitoManager.Instance.CognitoId.getIdentityID()) && !string.IsNullOrEmpty(CognitoManager.Instance.CognitoId.getToken()))
             UserFriendManager.Instance.DoUpdateRequest();
     }
     

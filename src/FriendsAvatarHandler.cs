@@ -106,9 +106,10 @@ public class UserFriendManager : MonoSingletonView<UserFriendManager>
         if (isInMyFriendlist)
             return true;
 
-        if (AuthManager.Instance.engine != null)
+        var engine = AuthManager.Instance.engine ?? AuthManager.Instance.getServiceFB();
+        if (engine != null)
         {
-            var authFriend = AuthManager.Instance.engine.friendEngine.friends.Find(x => x.getThirdPartyId() == fbUserId);
+            var authFriend = engine.friendEngine.friends.Find(x => x.getThirdPartyId() == fbUserId);
             return authFriend != null;
         }
 

@@ -7,6 +7,9 @@ public class RemoveFriendCommand : global::strange.extensions.command.impl.Comma
 	public UpdateFriendsLayerSignal UpdateFriendsLayerSignal { get; set; }
 
 	[Inject]
+	public UpdateFriendArrowsSignal UpdateFriendArrowsSignal { get; set; }
+
+	[Inject]
 	public string Nickname { get; set; }
 
 	public override void Execute()
@@ -20,11 +23,13 @@ public class RemoveFriendCommand : global::strange.extensions.command.impl.Comma
 		}
 
 		UpdateFriendsLayerSignal updateFriendsLayer = UpdateFriendsLayerSignal;
+		UpdateFriendArrowsSignal updateFriendArrows = UpdateFriendArrowsSignal;
 		var task = new TaskAccountFriendRemove(friend.getId());
 		task.onTaskSucceeded += sender =>
 		{
 			friendManager.Friends.Remove(friend);
 			updateFriendsLayer.Dispatch();
+			updateFriendArrows.Dispatch();
 		};
 		task.execute();
 	}

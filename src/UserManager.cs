@@ -247,7 +247,8 @@
             
             taskLogin.onTaskSucceeded += (Task sender) =>
             {
-                UserFriendManager.Instance.DoUpdateRequest();
+                // Next frame: the login's engine, which holds the Facebook friends, is set after this.
+                MonoSingleton<Updater>.Instance.ExecuteNextFrame(() => UserFriendManager.Instance.DoUpdateRequest());
                 var error = taskLogin.request.getFirstError().name;
                 if (error == "NICKNAME_NEEDED")
                     MonoSingleton<Updater>.Instance.ExecuteNextFrame(()=> { UserFriendManager.Instance.SetDefaultDataForFb(); });

@@ -73,10 +73,9 @@ public class FriendTests : GameTest
 			Until(() => Shown(Layer.Intro));
 			View<ConnectLoginView>().ClickFbLogin();
 			Assert.True(Until(() => CurrentUser != null));
-			// A first login drops the Graph friends (no engine is set yet when they come); the next run's login keeps them.
-			Restart();
 			var view = ShowFriends();
 			Assert.True(Until(() => Rows(view).Count == 2));
+			Assert.NotNull(Scene.Points[1].GetComponentInChildren<TextMesh>());
 			Assert.Equal(new[] { "Ann 4", "Bob 7" }, Rows(view).Select(r => r.NameText.text + " " + r.PointsText.text).OrderBy(s => s));
 			Assert.True(view.InviteButton.activeSelf);
 			Assert.False(view.FbLoginButton.activeSelf);
@@ -135,12 +134,10 @@ public class FriendTests : GameTest
 			Get<AddFriendSignal>().Dispatch(friend);
 			Until(() => Friends.Any(f => f.getNickname() == friend));
 		}
-		Get<UpdateFriendArrowsSignal>().Dispatch();
 		Assert.Equal(a, Scene.Points[2].GetComponentInChildren<TextMesh>()?.text);
 		Assert.Equal(b, Scene.Points[1].GetComponentInChildren<TextMesh>()?.text);
 		Get<RemoveFriendSignal>().Dispatch(a);
 		Until(() => Friends.Count == 1);
-		Get<UpdateFriendArrowsSignal>().Dispatch();
 		Assert.Null(Scene.Points[2].GetComponentInChildren<TextMesh>());
 		Assert.Equal(b, Scene.Points[1].GetComponentInChildren<TextMesh>()?.text);
 	}
