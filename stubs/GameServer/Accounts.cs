@@ -97,16 +97,28 @@ static class Accounts
     /// <summary>accounts/refresh: the caller's record, "inapp" included.</summary>
     public static JsonObject Me(State s, Req r) => UserReply(s, r.Me);
 
+    /// <summary>The game's inspector values (src/Resources/Config.json): the pack amounts and the collections.</summary>
+    public static readonly JsonNode Config = JsonNode.Parse(typeof(Accounts).Assembly.GetManifestResourceStream("Config.json"))["Config"];
+
+    static int Amount(string key) => State.Int(Config[key]);
+
     /// <summary>
     /// Fields inappID and the store's receipt (PurchaseToken, OrderId, ProductId): the item joins "inapp" once; an
-    /// area unlock raises highestSetting, and Premium holds every area and sets premium.
+    /// area unlock raises highestSetting, and Premium holds every area and sets premium. Each refill pack adds its
+    /// energy or lifelines (each joker), No-Ads both, once, by Config's pack amounts.
     /// </summary>
     public static JsonObject InApp(State s, Req r)
     {
         string item = r.Need("inappID", "MISSING_PARAMETERS");
         r.Need("PurchaseToken", "MISSING_PARAMETERS");
         var inapp = r.Me.Rec["inapp"].AsArray();
-        if (!inapp.Any(i => i.ToString() == item)) inapp.Add(item);
+        bool added = !inapp.Any(i => i.ToString() == item);
+        if (added) inapp.Add(item);
+        int energy = item == "EnergyRefresh" ? Amount("EnergypackAmount") : item == "NoAds" && added ? Amount("NoAdsEnergyAmount") : 0;
+        int lifelines = item == "LifelineRefresh" ? Amount("LifelinepackAmount") : item == "NoAds" && added ? Amount("NoAdsLifelineAmount") : 0;
+        r.Me.Profile["spEnergy"] = State.Int(r.Me.Profile["spEnergy"]) + energy;
+        State.Refill(r.Me.Profile, "sp");
+        foreach (string joker in Achievements.Jokers) r.Me.Rec["currencies"][joker] = State.Int(r.Me.Rec["currencies"][joker]) + lifelines;
         int setting = item == "UnlockJungle" ? 2 : item is "UnlockGrasslands" or "Season1Pass" or "Premium" ? 3 : 0;
         if (setting > State.Int(r.Me.Profile["highestSetting"])) r.Me.Profile["highestSetting"] = setting;
         if (item == "Premium") r.Me.Profile["premium"] = 1;

@@ -10,6 +10,7 @@ namespace GameServer;
 static class Achievements
 {
     static readonly int[] Goals = { 1, 5, 10, 25, 50 };
+    public static readonly string[] Jokers = { "fiftyfiftyjoker", "increasetimejoker" };
 
     public static JsonObject Of(Account account)
     {

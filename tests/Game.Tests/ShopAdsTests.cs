@@ -33,11 +33,14 @@ public class ShopAdsTests : GameTest
 
 	static int FirstChallenge(int setting) => MonoSingleton<Config>.Instance.Settings[setting - 1].FirstChallengePoint.ChallengeConfig.ChallengeID;
 
-	List<object> ServerInApps()
+	/// <summary>The user record the server holds, read as another device would.</summary>
+	Dictionary<string, object> ServerUser()
 	{
 		var data = (Dictionary<string, object>)Ask("accounts/refresh", ("accessToken", MonoSingleton<AuthManager>.Instance.engine.getToken()), ("cognitoID", MonoSingleton<CognitoManager>.Instance.CognitoId.getIdentityID()))["data"];
-		return (List<object>)((Dictionary<string, object>)data["user"])["inapp"];
+		return (Dictionary<string, object>)data["user"];
 	}
+
+	List<object> ServerInApps() => (List<object>)ServerUser()["inapp"];
 
 	static void Paid(Action run)
 	{
@@ -49,8 +52,9 @@ public class ShopAdsTests : GameTest
 	{
 		Tile(item).GetComponent<Button>().onClick.Invoke();
 		Assert.True(Shown(Layer.ShopInfo));
+		int shown = Popups.Count;
 		View<ShopInfoView>().ClickBuy();
-		Assert.True(Until(() => Popups.Any()));
+		Assert.True(Until(() => Popups.Count > shown));
 	}
 
 	[Fact]
@@ -85,6 +89,24 @@ public class ShopAdsTests : GameTest
 		Assert.Contains(item.ToString(), ServerInApps());
 		Assert.True(Tile(item).Bought.activeSelf);
 		Assert.Equal(item == IAPItem.Premium, CurrentUser.profile.HasPremium());
+	}
+
+	[Fact]
+	public void PaidPacksGrantTheirEnergyAndLifelines()
+	{
+		var config = MonoSingleton<Config>.Instance;
+		int[] had = Jokers.Select(CurrentUser.currency.get).ToArray();
+		int energy = CurrentUser.currency.get(ResourceType.SpEnergy) + config.EnergypackAmount + config.NoAdsEnergyAmount;
+		Paid(() => { Buy(IAPItem.EnergyRefresh); Buy(IAPItem.LifelineRefresh); Buy(IAPItem.NoAds); });
+		Assert.Equal(Enumerable.Repeat(Text("purchase_succeeded"), 3), Popups);
+		var user = ServerUser();
+		var stored = (Dictionary<string, object>)user["currencies"];
+		Assert.Equal((energy, energy), (CurrentUser.currency.get(ResourceType.SpEnergy), Convert.ToInt32(((Dictionary<string, object>)user["profile"])["spEnergy"])));
+		for (int i = 0; i < Jokers.Length; i++)
+		{
+			int jokers = had[i] + config.LifelinepackAmount + config.NoAdsLifelineAmount;
+			Assert.Equal((jokers, jokers), (CurrentUser.currency.get(Jokers[i]), Convert.ToInt32(stored[Jokers[i].ToString().ToLower()])));
+		}
 	}
 
 	[Theory]
