@@ -195,7 +195,7 @@ static class Games
         side.Joker = int.TryParse(r.F("jokerGamblingIdQuestion"), out int joker) ? joker : 0;
         side.State = "FINISHED";
         game.LastMove = DateTime.Now;
-        if (State.Parse(r.F("currencies") ?? "") is JsonObject currencies) r.Me.Rec["currencies"] = currencies;
+        if (State.Parse(r.F("currencies") ?? "") is JsonObject currencies) r.Me.Rec["currencies"] = Achievements.Currencies(r.Me, currencies);
         int right = Score(s, side);
         var category = r.Me.Stats["categories"].AsObject();
         var stat = category["c_" + round.World] as JsonObject ?? new JsonObject { ["nbQuestionsRight"] = 0, ["nbQuestionsWrong"] = 0 };

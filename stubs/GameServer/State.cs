@@ -194,7 +194,7 @@ sealed class State
             int slash = key.IndexOf('/');
             if (key == "currencies" || key == "challenges")
             {
-                if (Parse(value) is JsonObject json) account.Rec[key] = json;
+                if (Parse(value) is JsonObject json) account.Rec[key] = key == "currencies" ? Achievements.Currencies(account, json) : json;
             }
             else if (key == "nickname" && ByNickname(value) is Account other && other != account) r.Minor = "NICKNAME_ALREADY_EXIST";
             else if (key == "nickname" || key == "email" || key == "password") account.Rec[key] = value;

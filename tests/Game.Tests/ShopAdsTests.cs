@@ -313,6 +313,30 @@ public class ShopAdsTests : GameTest
 	}
 
 	[Fact]
+	public void AJokerUsedInAWonMatchBringsItsBadge()
+	{
+		var collected = new List<string>();
+		Get<CollectBadgeSignal>().AddListener(a => collected.Add(a.getClass()));
+		Live(() => Search().ClickStart());
+		var game = Singleton<CurrentGameModel>.Instance.GetGame();
+		for (int i = 0; i < game.Questions.Count; i++)
+		{
+			Assert.True(Until(() => game.CurrentQuestionIndex == i && View<AnswerView>().GetComponent<Button>().interactable));
+			if (i == 0) View<FiftyFiftyJokerView>().OnJokerClicked();
+			var question = game.GetCurrentQuestion();
+			UnityEngine.Object.FindObjectsOfType<AnswerView>().First(a => question.Answers[a.Index].IsVisible && (question.Answers[a.Index].ID == question.GetRightAnswer()) == i < 3).PressAnswerButton();
+		}
+		// A win, not perfect: one chest, whose collection saves the user.
+		var result = View<SpGameResultView>();
+		Assert.True(Until(() => Shown(Layer.SpGameResult) && result.CollectButton.activeSelf));
+		result.ClickCollectRewards();
+		result.ClickGetRewardRewards();
+		Assert.True(Until(() => Shown(Layer.CollectBadge) && collected.Contains("UserAchievementUseJoker1")));
+		Assert.Equal("Use 1 joker", View<CollectBadgeView>().BadgeName.text);
+		Assert.Equal("FirstAid", View<CollectBadgeView>().BadgeImage.sprite.name);
+	}
+
+	[Fact]
 	public void KnowledgePassListsTheBadgesAndABadgeOpensItsInfo()
 	{
 		var view = View<KnowledgePassView>();
