@@ -8,6 +8,7 @@ using System.Linq;
 using System.Reflection;
 using System.Text.Json;
 using UnityEngine;
+using UnityEngine.EventSystems;
 using UnityEngine.UI;
 
 public static class Scene
@@ -100,6 +101,8 @@ public static class Scene
 		new GameObject("AchievementManager").AddComponent<AchievementManager>();
 		Make<AdsView>("Ads", Environment);
 		new GameObject("MainThreadDispatcher").AddComponent<MainThreadDispatcher>();
+		AddFirstLoginParts();
+		AddMainMenu();
 		AddCardPool();
 		return boot;
 	}
@@ -119,6 +122,41 @@ public static class Scene
 		var profile = Wire(Make<PlayerProfileView>("PlayerProfile", view.gameObject));
 		profile.gameObject.AddComponent<Image>();
 		view.PlayerProfileView = profile;
+	}
+
+	/// <summary>
+	/// The profile selection's item prefabs (an avatar button with its image under a mask and an inactive Active mark,
+	/// the Facebook button) with AvatarCount as the avatar list has it, and the event system the name input selects in.
+	/// </summary>
+	static void AddFirstLoginParts()
+	{
+		var selection = Canvas.GetComponentInChildren<TutorialProfileSelectionView>();
+		selection.AvatarCount = Config.Instance.ProfileAvatars.Count;
+		Asset(selection.FacebookPrefab, typeof(Button));
+		MakePath(Asset(selection.AvatarPrefab, typeof(Button)), "ImageMask/Image").AddComponent<Image>();
+		Child(selection.AvatarPrefab, "Active").SetActive(false);
+		EventSystem.current = new GameObject("EventSystem").AddComponent<EventSystem>();
+	}
+
+	/// <summary>
+	/// The main menu's environment view and its map camera, whose animator plays a clip for each setting, with the art
+	/// the clips show and animate (the ocean's grid projector, the jungle's panthers and crocodile, a grassland parrot).
+	/// </summary>
+	static void AddMainMenu()
+	{
+		var menu = Environment.transform.Find("MainMenu").gameObject;
+		menu.AddComponent<EnvMainMenuView>();
+		foreach (var path in new[] { "Ocean/GridProjector", "Jungle/Assets/Animals/Panther", "Grassland/Animals/Parrots/Parrot1Container" }) MakePath(menu, "Container/" + path);
+		MakePath(menu, "Container/Jungle/Assets/Animals/PantherMover").AddComponent<Animator>();
+		var crocodile = MakePath(menu, "Container/Jungle/Assets/Animals/Crocodile");
+		crocodile.AddComponent<Animator>();
+		crocodile.AddComponent<AudioSource>();
+		var cam = MakePath(menu, "Container/Camera");
+		cam.SetActive(false);
+		cam.AddComponent<Animator>().runtimeAnimatorController = new RuntimeAnimatorController();
+		var names = Config.Instance.Settings.Select(s => s.World.ToString()).ToList();
+		typeof(AnimationCam).GetField("animationNames", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(cam.AddComponent<AnimationCam>(), names);
+		cam.SetActive(true);
 	}
 
 	/// <summary>The object pool with its inactive "Card" template, a photo card of the library's book pages.</summary>

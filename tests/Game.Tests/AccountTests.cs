@@ -2,9 +2,10 @@ using System;
 using System.Collections.Generic;
 using QuadaTix.Framework;
 using UnityEngine;
+using UnityEngine.UI;
 using Xunit;
 
-/// <summary>Account jobs: guest start, register, mail login, auto-login, recovery, Facebook, logout, account management, token refresh.</summary>
+/// <summary>Account jobs: guest start, register, mail login, auto-login, recovery, Facebook, logout, account management, token refresh, the first login's tutorial.</summary>
 public class AccountTests : GameTest
 {
 	public AccountTests(ServerFixture server) : base(server) { Assert.True(Until(() => Shown(Layer.Intro))); }
@@ -278,5 +279,51 @@ public class AccountTests : GameTest
 		Assert.Null(Popup);
 		Assert.NotEqual("expired", MonoSingleton<CognitoManager>.Instance.AccessToken);
 		Assert.Equal(nickname, Stored(CurrentUser.getEmail(), Saved.Get(Config.KeyLoginPassword).Value)["nickname"]);
+	}
+
+	[Fact]
+	public void AtTheFirstLoginTheTutorialNamesTheUserAndPicksHisAvatarUpToTheFirstChallenge()
+	{
+		// The first start on a device asks for the privacy policy; the comic comes at the next.
+		View<ConnectHomeView>().ClickNewGame();
+		Assert.True(Until(() => Shown(Layer.AcceptPrivacyPolicy)));
+		Restart();
+		Assert.True(Until(() => Shown(Layer.TutorialComic01)));
+		// The comic's pages hand on as their buttons do.
+		View<TutorialComic01View>().Hide();
+		View<TutorialComic03View>().Show();
+		View<TutorialComic03View>().Hide();
+		var input = View<TutorialNameInputView>();
+		input.Show();
+		string nickname = "t" + NewMail().Substring(0, 10);
+		input.NameTextInput.text = nickname;
+		input.ClickNameSend();
+		Assert.True(Until(() => Shown(Layer.TutorialProfileSelection)));
+		Assert.False(Shown(Layer.TutorialNameInput));
+
+		var selection = View<TutorialProfileSelectionView>();
+		Assert.Contains(nickname, selection.SpeechbubbleText.text);
+		Assert.Equal(Config.Instance.ProfileAvatars.Count + 1, selection.AvatarContainer.childCount);
+		Assert.False(selection.AcceptButton.interactable);
+		var avatar = selection.AvatarContainer.GetChild(2);
+		avatar.GetComponent<Button>().onClick.Invoke();
+		Assert.True(avatar.Find("Active").gameObject.activeSelf);
+		Assert.True(selection.AcceptButton.interactable);
+		selection.ClickAccept();
+		Assert.True(Until(() => Shown(Layer.TutorialText06)));
+		Assert.False(Shown(Layer.TutorialProfileSelection));
+
+		// The user drags the map up.
+		Input.mousePosition = Vector3.zero;
+		Input.Hold(true);
+		Frames.Step();
+		Input.mousePosition = new Vector3(0, 200, 0);
+		Frames.Step();
+		Input.Hold(false);
+		Assert.True(Until(() => Shown(Layer.TutorialStartChallenge01)));
+		Assert.False(Shown(Layer.TutorialText06));
+		var user = Stored(CurrentUser.getEmail(), Saved.Get(Config.KeyLoginPassword).Value);
+		Assert.Equal(nickname, user["nickname"]);
+		Assert.Equal(Config.Instance.ProfileAvatars[2].name, ((Dictionary<string, object>)user["profile"])["currentAvatar"].ToString());
 	}
 }
