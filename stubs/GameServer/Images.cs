@@ -5,8 +5,8 @@ using System.Text.Json.Nodes;
 namespace GameServer;
 
 /// <summary>
-/// Lists one question image per world (3, 5, 7) and topic (1-3) and three library pictures per
-/// world; every listed file is the same blank 1x1 PNG.
+/// Lists one question image per world (3, 5, 7, and None for multiplayer) and topic (1-3) and three library
+/// pictures per world; every listed file is the same blank 1x1 PNG.
 /// </summary>
 static class Images
 {
@@ -14,7 +14,7 @@ static class Images
     static readonly int[] Worlds = { 3, 5, 7 };
     static readonly JsonObject Index = new JsonObject
     {
-        ["QuestionImages"] = new JsonArray(Worlds.SelectMany(w => Enumerable.Range(1, 3), (w, t) => (JsonNode)new JsonObject { ["WorldID"] = w, ["TopicID"] = t, ["File"] = $"q_{w}_{t}.png" }).ToArray()),
+        ["QuestionImages"] = new JsonArray(Worlds.Prepend(1).SelectMany(w => Enumerable.Range(1, 3), (w, t) => (JsonNode)new JsonObject { ["WorldID"] = w, ["TopicID"] = t, ["File"] = $"q_{w}_{t}.png" }).ToArray()),
         ["LibraryImages"] = new JsonArray(Worlds.SelectMany(w => Enumerable.Range(1, 3), (w, n) => (JsonNode)new JsonObject { ["Thumb"] = $"lib_{w}_{n}_thumb.png", ["Large"] = $"lib_{w}_{n}.png", ["WorldID"] = w }).ToArray()),
     };
     static readonly HashSet<string> Files = Index.SelectMany(list => list.Value.AsArray())
