@@ -65,7 +65,7 @@ public class MultiplayerTests : GameTest
 
 	void Accept(string id)
 	{
-		Get<StartAcceptDefyGameSignal>().Dispatch(id);
+		Click(Slots(OpenLobby().DefyContainer).Single(slot => slot.name == id).Find("Accept"));
 		Assert.True(Until(() => Shown(Layer.FavouriteCategory)));
 	}
 
