@@ -114,7 +114,7 @@ public static class Scene
 		{
 			item.AddComponent<Button>();
 			MakePath(item, "ImageMask/Image").AddComponent<Image>();
-			foreach (var name in new[] { "Locked", "New", "Active" }) Child(item, name);
+			foreach (var name in new[] { "Locked", "New", "Active" }) Child(item, name).SetActive(false);
 		}
 		var profile = Wire(Make<PlayerProfileView>("PlayerProfile", view.gameObject));
 		profile.gameObject.AddComponent<Image>();

@@ -30,6 +30,15 @@ public class SettingsTests : GameTest
 	/// <summary>Another device logs in to the account: the reply's data (user, AccessToken, cognito).</summary>
 	Dictionary<string, object> Elsewhere() => (Dictionary<string, object>)Ask("accounts/login/email", ("email", mail), ("password", "secret1"))["data"];
 
+	/// <summary>Another device stores these fields of the account; the next start logs in and gets them.</summary>
+	void SetElsewhere(params (string, string)[] fields)
+	{
+		var other = Elsewhere();
+		Ask("accounts/update", new[] { ("accessToken", (string)other["AccessToken"]), ("cognitoID", Field(other, "cognito", "IdentityId")) }.Concat(fields).ToArray());
+		Restart();
+		Assert.True(Until(() => CurrentUser != null));
+	}
+
 	Dictionary<string, object> Stored() => (Dictionary<string, object>)Elsewhere()["user"];
 
 	static string Field(Dictionary<string, object> user, string section, string key) => (string)((Dictionary<string, object>)user[section])[key];
@@ -164,13 +173,12 @@ public class SettingsTests : GameTest
 	public void CustomizingPreviewsTheChosenAvatarAndBackSavesIt()
 	{
 		Register();
-		CurrentUser.profile.Avatar.AddUnlocked("Avatar03", false);
-		Get<UserUpdatedProfileSignal>().Dispatch();
-		Frames.Step();
+		SetElsewhere(("data[profile/unlockedAvatar]", "{\"Avatar03\":false}"));
 		var view = View<CustomizingView>();
 		var item = view.AvatarContainer.Find("Avatar03");
-		Assert.True(item.Find("New").gameObject.activeSelf);
-		Assert.False(view.AvatarContainer.Find("Avatar01").GetComponent<Button>().interactable);
+		var locked = view.AvatarContainer.Find("Avatar01");
+		Assert.Equal((true, false, false), (item.Find("New").gameObject.activeSelf, item.Find("Locked").gameObject.activeSelf, item.Find("Active").gameObject.activeSelf));
+		Assert.Equal((false, true, false), (locked.Find("New").gameObject.activeSelf, locked.Find("Locked").gameObject.activeSelf, locked.GetComponent<Button>().interactable));
 		item.GetComponent<Button>().onClick.Invoke();
 		Assert.Equal("Avatar03", view.PlayerProfileView.PlayerAvatar.sprite.name);
 		Assert.True(item.Find("Active").gameObject.activeSelf);
