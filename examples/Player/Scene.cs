@@ -145,6 +145,8 @@ public static class Scene
 			var view = Wire(go.AddComponent<ShopIAPView>());
 			view.IAPConfig = ScriptableObject.CreateInstance<IAPConfig>();
 			view.IAPConfig.IAPItem = item;
+			view.IAPConfig.LocaIDHeadline = "shop_headline_" + item;
+			view.IAPConfig.LocaIDDesc = "shop_desc_" + item;
 			view.Bought.AddComponent<Image>();
 			go.SetActive(true);
 		}

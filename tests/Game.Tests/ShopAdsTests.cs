@@ -54,9 +54,13 @@ public class ShopAdsTests : GameTest
 	}
 
 	[Fact]
-	public void StorePricesReachTheShop()
+	public void StorePricesAndTextsReachTheShopAndItsInfo()
 	{
 		Assert.Equal("0.99", Tile(IAPItem.Premium).Price.text);
+		Assert.Equal("No ads", Tile(IAPItem.NoAds).Headline.text);
+		Tile(IAPItem.NoAds).GetComponent<Button>().onClick.Invoke();
+		var info = View<ShopInfoView>();
+		Assert.Equal(("No ads", "No more ads, plus 5 energy and 3 jokers.", "Buy for 0.99"), (info.HeadlineText.text, info.DescText.text, info.PriceText.text));
 	}
 
 	[Fact]
