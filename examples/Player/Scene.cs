@@ -94,6 +94,7 @@ public static class Scene
 		Child(badge, "Locked");
 		AddCustomizingItems(Canvas.GetComponentInChildren<CustomizingView>());
 		AddShopItems(Canvas.GetComponentInChildren<ShopView>());
+		AddSettingsParts(Canvas.GetComponentInChildren<SettingsView>());
 		// After the views, so the store's prices reach the shop items.
 		new GameObject("InAppLibrary").AddComponent<InAppLibrary>();
 		new GameObject("InAppManager").AddComponent<InAppManager>();
@@ -150,6 +151,25 @@ public static class Scene
 			view.Bought.AddComponent<Image>();
 			go.SetActive(true);
 		}
+	}
+
+	/// <summary>The settings layer's language switch and its two mute toggles, for the music and the sound effects.</summary>
+	static void AddSettingsParts(SettingsView settings)
+	{
+		Part<SwitchLanguagesView>(settings.gameObject, "SwitchLanguages");
+		Part<MuteSoundMusicView>(settings.gameObject, "MuteMusic").SoundStatus = QuadaTix.Framework.SoundManager.SoundType.Music;
+		Part<MuteSoundMusicView>(settings.gameObject, "MuteSound").SoundStatus = QuadaTix.Framework.SoundManager.SoundType.Soundeffect;
+	}
+
+	/// <summary>A view on a child object of parent, after the given components, with its inspector fields wired.</summary>
+	static T Part<T>(GameObject parent, string name, params Type[] with) where T : Component
+	{
+		var go = Child(parent, name);
+		go.SetActive(false);
+		foreach (var type in with) go.AddComponent(type);
+		var view = Wire(go.AddComponent<T>());
+		go.SetActive(true);
+		return view;
 	}
 
 	/// <summary>The result layer's three chest reward slots, each with an Amount text and a Container.</summary>

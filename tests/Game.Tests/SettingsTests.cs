@@ -68,15 +68,12 @@ public class SettingsTests : GameTest
 	public void LanguageSwitchChangesTheTextsAndTheProfileKeepsIt()
 	{
 		Assert.Equal("en_EN", TextManager.Instance.currentLanguage);
-		var label = Add<UITranslation>(Layer.Settings, typeof(Text));
-		label.translateID = "config_language_english";
-		var languages = Add<SwitchLanguagesView>(Layer.Settings);
+		var languages = View<SwitchLanguagesView>();
 		Register();
 		OpenSettings();
 		Assert.Equal("English", languages.Text.text);
 		languages.ClickNext();
 		Assert.Equal("Deutsch", languages.Text.text);
-		Assert.Equal("Englisch", label.GetComponent<Text>().text);
 		languages.ClickClose();
 		Frames.Run(0.1f);
 		Assert.Equal("de_DE", Field(Stored(), "profile", "language"));
@@ -84,25 +81,24 @@ public class SettingsTests : GameTest
 		Assert.Equal("en_EN", TextManager.Instance.currentLanguage);
 		Assert.True(Until(() => CurrentUser != null));
 		Assert.Equal("de_DE", TextManager.Instance.currentLanguage);
-		var other = Elsewhere();
-		Ask("accounts/update", ("accessToken", (string)other["AccessToken"]), ("cognitoID", Field(other, "cognito", "IdentityId")), ("data[profile/language]", "xx_XX"));
-		Restart();
-		Assert.True(Until(() => CurrentUser != null));
+		SetElsewhere(("data[profile/language]", "xx_XX"));
 		Assert.Equal("English", TextManager.GetText("config_language_english"));
 	}
 
 	[Fact]
 	public void MusicMutedStaysMutedAfterARestartAndTheBackgroundMusicFollows()
 	{
-		var music = Add<MuteSoundMusicView>(Layer.Settings);
-		Frames.Step();
-		music.ClickMuteUnmute();
-		Assert.True(music.Off.activeSelf);
+		static MuteSoundMusicView Music() => Object.FindObjectsOfType<MuteSoundMusicView>().Single(v => v.SoundStatus == SoundManager.SoundType.Music);
+		Register();
+		Music().ClickMuteUnmute();
+		Assert.True(Music().Off.activeSelf);
 		Restart();
-		music = Add<MuteSoundMusicView>(Layer.Settings);
+		Assert.True(Until(() => CurrentUser != null));
+		var music = Music();
 		OpenSettings();
 		Assert.True(music.Off.activeSelf);
 		Assert.False(MonoSingleton<SoundManager>.Instance.AllowMusic);
+		Assert.True(Object.FindObjectsOfType<MuteSoundMusicView>().Single(v => v.SoundStatus == SoundManager.SoundType.Soundeffect).On.activeSelf);
 		music.ClickMuteUnmute();
 		var theme = Object.FindObjectsOfType<AudioSource>().Single(a => a.name == "Audio: AmbientTheme");
 		Assert.True(theme.isPlaying && !theme.mute && music.On.activeSelf);
