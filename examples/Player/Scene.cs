@@ -95,6 +95,7 @@ public static class Scene
 		AddCustomizingItems(Canvas.GetComponentInChildren<CustomizingView>());
 		AddShopItems(Canvas.GetComponentInChildren<ShopView>());
 		AddSettingsParts(Canvas.GetComponentInChildren<SettingsView>());
+		AddLibraryBooks(Canvas.GetComponentInChildren<LibraryView>());
 		// After the views, so the store's prices reach the shop items.
 		new GameObject("InAppLibrary").AddComponent<InAppLibrary>();
 		new GameObject("InAppManager").AddComponent<InAppManager>();
@@ -159,6 +160,13 @@ public static class Scene
 		Part<SwitchLanguagesView>(settings.gameObject, "SwitchLanguages");
 		Part<MuteSoundMusicView>(settings.gameObject, "MuteMusic").SoundStatus = QuadaTix.Framework.SoundManager.SoundType.Music;
 		Part<MuteSoundMusicView>(settings.gameObject, "MuteSound").SoundStatus = QuadaTix.Framework.SoundManager.SoundType.Soundeffect;
+	}
+
+	/// <summary>The library's books, one a world the library images have pictures of, each a button with its counter.</summary>
+	static void AddLibraryBooks(LibraryView library)
+	{
+		foreach (var world in new[] { World.Jungles, World.Grassland, World.BluePlanet })
+			Part<LibraryBookView>(library.gameObject, "Book" + world, typeof(Button)).World = world;
 	}
 
 	/// <summary>A view on a child object of parent, after the given components, with its inspector fields wired.</summary>

@@ -138,13 +138,12 @@ public class SettingsTests : GameTest
 	[Fact]
 	public void LibraryCountsTheBooksPhotosOpensAPhotoAndSharesIt()
 	{
-		var book = Add<LibraryBookView>(Layer.Library, typeof(Button));
-		book.World = World.BluePlanet;
 		Register();
-		CurrentUser.profile.Photo.AddUnlocked("lib_7_2_thumb.png", false);
+		SetElsewhere(("data[profile/unlockedPhoto]", "{\"lib_7_2_thumb.png\":false}"));
 		View<LibraryView>().Show();
-		Assert.Equal("1/3", book.UnlockCounter.text);
-		book.ClickBook();
+		var books = Object.FindObjectsOfType<LibraryBookView>();
+		Assert.Equal(new[] { "0/3", "0/3", "1/3" }, books.OrderBy(b => b.World).Select(b => b.UnlockCounter.text));
+		books.Single(b => b.World == World.BluePlanet).GetComponent<Button>().onClick.Invoke();
 		Assert.True(Shown(Layer.BookPages) && !Shown(Layer.Library));
 		var cards = View<BookPagesView>().Container;
 		Assert.Equal(3, cards.childCount);
