@@ -96,6 +96,7 @@ public static class Scene
 		AddShopItems(Canvas.GetComponentInChildren<ShopView>());
 		AddSettingsParts(Canvas.GetComponentInChildren<SettingsView>());
 		AddLibraryBooks(Canvas.GetComponentInChildren<LibraryView>());
+		AddNotifications();
 		// After the views, so the store's prices reach the shop items.
 		new GameObject("InAppLibrary").AddComponent<InAppLibrary>();
 		new GameObject("InAppManager").AddComponent<InAppManager>();
@@ -167,6 +168,18 @@ public static class Scene
 	{
 		foreach (var world in new[] { World.Jungles, World.Grassland, World.BluePlanet })
 			Part<LibraryBookView>(library.gameObject, "Book" + world, typeof(Button)).World = world;
+	}
+
+	/// <summary>The menu buttons' badges with their "Text": the opened menu's for each area, the main menu's for all.</summary>
+	static void AddNotifications()
+	{
+		foreach (var type in new[] { NotificationType.KnowledgePass, NotificationType.Library, NotificationType.Shop, NotificationType.Everything })
+		{
+			var menu = type == NotificationType.Everything ? (Component)Canvas.GetComponentInChildren<MainMenuView>() : Canvas.GetComponentInChildren<OpenMenuView>();
+			var badge = Part<NotificationView>(menu.gameObject, type + "Notification");
+			badge.NotificationType = type;
+			Child(badge.gameObject, "Text").AddComponent<Text>();
+		}
 	}
 
 	/// <summary>A view on a child object of parent, after the given components, with its inspector fields wired.</summary>

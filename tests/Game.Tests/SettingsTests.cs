@@ -200,19 +200,10 @@ public class SettingsTests : GameTest
 	[Fact]
 	public void BadgesCountTheNewRewardsAndHideAtZero()
 	{
-		var badges = new[] { NotificationType.KnowledgePass, NotificationType.Library, NotificationType.Shop, NotificationType.Everything }.Select(t =>
-		{
-			var badge = Add<NotificationView>(Layer.OpenMenu);
-			badge.NotificationType = t;
-			new GameObject("Text", typeof(Text)).transform.SetParent(badge.transform, false);
-			return badge;
-		}).ToArray();
 		Register();
-		CurrentUser.profile.Avatar.AddUnlocked("Avatar02", false);
-		CurrentUser.profile.Photo.AddUnlocked("lib_3_1_thumb.png", false);
-		CurrentUser.profile.Photo.AddUnlocked("lib_5_1_thumb.png", false);
-		Get<DoNotificationsSignal>().Dispatch();
-		Assert.Equal(new[] { "1", "2", null, "3" }, badges.Select(b => b.gameObject.activeSelf ? b.GetComponentInChildren<Text>().text : null));
+		SetElsewhere(("data[profile/unlockedAvatar]", "{\"Avatar02\":false}"), ("data[profile/unlockedPhoto]", "{\"lib_3_1_thumb.png\":false,\"lib_5_1_thumb.png\":false}"));
+		var badges = new[] { "OpenMenu/KnowledgePass", "OpenMenu/Library", "OpenMenu/Shop", "MainMenu/Everything" }.Select(b => Scene.Canvas.transform.Find(b + "Notification").gameObject);
+		Assert.Equal(new[] { "1", "2", null, "3" }, badges.Select(b => b.activeSelf ? b.GetComponentInChildren<Text>().text : null));
 	}
 
 	[Theory]
