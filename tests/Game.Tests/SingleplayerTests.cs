@@ -238,7 +238,7 @@ public class SingleplayerTests : GameTest
 	}
 
 	[Fact]
-	public void APerfectRunsGoldChestGivesAStarThatUnlocksTheNextSetting()
+	public void APerfectRunsGoldChestGivesAPhotoAndAStarThatUnlocksTheNextSetting()
 	{
 		LogIn();
 		var lockView = Object.FindObjectsOfType<SettingLockView>().Single(v => v.SettingId == 2);
@@ -254,9 +254,14 @@ public class SingleplayerTests : GameTest
 		result.ClickCollectRewards();
 		result.ClickGetRewardRewards();
 		Assert.True(Until(() => User.profile.ChestReward.Count == 1));
+		// The gold chest's last slot shows a photo of the challenge's world.
+		var photo = result.transform.Find("RewardSlot2/Container/Reward").GetComponentInChildren<Image>();
+		Assert.True(Until(() => photo.sprite != null));
+		Assert.StartsWith("lib_7_", photo.sprite.name);
 		result.ClickGetRewardRewards();
 		Assert.True(Until(() => User.profile.ChestReward.Count == 0 && !Shown(Layer.SpGameResult)));
 		Assert.Equal(2, User.profile.GetLevel());
+		Assert.Contains(photo.sprite.name, Stored("profile")["unlockedPhoto"].ToString());
 		lockView.OnPointerClick(null);
 		Assert.True(unlock.UnlockButton.activeSelf);
 		unlock.ClickUnlock();
