@@ -97,6 +97,9 @@ public static class Scene
 		AddListPrefabs();
 		AddProfile(Canvas.GetComponentInChildren<KnowledgePassView>().gameObject).ReactOnOpenProfile = true;
 		AddShopItems(Canvas.GetComponentInChildren<ShopView>());
+		AddSettingsParts(Canvas.GetComponentInChildren<SettingsView>());
+		AddLibraryBooks(Canvas.GetComponentInChildren<LibraryView>());
+		AddNotifications();
 		// After the views, so the store's prices reach the shop items.
 		new GameObject("InAppLibrary").AddComponent<InAppLibrary>();
 		new GameObject("InAppManager").AddComponent<InAppManager>();
@@ -119,7 +122,7 @@ public static class Scene
 		{
 			item.AddComponent<Button>();
 			MakePath(item, "ImageMask/Image").AddComponent<Image>();
-			foreach (var name in new[] { "Locked", "New", "Active" }) Child(item, name);
+			foreach (var name in new[] { "Locked", "New", "Active" }) Child(item, name).SetActive(false);
 		}
 		view.PlayerProfileView = AddProfile(view.gameObject);
 	}
@@ -208,9 +211,49 @@ public static class Scene
 			var view = Wire(go.AddComponent<ShopIAPView>());
 			view.IAPConfig = ScriptableObject.CreateInstance<IAPConfig>();
 			view.IAPConfig.IAPItem = item;
+			view.IAPConfig.LocaIDHeadline = "shop_headline_" + item;
+			view.IAPConfig.LocaIDDesc = "shop_desc_" + item;
 			view.Bought.AddComponent<Image>();
 			go.SetActive(true);
 		}
+	}
+
+	/// <summary>The settings layer's language switch and its two mute toggles, for the music and the sound effects.</summary>
+	static void AddSettingsParts(SettingsView settings)
+	{
+		Part<SwitchLanguagesView>(settings.gameObject, "SwitchLanguages");
+		Part<MuteSoundMusicView>(settings.gameObject, "MuteMusic").SoundStatus = QuadaTix.Framework.SoundManager.SoundType.Music;
+		Part<MuteSoundMusicView>(settings.gameObject, "MuteSound").SoundStatus = QuadaTix.Framework.SoundManager.SoundType.Soundeffect;
+	}
+
+	/// <summary>The library's books, one a world the library images have pictures of, each a button with its counter.</summary>
+	static void AddLibraryBooks(LibraryView library)
+	{
+		foreach (var world in new[] { World.Jungles, World.Grassland, World.BluePlanet })
+			Part<LibraryBookView>(library.gameObject, "Book" + world, typeof(Button)).World = world;
+	}
+
+	/// <summary>The menu buttons' badges with their "Text": the opened menu's for each area, the main menu's for all.</summary>
+	static void AddNotifications()
+	{
+		foreach (var type in new[] { NotificationType.KnowledgePass, NotificationType.Library, NotificationType.Shop, NotificationType.Everything })
+		{
+			var menu = type == NotificationType.Everything ? (Component)Canvas.GetComponentInChildren<MainMenuView>() : Canvas.GetComponentInChildren<OpenMenuView>();
+			var badge = Part<NotificationView>(menu.gameObject, type + "Notification");
+			badge.NotificationType = type;
+			Child(badge.gameObject, "Text").AddComponent<Text>();
+		}
+	}
+
+	/// <summary>A view on a child object of parent, after the given components, with its inspector fields wired.</summary>
+	static T Part<T>(GameObject parent, string name, params Type[] with) where T : Component
+	{
+		var go = Child(parent, name);
+		go.SetActive(false);
+		foreach (var type in with) go.AddComponent(type);
+		var view = Wire(go.AddComponent<T>());
+		go.SetActive(true);
+		return view;
 	}
 
 	/// <summary>The result layer's three chest reward slots, each with an Amount text and a Container.</summary>

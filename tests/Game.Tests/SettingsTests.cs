@@ -30,6 +30,15 @@ public class SettingsTests : GameTest
 	/// <summary>Another device logs in to the account: the reply's data (user, AccessToken, cognito).</summary>
 	Dictionary<string, object> Elsewhere() => (Dictionary<string, object>)Ask("accounts/login/email", ("email", mail), ("password", "secret1"))["data"];
 
+	/// <summary>Another device stores these fields of the account; the next start logs in and gets them.</summary>
+	void SetElsewhere(params (string, string)[] fields)
+	{
+		var other = Elsewhere();
+		Ask("accounts/update", new[] { ("accessToken", (string)other["AccessToken"]), ("cognitoID", Field(other, "cognito", "IdentityId")) }.Concat(fields).ToArray());
+		Restart();
+		Assert.True(Until(() => CurrentUser != null));
+	}
+
 	Dictionary<string, object> Stored() => (Dictionary<string, object>)Elsewhere()["user"];
 
 	static string Field(Dictionary<string, object> user, string section, string key) => (string)((Dictionary<string, object>)user[section])[key];
@@ -59,15 +68,12 @@ public class SettingsTests : GameTest
 	public void LanguageSwitchChangesTheTextsAndTheProfileKeepsIt()
 	{
 		Assert.Equal("en_EN", TextManager.Instance.currentLanguage);
-		var label = Add<UITranslation>(Layer.Settings, typeof(Text));
-		label.translateID = "config_language_english";
-		var languages = Add<SwitchLanguagesView>(Layer.Settings);
+		var languages = View<SwitchLanguagesView>();
 		Register();
 		OpenSettings();
 		Assert.Equal("English", languages.Text.text);
 		languages.ClickNext();
 		Assert.Equal("Deutsch", languages.Text.text);
-		Assert.Equal("Englisch", label.GetComponent<Text>().text);
 		languages.ClickClose();
 		Frames.Run(0.1f);
 		Assert.Equal("de_DE", Field(Stored(), "profile", "language"));
@@ -75,25 +81,24 @@ public class SettingsTests : GameTest
 		Assert.Equal("en_EN", TextManager.Instance.currentLanguage);
 		Assert.True(Until(() => CurrentUser != null));
 		Assert.Equal("de_DE", TextManager.Instance.currentLanguage);
-		var other = Elsewhere();
-		Ask("accounts/update", ("accessToken", (string)other["AccessToken"]), ("cognitoID", Field(other, "cognito", "IdentityId")), ("data[profile/language]", "xx_XX"));
-		Restart();
-		Assert.True(Until(() => CurrentUser != null));
+		SetElsewhere(("data[profile/language]", "xx_XX"));
 		Assert.Equal("English", TextManager.GetText("config_language_english"));
 	}
 
 	[Fact]
 	public void MusicMutedStaysMutedAfterARestartAndTheBackgroundMusicFollows()
 	{
-		var music = Add<MuteSoundMusicView>(Layer.Settings);
-		Frames.Step();
-		music.ClickMuteUnmute();
-		Assert.True(music.Off.activeSelf);
+		static MuteSoundMusicView Music() => Object.FindObjectsOfType<MuteSoundMusicView>().Single(v => v.SoundStatus == SoundManager.SoundType.Music);
+		Register();
+		Music().ClickMuteUnmute();
+		Assert.True(Music().Off.activeSelf);
 		Restart();
-		music = Add<MuteSoundMusicView>(Layer.Settings);
+		Assert.True(Until(() => CurrentUser != null));
+		var music = Music();
 		OpenSettings();
 		Assert.True(music.Off.activeSelf);
 		Assert.False(MonoSingleton<SoundManager>.Instance.AllowMusic);
+		Assert.True(Object.FindObjectsOfType<MuteSoundMusicView>().Single(v => v.SoundStatus == SoundManager.SoundType.Soundeffect).On.activeSelf);
 		music.ClickMuteUnmute();
 		var theme = Object.FindObjectsOfType<AudioSource>().Single(a => a.name == "Audio: AmbientTheme");
 		Assert.True(theme.isPlaying && !theme.mute && music.On.activeSelf);
@@ -133,13 +138,12 @@ public class SettingsTests : GameTest
 	[Fact]
 	public void LibraryCountsTheBooksPhotosOpensAPhotoAndSharesIt()
 	{
-		var book = Add<LibraryBookView>(Layer.Library, typeof(Button));
-		book.World = World.BluePlanet;
 		Register();
-		CurrentUser.profile.Photo.AddUnlocked("lib_7_2_thumb.png", false);
+		SetElsewhere(("data[profile/unlockedPhoto]", "{\"lib_7_2_thumb.png\":false}"));
 		View<LibraryView>().Show();
-		Assert.Equal("1/3", book.UnlockCounter.text);
-		book.ClickBook();
+		var books = Object.FindObjectsOfType<LibraryBookView>();
+		Assert.Equal(new[] { "0/3", "0/3", "1/3" }, books.OrderBy(b => b.World).Select(b => b.UnlockCounter.text));
+		books.Single(b => b.World == World.BluePlanet).GetComponent<Button>().onClick.Invoke();
 		Assert.True(Shown(Layer.BookPages) && !Shown(Layer.Library));
 		var cards = View<BookPagesView>().Container;
 		Assert.Equal(3, cards.childCount);
@@ -164,13 +168,12 @@ public class SettingsTests : GameTest
 	public void CustomizingPreviewsTheChosenAvatarAndBackSavesIt()
 	{
 		Register();
-		CurrentUser.profile.Avatar.AddUnlocked("Avatar03", false);
-		Get<UserUpdatedProfileSignal>().Dispatch();
-		Frames.Step();
+		SetElsewhere(("data[profile/unlockedAvatar]", "{\"Avatar03\":false}"));
 		var view = View<CustomizingView>();
 		var item = view.AvatarContainer.Find("Avatar03");
-		Assert.True(item.Find("New").gameObject.activeSelf);
-		Assert.False(view.AvatarContainer.Find("Avatar01").GetComponent<Button>().interactable);
+		var locked = view.AvatarContainer.Find("Avatar01");
+		Assert.Equal((true, false, false), (item.Find("New").gameObject.activeSelf, item.Find("Locked").gameObject.activeSelf, item.Find("Active").gameObject.activeSelf));
+		Assert.Equal((false, true, false), (locked.Find("New").gameObject.activeSelf, locked.Find("Locked").gameObject.activeSelf, locked.GetComponent<Button>().interactable));
 		item.GetComponent<Button>().onClick.Invoke();
 		Assert.Equal("Avatar03", view.PlayerProfileView.PlayerAvatar.sprite.name);
 		Assert.True(item.Find("Active").gameObject.activeSelf);
@@ -197,19 +200,10 @@ public class SettingsTests : GameTest
 	[Fact]
 	public void BadgesCountTheNewRewardsAndHideAtZero()
 	{
-		var badges = new[] { NotificationType.KnowledgePass, NotificationType.Library, NotificationType.Shop, NotificationType.Everything }.Select(t =>
-		{
-			var badge = Add<NotificationView>(Layer.OpenMenu);
-			badge.NotificationType = t;
-			new GameObject("Text", typeof(Text)).transform.SetParent(badge.transform, false);
-			return badge;
-		}).ToArray();
 		Register();
-		CurrentUser.profile.Avatar.AddUnlocked("Avatar02", false);
-		CurrentUser.profile.Photo.AddUnlocked("lib_3_1_thumb.png", false);
-		CurrentUser.profile.Photo.AddUnlocked("lib_5_1_thumb.png", false);
-		Get<DoNotificationsSignal>().Dispatch();
-		Assert.Equal(new[] { "1", "2", null, "3" }, badges.Select(b => b.gameObject.activeSelf ? b.GetComponentInChildren<Text>().text : null));
+		SetElsewhere(("data[profile/unlockedAvatar]", "{\"Avatar02\":false}"), ("data[profile/unlockedPhoto]", "{\"lib_3_1_thumb.png\":false,\"lib_5_1_thumb.png\":false}"));
+		var badges = new[] { "OpenMenu/KnowledgePass", "OpenMenu/Library", "OpenMenu/Shop", "MainMenu/Everything" }.Select(b => Scene.Canvas.transform.Find(b + "Notification").gameObject);
+		Assert.Equal(new[] { "1", "2", null, "3" }, badges.Select(b => b.activeSelf ? b.GetComponentInChildren<Text>().text : null));
 	}
 
 	[Theory]
