@@ -160,6 +160,8 @@ public class FriendTests : GameTest
 		Assert.Equal(friend + " 6", profile.NicknameText.text + " " + profile.LevelText.text);
 		Assert.True(pass.BackToFriendsButton.activeSelf);
 		Assert.False(pass.MenuButton.activeSelf);
+		pass.ShowOwnProfile();
+		Assert.Equal(me + " 1 " + CurrentUser.profile.Banner.Get(), profile.NicknameText.text + " " + profile.LevelText.text + " " + profile.PlayerBanner.sprite.name);
 	}
 
 	[Fact]

@@ -43,17 +43,6 @@ public class SettingsTests : GameTest
 
 	static string Field(Dictionary<string, object> user, string section, string key) => (string)((Dictionary<string, object>)user[section])[key];
 
-	/// <summary>A view the layer's object holds, with its inspector fields wired; mediated at the next frame.</summary>
-	static T Add<T>(Layer layer, params System.Type[] with) where T : Component
-	{
-		var go = new GameObject(typeof(T).Name, with);
-		go.SetActive(false);
-		go.transform.SetParent(Scene.Canvas.transform.Find(layer.ToString()), false);
-		var view = Scene.Wire(go.AddComponent<T>());
-		go.SetActive(true);
-		return view;
-	}
-
 	/// <summary>The menu's settings button, once the game services are up (a second after the start).</summary>
 	void OpenSettings()
 	{
@@ -100,7 +89,8 @@ public class SettingsTests : GameTest
 		Assert.False(MonoSingleton<SoundManager>.Instance.AllowMusic);
 		Assert.True(Object.FindObjectsOfType<MuteSoundMusicView>().Single(v => v.SoundStatus == SoundManager.SoundType.Soundeffect).On.activeSelf);
 		music.ClickMuteUnmute();
-		var theme = Object.FindObjectsOfType<AudioSource>().Single(a => a.name == "Audio: AmbientTheme");
+		// A new user is still in the intro tutorial, whose music plays on the map.
+		var theme = Object.FindObjectsOfType<AudioSource>().Single(a => a.name == "Audio: TutorialTheme");
 		Assert.True(theme.isPlaying && !theme.mute && music.On.activeSelf);
 		music.ClickMuteUnmute();
 		Assert.True(theme.mute);
@@ -181,20 +171,6 @@ public class SettingsTests : GameTest
 		Frames.Run(0.1f);
 		Assert.Equal("Avatar03", Field(Stored(), "profile", "currentAvatar"));
 		Assert.Equal(UnlockedStatus.UnlockedRewarded, CurrentUser.profile.Avatar.HasUnlocked("Avatar03"));
-	}
-
-	[Fact]
-	public void OwnProfileShowsTheNicknameLevelAndBanner()
-	{
-		var profile = Add<PlayerProfileView>(Layer.KnowledgePass, typeof(Image));
-		profile.ReactOnOpenProfile = true;
-		Register();
-		profile.NicknameText.text = profile.LevelText.text = "";
-		View<KnowledgePassView>().ShowOwnProfile();
-		Assert.True(Shown(Layer.KnowledgePass));
-		Assert.Equal(CurrentUser.getNickname(), profile.NicknameText.text);
-		Assert.Equal("1", profile.LevelText.text);
-		Assert.Equal(CurrentUser.profile.Banner.Get(), profile.PlayerBanner.sprite.name);
 	}
 
 	[Fact]
