@@ -4,7 +4,8 @@ using QuadaTix.Framework;
 using UnityEngine;
 
 /// <summary>
-/// Build-wide constants and the server address (REST_SERVER_URI).
+/// Build-wide constants; several getters read Config.Instance, so they need the scene singleton to
+/// exist first.
 /// </summary>
 public class GeneralConfig {
     public static string VERSION = "1.0";
@@ -35,30 +36,37 @@ public class GeneralConfig {
 
     public static string HEYZAP_PUBLISHER_ID = string.Empty;
     /// <summary>
-    /// The server's address, ending in a slash.
+    /// The server's address, ending in a slash; when set it overrides both hosts below.
     /// </summary>
-    public static string REST_SERVER_URI = "http://quiz-api-dev.example/v1/";
+    public static string REST_SERVER_URI = string.Empty;
     /// <summary>
     /// Where Facebook profile pictures are loaded from, ending in a slash.
     /// </summary>
     public static string FACEBOOK_GRAPH_URI = "https://graph.facebook.com/";
-
+    /// <summary>
+    /// Re-evaluated on every read, so switching ServerEnvironment takes effect immediately.
+    /// Development uses plain HTTP.
+    /// </summary>
     public static string REST_BASE_URI
     {
         get
         {
-            return REST_SERVER_URI;
+            if (!string.IsNullOrEmpty(REST_SERVER_URI)) return REST_SERVER_URI;
+            if (Config.Instance.ServerEnvironment == ServerEnvironment.Development) return "http://quiz-api-dev.example/v1/";
+            return "https://quiz-api.example/v1/";
         }
     }
 
     /// <summary>
-    /// Currently returns the same address as REST_BASE_URI.
+    /// Currently returns the same addresses as REST_BASE_URI in both environments.
     /// </summary>
     public static string REST_BASE_URI_SECURE
     {
         get
         {
-            return REST_SERVER_URI;
+            if (!string.IsNullOrEmpty(REST_SERVER_URI)) return REST_SERVER_URI;
+            if (Config.Instance.ServerEnvironment == ServerEnvironment.Development) return "http://quiz-api-dev.example/v1/";
+            return "https://quiz-api.example/v1/";
         }
     }
 
