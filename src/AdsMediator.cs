@@ -36,8 +36,8 @@ public class AdsMediator : Mediator
 	public StartGameCommandSignal StartSingleplayerGameSignal { get; set; }
 
     /// <summary>
-    /// Static flags read by the rewarded-ad listener on "hide": IsAdAfterResult restarts the
-    /// current challenge, IsJokerAd resumes the paused timer.
+    /// Static flags read by the rewarded-ad listener on "hide": IsAdAfterResult holds back the
+    /// timer resume, IsJokerAd resumes the paused timer.
     /// </summary>
     public static bool IsAdAfterResult = false;
     public static bool IsJokerAd;
@@ -76,8 +76,7 @@ public class AdsMediator : Mediator
 			if( adState.Equals("hide") ){ 
 				// An after-result ad's game is started by SpGameResultMediator once the reward is
 				// granted. A joker ad resumes the timer one frame later instead.
-				if(IsAdAfterResult){
-				}else if(IsJokerAd){
+				if(IsJokerAd && !IsAdAfterResult){
 					QuadaTix.Framework.MonoSingleton<Updater>.Instance.ExecuteNextFrame(() => {
 						StartTimerSignal.Dispatch();
 					});
