@@ -39,11 +39,7 @@ public class TaskGameGet : TaskSecure<RestRequestGameGet, ErrorRequestGameGet>
 
 		if (gameIDs != null)
 		{
-			foreach (string gameID in gameIDs)
-			{
-				// Indexed key, one field per ID.
-				request.addField("gameIDs[" + gameIDs.IndexOf(gameID) + "]", gameID);
-			}
+			request.addField("gameIDs", gameIDs);
 		}
 
 		setupRequest();
