@@ -1,9 +1,5 @@
 // Stand-in for the Unity engine (art, sound, animation, rendering): plain data holders; nothing is drawn or played.
 using System.Collections.Generic;
-using System.IO;
-using System.IO.Compression;
-using System.Linq;
-using System.Text;
 
 namespace UnityEngine
 {
@@ -38,36 +34,8 @@ namespace UnityEngine
 			return true;
 		}
 
-		/// <summary>The PNG it was loaded from, else a blank (transparent) PNG of its size.</summary>
-		public byte[] EncodeToPNG()
-		{
-			if (png != null) return png;
-			var pixels = new MemoryStream();
-			using (var z = new ZLibStream(pixels, CompressionLevel.Fastest, true))
-				for (int y = 0; y < height; y++) z.Write(new byte[1 + 4 * width], 0, 1 + 4 * width);
-			var o = new MemoryStream();
-			o.Write(new byte[] { 137, 80, 78, 71, 13, 10, 26, 10 });
-			Chunk(o, "IHDR", BigEndian(width).Concat(BigEndian(height)).Concat(new byte[] { 8, 6, 0, 0, 0 }).ToArray());
-			Chunk(o, "IDAT", pixels.ToArray());
-			Chunk(o, "IEND", new byte[0]);
-			return o.ToArray();
-		}
-
-		static void Chunk(Stream o, string type, byte[] data)
-		{
-			byte[] body = Encoding.ASCII.GetBytes(type).Concat(data).ToArray();
-			uint crc = 0xFFFFFFFF;
-			foreach (byte b in body)
-			{
-				crc ^= b;
-				for (int k = 0; k < 8; k++) crc = crc >> 1 ^ 0xEDB88320 & (uint)-(int)(crc & 1);
-			}
-			o.Write(BigEndian(data.Length));
-			o.Write(body);
-			o.Write(BigEndian((int)~crc));
-		}
-
-		static byte[] BigEndian(int v) { return new[] { (byte)(v >> 24), (byte)(v >> 16), (byte)(v >> 8), (byte)v }; }
+		/// <summary>The PNG it was loaded from; null when it was not loaded from one (no pixels are held).</summary>
+		public byte[] EncodeToPNG() { return png; }
 	}
 
 	public class Sprite : Object
