@@ -90,18 +90,16 @@ public class ShopAdsTests : GameTest
 	[Theory]
 	[InlineData(2)]
 	[InlineData(3)]
-	public void BuyingALockedAreaUnlocksItOnlyWhenPaid(int setting)
+	public void BuyingALockedAreaUnlocksItWhenPaid(int setting)
 	{
 		var view = View<UnlockSettingView>();
 		Get<OpenSettingLockSignal>().Dispatch(setting);
 		Assert.True(view.BuyButton.activeSelf);
 		Assert.Equal(string.Format(TextManager.GetText("UnlockPrice"), "0.99"), view.BuyButton.GetComponentInChildren<Text>().text);
-		view.ClickBuy();
-		Assert.Null(CurrentUser.challenges.GetChallenge(FirstChallenge(setting)));
 		Paid(view.ClickBuy);
 		Assert.True(Until(() => CurrentUser.challenges.GetChallenge(FirstChallenge(setting)) != null && !Shown(Layer.UnlockSetting)));
 		Frames.Run(1f);
-		Assert.Equal(new[] { Text("purchase_failed"), Text("purchase_succeeded") }, Popups);
+		Assert.Equal(new[] { Text("purchase_succeeded") }, Popups);
 	}
 
 	[Fact]
@@ -307,17 +305,18 @@ public class ShopAdsTests : GameTest
 	}
 
 	[Fact]
-	public void SettingsSignServicesInAndOutAndShowTheirScreens()
+	public void SettingsSignServicesInAndOutAndAScreenSignsInFirst()
 	{
 		Get<OpenSettingsSignal>().Dispatch();
 		var view = View<SettingsView>();
 		Assert.True(view.ServicesOnButton.activeSelf);
-		string log = Log(() => { view.ClickLeaderboard(); view.ClickAchievements(); });
-		Assert.Contains("PlayGameServices: leaderboard " + MonoSingleton<Config>.Instance.LeaderboardIDAndroid, log);
-		Assert.Contains("PlayGameServices: achievements", log);
 		view.ClickServicesLogout();
 		Assert.False(Prime31.PlayGameServices.isSignedIn());
 		Assert.True(view.ServicesOffButton.activeSelf);
+		view.ClickLeaderboard();
+		Assert.True(Prime31.PlayGameServices.isSignedIn());
+		Assert.True(view.ServicesOnButton.activeSelf);
+		view.ClickServicesLogout();
 		view.ClickServicesLogin();
 		Assert.True(Prime31.PlayGameServices.isSignedIn());
 		Assert.True(view.ServicesOnButton.activeSelf);

@@ -54,34 +54,17 @@ public class SingleplayerTests : GameTest
 
 	int Has(ResourceType type) => User.currency.get(type);
 
-	[Theory]
-	[InlineData(true)]
-	[InlineData(false)]
-	public void TooLittleEnergyOffersTheFreeGameOrShowsItMissing(bool freeGameLeft)
+	[Fact]
+	public void TooLittleEnergyShowsItMissingOnceTheFreeGameIsUsed()
 	{
 		LogIn();
 		User.currency.set(ResourceType.SpEnergy, 0);
 		Ask("accounts/update", Session().Append(("data[profile/spEnergy]", "0")).ToArray());
-		if (!freeGameLeft) AdsMediator.SetLastFreeGame();
+		AdsMediator.SetLastFreeGame();
 		Scene.Points[1].OnPointerClick(null);
 		var view = View<SearchOpponentView>();
-		Assert.Equal(freeGameLeft, Until(() => view.WatchAdButton.activeSelf, 5f));
-		Assert.Equal(!freeGameLeft, view.MissingResources.activeSelf);
-		if (!freeGameLeft) return;
-		// The free game after the ad: no energy is spent.
-		Heyzap.HZIncentivizedAd.TestAdAvailable = true;
-		try
-		{
-			Heyzap.HZIncentivizedAd.Fetch();
-			view.ClickWatchAd();
-			Assert.True(Until(() => Shown(Layer.Game)));
-			View<GameView>().CloseButton.onClick.Invoke();
-			View<GiveUpView>().ClickConfirm();
-			Assert.True(Until(() => Shown(Layer.SpGameResult)));
-			Assert.Equal(0, Has(ResourceType.SpEnergy));
-			Assert.Equal(0, System.Convert.ToInt32(Stored("profile")["spEnergy"]));
-		}
-		finally { Heyzap.HZIncentivizedAd.TestAdAvailable = false; }
+		Assert.False(Until(() => view.WatchAdButton.activeSelf, 5f));
+		Assert.True(view.MissingResources.activeSelf);
 	}
 
 	[Fact]

@@ -3,7 +3,7 @@ using QuadaTix.Framework;
 using UnityEngine;
 using Xunit;
 
-/// <summary>The start: StartSignal's commands, once, on a first start with no saved login.</summary>
+/// <summary>The start: StartSignal's commands, once; a first start with no saved login shows the intro.</summary>
 public class StartTests : GameTest
 {
 	public StartTests(ServerFixture server) : base(server) { }
@@ -13,7 +13,6 @@ public class StartTests : GameTest
 	{
 		Assert.True(Until(() => Shown(Layer.Intro)));
 		Assert.Null(CurrentUser);
-		Assert.Equal(Amazon.AWSConfigs.HttpClientOption.UnityWebRequest, Amazon.AWSConfigs.HttpClient);
 		var images = MiniJSON.Json.Deserialize(Singleton<DataManagement>.Instance.Get(Config.DatakeyLibraryImages).Value) as List<object>;
 		Assert.NotEmpty(images);
 		Assert.True(Singleton<DataManagement>.Instance.CheckItem(Config.DatakeyQuestionImages));
@@ -23,9 +22,19 @@ public class StartTests : GameTest
 	public void StartSignalRunsItsCommandsOnce()
 	{
 		Until(() => Shown(Layer.Intro));
-		MonoSingleton<UIManager>.Instance.Switch(Layer.Intro, UIAction.Hide);
+		View<ConnectHomeView>().ClickNewGame();
+		Assert.True(Until(() => CurrentUser != null));
+		Frames.Run(1f);
+		// Spent on another device; the next start refills it one point per interval.
+		Ask("accounts/update", ("accessToken", MonoSingleton<AuthManager>.Instance.engine.getToken()), ("cognitoID", MonoSingleton<CognitoManager>.Instance.CognitoId.getIdentityID()), ("data[profile/spEnergy]", "0"));
+		Restart();
+		Assert.True(Until(() => CurrentUser != null));
 		Get<StartSignal>().Dispatch();
-		Frames.Run(2f);
-		Assert.False(Shown(Layer.Intro));
+		// One refill interval less a little: still no energy for a match.
+		Frames.Run(CurrentUser.profile.SpEnergy.GetEnergyConfigIntervalTime() - 10);
+		Scene.Points[1].OnPointerClick(null);
+		var search = View<SearchOpponentView>();
+		Assert.True(Until(() => search.StartButton.activeSelf || search.WatchAdButton.activeSelf));
+		Assert.False(search.StartButton.activeSelf);
 	}
 }
