@@ -33,10 +33,12 @@ public class ShopAdsTests : GameTest
 
 	static int FirstChallenge(int setting) => MonoSingleton<Config>.Instance.Settings[setting - 1].FirstChallengePoint.ChallengeConfig.ChallengeID;
 
+	(string, string)[] Session() => new[] { ("accessToken", MonoSingleton<AuthManager>.Instance.engine.getToken()), ("cognitoID", MonoSingleton<CognitoManager>.Instance.CognitoId.getIdentityID()) };
+
 	/// <summary>The user record the server holds, read as another device would.</summary>
 	Dictionary<string, object> ServerUser()
 	{
-		var data = (Dictionary<string, object>)Ask("accounts/refresh", ("accessToken", MonoSingleton<AuthManager>.Instance.engine.getToken()), ("cognitoID", MonoSingleton<CognitoManager>.Instance.CognitoId.getIdentityID()))["data"];
+		var data = (Dictionary<string, object>)Ask("accounts/refresh", Session())["data"];
 		return (Dictionary<string, object>)data["user"];
 	}
 
@@ -145,30 +147,32 @@ public class ShopAdsTests : GameTest
 	/// <summary>Matches started in a run with ads.</summary>
 	int Starts;
 
-	/// <summary>A new run with ads on offer: the start fetches a rewarded video.</summary>
-	void WithAds(Action run)
+	/// <summary>A new run with ads on offer, after another device saved data (energy, jokers): the start fetches a rewarded video.</summary>
+	void WithAds(Action run, params (string, string)[] data)
 	{
 		Heyzap.HZIncentivizedAd.TestAdAvailable = Heyzap.HZInterstitialAd.TestAdAvailable = true;
 		try
 		{
-			Restart();
-			Assert.True(Until(() => CurrentUser != null));
-			Frames.Run(1f);
+			Have(data);
 			Get<OpenStartGameLayerSignal>().AddListener(() => Starts++);
 			run();
 		}
 		finally { Heyzap.HZIncentivizedAd.TestAdAvailable = Heyzap.HZInterstitialAd.TestAdAvailable = false; }
 	}
 
-	/// <summary>Sets the user's resources, saved as a spend would save them.</summary>
-	void Have(int amount, params ResourceType[] types)
+	/// <summary>Another device saves the user's data (energy, jokers); a new run of the game logs in with it.</summary>
+	void Have(params (string, string)[] data)
 	{
-		foreach (var type in types) CurrentUser.currency.set(type, amount);
-		Get<IUserService>().UpdateUser(UpdateType.Complete);
-		Frames.Run(0.5f);
+		Ask("accounts/update", Session().Concat(data).ToArray());
+		Restart();
+		Assert.True(Until(() => CurrentUser != null));
+		Frames.Run(1f);
 	}
 
 	static readonly ResourceType[] Jokers = { ResourceType.FiftyFiftyJoker, ResourceType.IncreaseTimeJoker };
+
+	static readonly (string, string) NoEnergy = ("data[profile/spEnergy]", "0"), OneEnergy = ("data[profile/spEnergy]", "1"),
+		NoJokers = ("data[currencies]", "{\"fiftyfiftyjoker\":0,\"increasetimejoker\":0}");
 
 	/// <summary>Runs start, then waits until the match is on.</summary>
 	void Live(Action start)
@@ -199,7 +203,6 @@ public class ShopAdsTests : GameTest
 	[Fact]
 	public void FreeGameAdStartsOneMatchWhenEnergyIsShort() => WithAds(() =>
 	{
-		Have(0, ResourceType.SpEnergy);
 		Search().ClickWatchAd();
 		GiveUp();
 		Assert.Equal(1, Starts);
@@ -209,13 +212,11 @@ public class ShopAdsTests : GameTest
 		Assert.True(Search().MissingResources.activeSelf);
 		Used("lastFreeGame", MonoSingleton<Config>.Instance.FreeGameMinutes);
 		Assert.True(Search().WatchAdButton.activeSelf);
-	});
+	}, NoEnergy);
 
 	[Fact]
 	public void RetryAdAfterTheResultStartsOneFreeMatch() => WithAds(() =>
 	{
-		Have(0, Jokers);
-		Have(1, ResourceType.SpEnergy);
 		Search().ClickStart();
 		GiveUp();
 		var result = View<SpGameResultView>();
@@ -229,7 +230,7 @@ public class ShopAdsTests : GameTest
 		View<FiftyFiftyJokerView>().OnJokerClicked();
 		Frames.Run(1f);
 		Assert.Same(game, Singleton<CurrentGameModel>.Instance.GetGame());
-	});
+	}, NoJokers, OneEnergy);
 
 	static void Used(string key, double minutesAgo) => Singleton<DataManagement>.Instance.Set(key, DateTime.Now.AddMinutes(-minutesAgo).ToBinary().ToString());
 
@@ -240,7 +241,6 @@ public class ShopAdsTests : GameTest
 		Get<UseJokerSignal>().AddListener(used.Add);
 		var fifty = View<FiftyFiftyJokerView>();
 		var time = View<TimeJokerView>();
-		Have(0, Jokers);
 		Live(() => Search().ClickStart());
 		Assert.True(fifty.WatchAd.activeSelf && time.WatchAd.activeSelf);
 		fifty.OnJokerClicked();
@@ -254,17 +254,16 @@ public class ShopAdsTests : GameTest
 		Used("lastFreeJoker", MonoSingleton<Config>.Instance.FreeJokerMinutes);
 		Live(() => Search().ClickStart());
 		Assert.True(time.WatchAd.activeSelf);
-	});
+	}, NoJokers);
 
 	[Fact]
 	public void WithoutAnAdNoFreeGameOrJokerIsGiven()
 	{
-		Have(0, ResourceType.SpEnergy);
+		Have(NoEnergy);
 		Search().ClickWatchAd();
 		Frames.Run(3f);
 		Assert.False(Shown(Layer.Game));
-		Have(0, Jokers);
-		Have(1, ResourceType.SpEnergy);
+		Have(NoJokers, OneEnergy);
 		Live(() => Search().ClickStart());
 		var fifty = View<FiftyFiftyJokerView>();
 		Assert.False(fifty.WatchAd.activeSelf || fifty.GetComponent<Button>().interactable);
@@ -298,24 +297,7 @@ public class ShopAdsTests : GameTest
 	});
 
 	[Fact]
-	public void AReachedAchievementIsCollectedOnce()
-	{
-		var collected = new List<string>();
-		Get<CollectBadgeSignal>().AddListener(a => collected.Add(a.getClass()));
-		CurrentUser.challenges.Unlock(1).Points = Scene.Challenges[1].CorrectAnswers;
-		Get<IUserService>().UpdateUser(UpdateType.Challenges);
-		Assert.True(Until(() => Shown(Layer.CollectBadge)));
-		Assert.Equal(new[] { "UserAchievementWinChallenges1" }, collected);
-		Assert.Equal("Win 1 challenges", View<CollectBadgeView>().BadgeName.text);
-		Assert.Equal("GettingIt01", View<CollectBadgeView>().BadgeImage.sprite.name);
-		Get<IUserService>().UpdateUser(UpdateType.Challenges);
-		Frames.Run(4f);
-		Assert.False(Shown(Layer.CollectBadge));
-		Assert.Single(collected);
-	}
-
-	[Fact]
-	public void AJokerUsedInAWonMatchBringsItsBadge()
+	public void AWonMatchWithAJokerBringsItsBadgesOnce()
 	{
 		var collected = new List<string>();
 		Get<CollectBadgeSignal>().AddListener(a => collected.Add(a.getClass()));
@@ -336,6 +318,13 @@ public class ShopAdsTests : GameTest
 		Assert.True(Until(() => Shown(Layer.CollectBadge) && collected.Contains("UserAchievementUseJoker1")));
 		Assert.Equal("Use 1 joker", View<CollectBadgeView>().BadgeName.text);
 		Assert.Equal("FirstAid", View<CollectBadgeView>().BadgeImage.sprite.name);
+		// A later save of the challenges brings none again.
+		Frames.Run(4f);
+		Live(() => Search().ClickStart());
+		GiveUp();
+		View<SpGameResultView>().ClickClose();
+		Frames.Run(4f);
+		Assert.Equal(new[] { "UserAchievementWinChallenges1", "UserAchievementUseJoker1" }, collected);
 	}
 
 	[Fact]
