@@ -251,9 +251,9 @@ public class SpGameResultMediator : Mediator {
 
         userWinTwoChests = _spGame.HasTwoRewards();
 
-        // Silver only for a single-reward win with a second reward; every other case, including
+        // Gold only for a single-reward win with a second reward; every other case, including
         // losses, uses bronze. Two-chest wins start bronze and switch to gold later in GetReward.
-        _curChestColor = (_resultStatus == SpGameResultStatus.WinWithReward && !userWinTwoChests && _spGame.HasSecondReward()) ? ChestColor.Silver : ChestColor.Bronze;
+        _curChestColor = (_resultStatus == SpGameResultStatus.WinWithReward && !userWinTwoChests && _spGame.HasSecondReward()) ? ChestColor.Gold : ChestColor.Bronze;
 		if(_resultStatus == SpGameResultStatus.WinWithReward)
 		{
 			SetChestReward();

@@ -45,6 +45,18 @@ public class SingleplayerTests : GameTest
 		Assert.True(Until(() => game.CurrentQuestionIndex > index));
 	}
 
+	/// <summary>Wins the challenge with just enough right answers and collects its chest; returns on the map.</summary>
+	void Win(int id)
+	{
+		var game = Play(id);
+		for (int i = 0; i < game.ChallengeConfig.QuestionCount; i++) Answer(game, i < game.ChallengeConfig.CorrectAnswers);
+		var result = View<SpGameResultView>();
+		Assert.True(Until(() => Shown(Layer.SpGameResult)));
+		result.ClickCollectRewards();
+		result.ClickGetRewardRewards();
+		Assert.True(Until(() => !Shown(Layer.SpGameResult)));
+	}
+
 	static Dictionary<string, object> D(object o) => (Dictionary<string, object>)o;
 
 	/// <summary>A part of the user record the server holds, read as another device would.</summary>
@@ -235,6 +247,18 @@ public class SingleplayerTests : GameTest
 		Frames.Run(3f);
 		Assert.Equal(energy.GetEnergyMax(), energy.GetEnergyAmount());
 		Assert.Equal(1, amount);
+	}
+
+	[Fact]
+	public void APerfectRunAfterAWinBringsAGoldChestAndThePerfectTip()
+	{
+		LogIn();
+		DataManagement.Instance.Remove(Config.KeyTutorialWonPerfect);
+		Win(1);
+		var game = Play();
+		for (int i = 0; i < 5; i++) Answer(game, true);
+		Assert.True(Until(() => Shown(Layer.SpGameResult)));
+		Assert.True(Shown(Layer.TutorialWonPerfect));
 	}
 
 	[Fact]
