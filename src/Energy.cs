@@ -119,11 +119,16 @@ public class Energy
 
 	/// <summary>
 	/// Called once per second: counts down, and on reaching zero restarts the interval and grants
-	/// the increase. Returns 0 on a grant, the remaining seconds otherwise, -1 if no countdown is
-	/// running.
+	/// the increase. Returns 0 on a grant, the remaining seconds otherwise; with no countdown
+	/// running it starts the interval first (-1 if that is zero).
 	/// </summary>
 	public int AddTime1Second()
 	{
+		if (GetEnergyTimeLeft() < 1)
+		{
+			SetEnergyTimeLeft(GetEnergyConfigIntervalTime());
+		}
+
 		if (GetEnergyTimeLeft() >= 1)
 		{
 			Decrease("EnergyTimeLeft", 1);

@@ -128,7 +128,7 @@ static class Games
         int cost = profile["premium"]?.ToString() == "1" ? 0 : State.Int(profile[opponentId != null ? "spEnergyMultiplayerFriendCost" : "spEnergyMultiplayerCost"]);
         if (State.Int(profile["spEnergy"]) < cost) throw new Fail("NOT_ENOUGH_SP_ENERGY");
         profile["spEnergy"] = State.Int(profile["spEnergy"]) - cost;
-        State.Refill(profile, "sp");
+        State.Refill(r.Me, "sp");
         var game = new MpGame { Id = "g" + ++s.LastGameId, User1 = r.Me.Id, User2 = opponent.Id, Type = opponentId != null ? "DEFY" : "NORMAL" };
         game.State = game.Type == "DEFY" ? "CREATED" : "IN_PROGRESS";
         game.Rounds.Add(NewRound(s));
@@ -293,7 +293,7 @@ static class Games
         if (r.F("freegame") != "1")
         {
             r.Me.Profile["spEnergy"] = State.Int(r.Me.Profile["spEnergy"]) - State.Int(r.Me.Profile["spEnergyConfigCost"]["SP_ENERGY_COST_" + id]);
-            State.Refill(r.Me.Profile, "sp");
+            State.Refill(r.Me, "sp");
         }
         int before = ChallengePoints(r.Me);
         s.Apply(r.Me, r.Fields("data"), r);

@@ -57,6 +57,7 @@ sealed class Account
     public JsonObject Rec;
     public readonly List<string> Friends = new List<string>();
     public readonly List<(DateTime At, int Points)> Scores = new List<(DateTime At, int Points)>();
+    public readonly Dictionary<string, DateTime> RefilledAt = new Dictionary<string, DateTime>();
 
     public JsonObject Profile => Rec["profile"].AsObject();
     public JsonObject Stats => Rec["stats"].AsObject();
@@ -140,6 +141,7 @@ sealed class State
         string cognitoId = r.Need("cognitoID", "MISSING_COGNITO_ID");
         Account account = Tokens.TryGetValue(token, out string id) ? Find(id) : null;
         if (account == null || account.IdentityId != cognitoId) throw new Fail("INVALID_TOKEN");
+        Refill(account, "sp");
         return account;
     }
 
@@ -160,6 +162,7 @@ sealed class State
     /// <summary>The user record with its leaderboard places; others see it without mail and password.</summary>
     public JsonObject User(Account account, bool own = true)
     {
+        Refill(account, "sp");
         var user = account.Rec.DeepClone().AsObject();
         user["achievements"] = Achievements.Of(account);
         foreach (string type in Leaderboards.Types)
@@ -208,14 +211,28 @@ sealed class State
                 string sub = key.Substring(slash + 1);
                 bool text = sub.StartsWith("current") || sub.StartsWith("unlocked") || sub == "language";
                 account.Rec[key.Substring(0, slash)][sub] = !text && long.TryParse(value, out long number) ? JsonValue.Create(number) : JsonValue.Create(value);
-                if (sub == "spEnergy") Refill(account.Profile, "sp");
+                if (sub == "spEnergy") Refill(account, "sp");
             }
         }
     }
 
-    /// <summary>Starts the refill countdown when energy is below its maximum and none runs.</summary>
-    public static void Refill(JsonObject profile, string kind)
+    /// <summary>
+    /// Refills by the time passed since the last call as the game does (each interval that ends below the maximum
+    /// adds the increase and starts the next one), then starts the refill countdown when energy is below its maximum
+    /// and none runs.
+    /// </summary>
+    public static void Refill(Account account, string kind)
     {
+        JsonObject profile = account.Profile;
+        DateTime at = account.RefilledAt.GetValueOrDefault(kind, DateTime.UtcNow);
+        int seconds = (int)(DateTime.UtcNow - at).TotalSeconds, left = Int(profile[kind + "EnergyTimeLeft"]);
+        account.RefilledAt[kind] = at.AddSeconds(seconds);
+        for (; left > 0 && seconds >= left && Int(profile[kind + "Energy"]) < Int(profile[kind + "EnergyMax"]); left = Int(profile[kind + "EnergyConfigIntervalTime"]))
+        {
+            seconds -= left;
+            profile[kind + "Energy"] = Int(profile[kind + "Energy"]) + Int(profile[kind + "EnergyConfigIncreaseAmount"]);
+        }
+        profile[kind + "EnergyTimeLeft"] = left > 0 ? left - seconds : 0;
         if (Int(profile[kind + "Energy"]) >= Int(profile[kind + "EnergyMax"])) profile[kind + "EnergyTimeLeft"] = 0;
         else if (Int(profile[kind + "EnergyTimeLeft"]) <= 0) profile[kind + "EnergyTimeLeft"] = Int(profile[kind + "EnergyConfigIntervalTime"]);
     }

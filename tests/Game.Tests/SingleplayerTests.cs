@@ -250,6 +250,25 @@ public class SingleplayerTests : GameTest
 	}
 
 	[Fact]
+	public void EnergySpentFromFullRefillsAfterTheProfilesIntervalOnTheClientAndTheServer()
+	{
+		LogIn();
+		Ask("accounts/update", Session().Append(("data[profile/spEnergyConfigIntervalTime]", "1")).ToArray());
+		Play();
+		View<GameView>().CloseButton.onClick.Invoke();
+		View<GiveUpView>().ClickConfirm();
+		Assert.True(Until(() => Shown(Layer.SpGameResult)));
+		int max = User.profile.SpEnergy.GetEnergyMax();
+		Assert.True(Until(() => Has(ResourceType.SpEnergy) == max, 3f));
+		// The server's clock is real time: a second later it has refilled too, so the retry's reply keeps the energy.
+		System.Threading.Thread.Sleep(1000);
+		View<SpGameResultView>().ClickRetry();
+		Assert.True(Until(() => Shown(Layer.Game)));
+		Assert.Equal(max, Has(ResourceType.SpEnergy));
+		Assert.Equal(max, System.Convert.ToInt32(Stored("profile")["spEnergy"]));
+	}
+
+	[Fact]
 	public void APerfectRunAfterAWinBringsAGoldChestAndThePerfectTip()
 	{
 		LogIn();
