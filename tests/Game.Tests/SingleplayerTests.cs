@@ -281,6 +281,24 @@ public class SingleplayerTests : GameTest
 	}
 
 	[Fact]
+	public void AfterTheLastPointOfASettingIsWonEnoughStarsUnlockTheNext()
+	{
+		LogIn();
+		Ask("accounts/update", Session().Concat(new[] { ("data[challenges]", "{\"progression\":{\"1\":\"{\\\"points\\\":3}\",\"2\":\"{\\\"points\\\":3}\",\"3\":\"{\\\"points\\\":0}\"}}"), ("data[profile/level]", "2") }).ToArray());
+		Restart();
+		Assert.True(Until(() => CurrentUser != null));
+		Frames.Run(1f);
+		Win(3);
+		Object.FindObjectsOfType<SettingLockView>().Single(v => v.SettingId == 2).OnPointerClick(null);
+		var unlock = View<UnlockSettingView>();
+		Assert.True(unlock.UnlockButton.activeSelf);
+		unlock.ClickUnlock();
+		Assert.True(Until(() => !Shown(Layer.UnlockSetting)));
+		Assert.Equal("2", Stored("profile")["highestSetting"].ToString());
+		Assert.True(Until(() => Scene.Points[4].Status == ChallengeStatus.Active, 5f));
+	}
+
+	[Fact]
 	public void APerfectRunsGoldChestGivesAStarThatUnlocksTheNextSetting()
 	{
 		LogIn();
