@@ -150,9 +150,9 @@ public class SingleplayerTests : GameTest
 	public void JokersHideTwoWrongAnswersAndAddTimeOncePerGame(int jokers, bool premium, int left)
 	{
 		LogIn();
+		var game = Play();
 		User.currency.set(ResourceType.FiftyFiftyJoker, jokers);
 		User.currency.set(ResourceType.IncreaseTimeJoker, jokers);
-		var game = Play();
 		if (premium) User.profile.setInt("premium", 1);
 		for (int i = 0; i < 2; i++)
 		{
@@ -296,6 +296,20 @@ public class SingleplayerTests : GameTest
 		Assert.True(Until(() => !Shown(Layer.UnlockSetting)));
 		Assert.Equal("2", Stored("profile")["highestSetting"].ToString());
 		Assert.True(Until(() => Scene.Points[4].Status == ChallengeStatus.Active, 5f));
+	}
+
+	[Fact]
+	public void CustomizingThenPickingAChallengeAtOnceStillEndsTheMatch()
+	{
+		LogIn();
+		var customizing = View<CustomizingView>();
+		customizing.BannerContainer.Find("Banner03").GetComponent<Button>().onClick.Invoke();
+		customizing.BackButton.onClick.Invoke();
+		var game = Play();
+		for (int i = 0; i < 5; i++) Answer(game, true);
+		Assert.True(Until(() => Shown(Layer.SpGameResult)));
+		Assert.Equal("Banner03", Stored("profile")["currentBanner"].ToString());
+		Assert.Contains("\"points\":5", D(Stored("challenges")["progression"])["1"].ToString().Replace(" ", ""));
 	}
 
 	[Fact]
