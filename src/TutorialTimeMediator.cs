@@ -61,11 +61,13 @@ public class TutorialTimeMediator : Mediator
     }
 
     /// <summary>
-    /// Hiding at game end also fires the close signal through the view, so StartGame is dispatched
-    /// then too.
+    /// Hiding at game end also fires the close signal through the view; it is not heard then, so
+    /// the finished game is not started again.
     /// </summary>
     private void Hide()
     {
+        view.OnCloseSignal.RemoveListener(OnClose);
         view.Hide();
+        view.OnCloseSignal.AddListener(OnClose);
     }
 }

@@ -313,6 +313,22 @@ public class SingleplayerTests : GameTest
 	}
 
 	[Fact]
+	public void TheTimeTipLeftOpenTillTheMatchEndsLeavesTheRetryFromTheFirstQuestion()
+	{
+		LogIn();
+		DataManagement.Instance.Remove(Config.KeyTutorialTimeJoker);
+		var game = Play();
+		Assert.True(Until(() => Shown(Layer.TutorialTime)));
+		for (int i = 0; i < 5; i++) Answer(game, false);
+		Assert.True(Until(() => Shown(Layer.SpGameResult)));
+		Frames.Run(11f);
+		Assert.Equal(5, game.UserAnswers.Count);
+		View<SpGameResultView>().ClickRetry();
+		Assert.True(Until(() => Shown(Layer.Game) && View<AnswerView>().GetComponent<Button>().interactable));
+		Assert.Equal(0, CurrentGameModel.Instance.GetGame().CurrentQuestionIndex);
+	}
+
+	[Fact]
 	public void APerfectRunsGoldChestGivesAStarThatUnlocksTheNextSetting()
 	{
 		LogIn();
