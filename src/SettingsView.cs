@@ -26,11 +26,10 @@ public class SettingsView : BaseView<SettingsView>
     public Signal OnClickRestorePurchases = new Signal();
 
     /// <summary>
-    /// OnShow runs base.Start again, so the base view's startup steps repeat on every show.
+    /// OnShow does not run base.Start again: its layer subscription is made once, at Start.
     /// </summary>
     public override void OnShow()
     {
-        base.Start();
     }
 
     public void SetAchievmentAndLeaderboard(bool status)

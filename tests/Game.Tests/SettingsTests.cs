@@ -83,6 +83,21 @@ public class SettingsTests : GameTest
 	}
 
 	[Fact]
+	public void ShowingSettingsAgainAndAgainKeepsOneLayerSubscription()
+	{
+		var settings = View<SettingsView>();
+		var layerChange = typeof(Events).GetField("OnLayerChange", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic);
+		int listeners = ((System.Delegate)layerChange.GetValue(Singleton<Events>.Instance)).GetInvocationList().Length;
+		for (int i = 0; i < 10; i++)
+		{
+			OpenSettings();
+			settings.Show();
+			settings.Hide();
+		}
+		Assert.Equal(listeners, ((System.Delegate)layerChange.GetValue(Singleton<Events>.Instance)).GetInvocationList().Length);
+	}
+
+	[Fact]
 	public void MusicMutedStaysMutedAfterARestartAndTheBackgroundMusicFollows()
 	{
 		var music = Add<MuteSoundMusicView>(Layer.Settings);
