@@ -117,7 +117,7 @@ static class Accounts
         int energy = item == "EnergyRefresh" ? Amount("EnergypackAmount") : item == "NoAds" && added ? Amount("NoAdsEnergyAmount") : 0;
         int lifelines = item == "LifelineRefresh" ? Amount("LifelinepackAmount") : item == "NoAds" && added ? Amount("NoAdsLifelineAmount") : 0;
         r.Me.Profile["spEnergy"] = State.Int(r.Me.Profile["spEnergy"]) + energy;
-        State.Refill(r.Me.Profile, "sp");
+        State.Refill(r.Me, "sp");
         foreach (string joker in Achievements.Jokers) r.Me.Rec["currencies"][joker] = State.Int(r.Me.Rec["currencies"][joker]) + lifelines;
         int setting = item == "UnlockJungle" ? 2 : item is "UnlockGrasslands" or "Season1Pass" or "Premium" ? 3 : 0;
         if (setting > State.Int(r.Me.Profile["highestSetting"])) r.Me.Profile["highestSetting"] = setting;

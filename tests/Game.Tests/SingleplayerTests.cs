@@ -45,6 +45,18 @@ public class SingleplayerTests : GameTest
 		Assert.True(Until(() => game.CurrentQuestionIndex > index));
 	}
 
+	/// <summary>Wins the challenge with just enough right answers and collects its chest; returns on the map.</summary>
+	void Win(int id)
+	{
+		var game = Play(id);
+		for (int i = 0; i < game.ChallengeConfig.QuestionCount; i++) Answer(game, i < game.ChallengeConfig.CorrectAnswers);
+		var result = View<SpGameResultView>();
+		Assert.True(Until(() => Shown(Layer.SpGameResult)));
+		result.ClickCollectRewards();
+		result.ClickGetRewardRewards();
+		Assert.True(Until(() => !Shown(Layer.SpGameResult)));
+	}
+
 	static Dictionary<string, object> D(object o) => (Dictionary<string, object>)o;
 
 	/// <summary>A part of the user record the server holds, read as another device would.</summary>
@@ -121,9 +133,9 @@ public class SingleplayerTests : GameTest
 	public void JokersHideTwoWrongAnswersAndAddTimeOncePerGame(int jokers, bool premium, int left)
 	{
 		LogIn();
+		var game = Play();
 		User.currency.set(ResourceType.FiftyFiftyJoker, jokers);
 		User.currency.set(ResourceType.IncreaseTimeJoker, jokers);
-		var game = Play();
 		if (premium) User.profile.setInt("premium", 1);
 		for (int i = 0; i < 2; i++)
 		{
@@ -218,6 +230,85 @@ public class SingleplayerTests : GameTest
 		Frames.Run(3f);
 		Assert.Equal(energy.GetEnergyMax(), energy.GetEnergyAmount());
 		Assert.Equal(1, amount);
+	}
+
+	[Fact]
+	public void EnergySpentFromFullRefillsAfterTheProfilesIntervalOnTheClientAndTheServer()
+	{
+		LogIn();
+		Ask("accounts/update", Session().Append(("data[profile/spEnergyConfigIntervalTime]", "1")).ToArray());
+		Play();
+		View<GameView>().CloseButton.onClick.Invoke();
+		View<GiveUpView>().ClickConfirm();
+		Assert.True(Until(() => Shown(Layer.SpGameResult)));
+		int max = User.profile.SpEnergy.GetEnergyMax();
+		Assert.True(Until(() => Has(ResourceType.SpEnergy) == max, 3f));
+		// The server's clock is real time: a second later it has refilled too, so the retry's reply keeps the energy.
+		System.Threading.Thread.Sleep(1000);
+		View<SpGameResultView>().ClickRetry();
+		Assert.True(Until(() => Shown(Layer.Game)));
+		Assert.Equal(max, Has(ResourceType.SpEnergy));
+		Assert.Equal(max, System.Convert.ToInt32(Stored("profile")["spEnergy"]));
+	}
+
+	[Fact]
+	public void APerfectRunAfterAWinBringsAGoldChestAndThePerfectTip()
+	{
+		LogIn();
+		DataManagement.Instance.Remove(Config.KeyTutorialWonPerfect);
+		Win(1);
+		var game = Play();
+		for (int i = 0; i < 5; i++) Answer(game, true);
+		Assert.True(Until(() => Shown(Layer.SpGameResult)));
+		Assert.True(Shown(Layer.TutorialWonPerfect));
+	}
+
+	[Fact]
+	public void AfterTheLastPointOfASettingIsWonEnoughStarsUnlockTheNext()
+	{
+		LogIn();
+		Ask("accounts/update", Session().Concat(new[] { ("data[challenges]", "{\"progression\":{\"1\":\"{\\\"points\\\":3}\",\"2\":\"{\\\"points\\\":3}\",\"3\":\"{\\\"points\\\":0}\"}}"), ("data[profile/level]", "2") }).ToArray());
+		Restart();
+		Assert.True(Until(() => CurrentUser != null));
+		Frames.Run(1f);
+		Win(3);
+		Object.FindObjectsOfType<SettingLockView>().Single(v => v.SettingId == 2).OnPointerClick(null);
+		var unlock = View<UnlockSettingView>();
+		Assert.True(unlock.UnlockButton.activeSelf);
+		unlock.ClickUnlock();
+		Assert.True(Until(() => !Shown(Layer.UnlockSetting)));
+		Assert.Equal("2", Stored("profile")["highestSetting"].ToString());
+		Assert.True(Until(() => Scene.Points[4].Status == ChallengeStatus.Active, 5f));
+	}
+
+	[Fact]
+	public void CustomizingThenPickingAChallengeAtOnceStillEndsTheMatch()
+	{
+		LogIn();
+		var customizing = View<CustomizingView>();
+		customizing.BannerContainer.Find("Banner03").GetComponent<Button>().onClick.Invoke();
+		customizing.BackButton.onClick.Invoke();
+		var game = Play();
+		for (int i = 0; i < 5; i++) Answer(game, true);
+		Assert.True(Until(() => Shown(Layer.SpGameResult)));
+		Assert.Equal("Banner03", Stored("profile")["currentBanner"].ToString());
+		Assert.Contains("\"points\":5", D(Stored("challenges")["progression"])["1"].ToString().Replace(" ", ""));
+	}
+
+	[Fact]
+	public void TheTimeTipLeftOpenTillTheMatchEndsLeavesTheRetryFromTheFirstQuestion()
+	{
+		LogIn();
+		DataManagement.Instance.Remove(Config.KeyTutorialTimeJoker);
+		var game = Play();
+		Assert.True(Until(() => Shown(Layer.TutorialTime)));
+		for (int i = 0; i < 5; i++) Answer(game, false);
+		Assert.True(Until(() => Shown(Layer.SpGameResult)));
+		Frames.Run(11f);
+		Assert.Equal(5, game.UserAnswers.Count);
+		View<SpGameResultView>().ClickRetry();
+		Assert.True(Until(() => Shown(Layer.Game) && View<AnswerView>().GetComponent<Button>().interactable));
+		Assert.Equal(0, CurrentGameModel.Instance.GetGame().CurrentQuestionIndex);
 	}
 
 	[Fact]
