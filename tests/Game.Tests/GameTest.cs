@@ -81,6 +81,18 @@ public abstract class GameTest
 
 	protected static bool Until(Func<bool> done, float seconds = 30f) { return Frames.RunUntil(done, seconds); }
 
+	/// <summary>The player's session fields, to ask the server as another device of the player.</summary>
+	protected static (string, string)[] Session() => new[] { ("accessToken", MonoSingleton<AuthManager>.Instance.engine.getToken()), ("cognitoID", MonoSingleton<CognitoManager>.Instance.CognitoId.getIdentityID()) };
+
+	/// <summary>Another device of the player saves these data[...] fields; a new run of the game logs in with them.</summary>
+	protected void SavedElsewhere(params (string, string)[] data)
+	{
+		Ask("accounts/update", Session().Concat(data).ToArray());
+		Restart();
+		Assert.True(Until(() => CurrentUser != null));
+		Frames.Run(1f);
+	}
+
 	static readonly System.Net.Http.HttpClient http = new System.Net.Http.HttpClient();
 
 	/// <summary>Asks the server directly, as another device would: the reply's envelope, parsed.</summary>

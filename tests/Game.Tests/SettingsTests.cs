@@ -30,15 +30,6 @@ public class SettingsTests : GameTest
 	/// <summary>Another device logs in to the account: the reply's data (user, AccessToken, cognito).</summary>
 	Dictionary<string, object> Elsewhere() => (Dictionary<string, object>)Ask("accounts/login/email", ("email", mail), ("password", "secret1"))["data"];
 
-	/// <summary>Another device stores these fields of the account; the next start logs in and gets them.</summary>
-	void SetElsewhere(params (string, string)[] fields)
-	{
-		var other = Elsewhere();
-		Ask("accounts/update", new[] { ("accessToken", (string)other["AccessToken"]), ("cognitoID", Field(other, "cognito", "IdentityId")) }.Concat(fields).ToArray());
-		Restart();
-		Assert.True(Until(() => CurrentUser != null));
-	}
-
 	Dictionary<string, object> Stored() => (Dictionary<string, object>)Elsewhere()["user"];
 
 	static string Field(Dictionary<string, object> user, string section, string key) => (string)((Dictionary<string, object>)user[section])[key];
@@ -70,7 +61,7 @@ public class SettingsTests : GameTest
 		Assert.Equal("en_EN", TextManager.Instance.currentLanguage);
 		Assert.True(Until(() => CurrentUser != null));
 		Assert.Equal("de_DE", TextManager.Instance.currentLanguage);
-		SetElsewhere(("data[profile/language]", "xx_XX"));
+		SavedElsewhere(("data[profile/language]", "xx_XX"));
 		Assert.Equal("English", TextManager.GetText("config_language_english"));
 	}
 
@@ -145,7 +136,7 @@ public class SettingsTests : GameTest
 	public void LibraryCountsTheBooksPhotosOpensAPhotoAndSharesIt()
 	{
 		Register();
-		SetElsewhere(("data[profile/unlockedPhoto]", "{\"lib_7_2_thumb.png\":false}"));
+		SavedElsewhere(("data[profile/unlockedPhoto]", "{\"lib_7_2_thumb.png\":false}"));
 		View<LibraryView>().Show();
 		var books = Object.FindObjectsOfType<LibraryBookView>();
 		Assert.Equal(new[] { "0/3", "0/3", "1/3" }, books.OrderBy(b => b.World).Select(b => b.UnlockCounter.text));
@@ -174,7 +165,7 @@ public class SettingsTests : GameTest
 	public void CustomizingPreviewsTheChosenAvatarAndBackSavesIt()
 	{
 		Register();
-		SetElsewhere(("data[profile/unlockedAvatar]", "{\"Avatar03\":false}"));
+		SavedElsewhere(("data[profile/unlockedAvatar]", "{\"Avatar03\":false}"));
 		var view = View<CustomizingView>();
 		var item = view.AvatarContainer.Find("Avatar03");
 		var locked = view.AvatarContainer.Find("Avatar01");
@@ -193,7 +184,7 @@ public class SettingsTests : GameTest
 	public void BadgesCountTheNewRewardsAndHideAtZero()
 	{
 		Register();
-		SetElsewhere(("data[profile/unlockedAvatar]", "{\"Avatar02\":false}"), ("data[profile/unlockedPhoto]", "{\"lib_3_1_thumb.png\":false,\"lib_5_1_thumb.png\":false}"));
+		SavedElsewhere(("data[profile/unlockedAvatar]", "{\"Avatar02\":false}"), ("data[profile/unlockedPhoto]", "{\"lib_3_1_thumb.png\":false,\"lib_5_1_thumb.png\":false}"));
 		var badges = new[] { "OpenMenu/KnowledgePass", "OpenMenu/Library", "OpenMenu/Shop", "MainMenu/Everything" }.Select(b => Scene.Canvas.transform.Find(b + "Notification").gameObject);
 		Assert.Equal(new[] { "1", "2", null, "3" }, badges.Select(b => b.activeSelf ? b.GetComponentInChildren<Text>().text : null));
 	}

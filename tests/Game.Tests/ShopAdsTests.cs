@@ -33,8 +33,6 @@ public class ShopAdsTests : GameTest
 
 	static int FirstChallenge(int setting) => MonoSingleton<Config>.Instance.Settings[setting - 1].FirstChallengePoint.ChallengeConfig.ChallengeID;
 
-	(string, string)[] Session() => new[] { ("accessToken", MonoSingleton<AuthManager>.Instance.engine.getToken()), ("cognitoID", MonoSingleton<CognitoManager>.Instance.CognitoId.getIdentityID()) };
-
 	/// <summary>The user record the server holds, read as another device would.</summary>
 	Dictionary<string, object> ServerUser()
 	{
@@ -153,20 +151,11 @@ public class ShopAdsTests : GameTest
 		Heyzap.HZIncentivizedAd.TestAdAvailable = Heyzap.HZInterstitialAd.TestAdAvailable = true;
 		try
 		{
-			Have(data);
+			SavedElsewhere(data);
 			Get<OpenStartGameLayerSignal>().AddListener(() => Starts++);
 			run();
 		}
 		finally { Heyzap.HZIncentivizedAd.TestAdAvailable = Heyzap.HZInterstitialAd.TestAdAvailable = false; }
-	}
-
-	/// <summary>Another device saves the user's data (energy, jokers); a new run of the game logs in with it.</summary>
-	void Have(params (string, string)[] data)
-	{
-		Ask("accounts/update", Session().Concat(data).ToArray());
-		Restart();
-		Assert.True(Until(() => CurrentUser != null));
-		Frames.Run(1f);
 	}
 
 	static readonly ResourceType[] Jokers = { ResourceType.FiftyFiftyJoker, ResourceType.IncreaseTimeJoker };
@@ -259,11 +248,11 @@ public class ShopAdsTests : GameTest
 	[Fact]
 	public void WithoutAnAdNoFreeGameOrJokerIsGiven()
 	{
-		Have(NoEnergy);
+		SavedElsewhere(NoEnergy);
 		Search().ClickWatchAd();
 		Frames.Run(3f);
 		Assert.False(Shown(Layer.Game));
-		Have(NoJokers, OneEnergy);
+		SavedElsewhere(NoJokers, OneEnergy);
 		Live(() => Search().ClickStart());
 		var fifty = View<FiftyFiftyJokerView>();
 		Assert.False(fifty.WatchAd.activeSelf || fifty.GetComponent<Button>().interactable);

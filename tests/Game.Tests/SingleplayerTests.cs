@@ -62,16 +62,13 @@ public class SingleplayerTests : GameTest
 	/// <summary>A part of the user record the server holds, read as another device would.</summary>
 	Dictionary<string, object> Stored(string part) => D(D(D(Ask("accounts/refresh", Session())["data"])["user"])[part]);
 
-	static (string, string)[] Session() => new[] { ("accessToken", MonoSingleton<AuthManager>.Instance.engine.getToken()), ("cognitoID", MonoSingleton<CognitoManager>.Instance.CognitoId.getIdentityID()) };
-
 	int Has(ResourceType type) => User.currency.get(type);
 
 	[Fact]
 	public void TooLittleEnergyShowsItMissingOnceTheFreeGameIsUsed()
 	{
 		LogIn();
-		User.currency.set(ResourceType.SpEnergy, 0);
-		Ask("accounts/update", Session().Append(("data[profile/spEnergy]", "0")).ToArray());
+		SavedElsewhere(("data[profile/spEnergy]", "0"));
 		AdsMediator.SetLastFreeGame();
 		Scene.Points[1].OnPointerClick(null);
 		var view = View<SearchOpponentView>();
@@ -133,10 +130,8 @@ public class SingleplayerTests : GameTest
 	public void JokersHideTwoWrongAnswersAndAddTimeOncePerGame(int jokers, bool premium, int left)
 	{
 		LogIn();
+		SavedElsewhere(("data[currencies]", "{\"fiftyfiftyjoker\":" + jokers + ",\"increasetimejoker\":" + jokers + "}"), ("data[profile/premium]", premium ? "1" : "0"));
 		var game = Play();
-		User.currency.set(ResourceType.FiftyFiftyJoker, jokers);
-		User.currency.set(ResourceType.IncreaseTimeJoker, jokers);
-		if (premium) User.profile.setInt("premium", 1);
 		for (int i = 0; i < 2; i++)
 		{
 			View<FiftyFiftyJokerView>().OnJokerClicked();
@@ -267,10 +262,7 @@ public class SingleplayerTests : GameTest
 	public void AfterTheLastPointOfASettingIsWonEnoughStarsUnlockTheNext()
 	{
 		LogIn();
-		Ask("accounts/update", Session().Concat(new[] { ("data[challenges]", "{\"progression\":{\"1\":\"{\\\"points\\\":3}\",\"2\":\"{\\\"points\\\":3}\",\"3\":\"{\\\"points\\\":0}\"}}"), ("data[profile/level]", "2") }).ToArray());
-		Restart();
-		Assert.True(Until(() => CurrentUser != null));
-		Frames.Run(1f);
+		SavedElsewhere(("data[challenges]", "{\"progression\":{\"1\":\"{\\\"points\\\":3}\",\"2\":\"{\\\"points\\\":3}\",\"3\":\"{\\\"points\\\":0}\"}}"), ("data[profile/level]", "2"));
 		Win(3);
 		Object.FindObjectsOfType<SettingLockView>().Single(v => v.SettingId == 2).OnPointerClick(null);
 		var unlock = View<UnlockSettingView>();
@@ -352,10 +344,7 @@ public class SingleplayerTests : GameTest
 	public void MapPointsShowTheStoredProgress()
 	{
 		LogIn();
-		Ask("accounts/update", Session().Append(("data[challenges]", "{\"progression\":{\"1\":\"{\\\"points\\\":3}\",\"2\":\"{\\\"points\\\":1}\"}}")).ToArray());
-		Restart();
-		Assert.True(Until(() => CurrentUser != null));
-		Frames.Run(1f);
+		SavedElsewhere(("data[challenges]", "{\"progression\":{\"1\":\"{\\\"points\\\":3}\",\"2\":\"{\\\"points\\\":1}\"}}"));
 		Assert.Equal(new[] { ChallengeStatus.Done, ChallengeStatus.Active, ChallengeStatus.Locked, ChallengeStatus.Invisible }, new[] { 1, 2, 3, 4 }.Select(i => Scene.Points[i].Status));
 		var markers = Scene.Points[1].transform.Find("Done/Waypoint/WaypointCenter");
 		Assert.Equal(5, markers.childCount);
@@ -400,7 +389,7 @@ public class SingleplayerTests : GameTest
 	public void AWinNeedsTheCorrectAnswersAndOnlyANewBestBringsChests(int best, int score, SpGameResultStatus status, string chests)
 	{
 		LogIn();
-		User.challenges.Unlock(1).Points = best;
+		SavedElsewhere(("data[challenges]", "{\"progression\":{\"1\":\"{\\\"points\\\":" + best + "}\"}}"));
 		var game = Play();
 		for (int i = 0; i < 5; i++) Answer(game, i < score);
 		var result = View<SpGameResultView>();
