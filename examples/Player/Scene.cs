@@ -95,7 +95,7 @@ public static class Scene
 		Child(badge, "Locked");
 		AddCustomizingItems(Canvas.GetComponentInChildren<CustomizingView>());
 		AddListPrefabs();
-		AddProfile(Canvas.GetComponentInChildren<KnowledgePassView>().gameObject).ReactOnOpenProfile = true;
+		Part<PlayerProfileView>(Canvas.GetComponentInChildren<KnowledgePassView>().gameObject, "PlayerProfile", typeof(Image)).ReactOnOpenProfile = true;
 		AddShopItems(Canvas.GetComponentInChildren<ShopView>());
 		AddSettingsParts(Canvas.GetComponentInChildren<SettingsView>());
 		AddLibraryBooks(Canvas.GetComponentInChildren<LibraryView>());
@@ -124,15 +124,7 @@ public static class Scene
 			MakePath(item, "ImageMask/Image").AddComponent<Image>();
 			foreach (var name in new[] { "Locked", "New", "Active" }) Child(item, name).SetActive(false);
 		}
-		view.PlayerProfileView = AddProfile(view.gameObject);
-	}
-
-	/// <summary>A player profile (nickname, level, avatar under an image frame, banner).</summary>
-	static PlayerProfileView AddProfile(GameObject parent)
-	{
-		var profile = Wire(Make<PlayerProfileView>("PlayerProfile", parent));
-		profile.gameObject.AddComponent<Image>();
-		return profile;
+		view.PlayerProfileView = Part<PlayerProfileView>(view.gameObject, "PlayerProfile", typeof(Image));
 	}
 
 	/// <summary>

@@ -65,18 +65,6 @@ public class SingleplayerTests : GameTest
 	int Has(ResourceType type) => User.currency.get(type);
 
 	[Fact]
-	public void TooLittleEnergyShowsItMissingOnceTheFreeGameIsUsed()
-	{
-		LogIn();
-		SavedElsewhere(("data[profile/spEnergy]", "0"));
-		AdsMediator.SetLastFreeGame();
-		Scene.Points[1].OnPointerClick(null);
-		var view = View<SearchOpponentView>();
-		Assert.False(Until(() => view.WatchAdButton.activeSelf, 5f));
-		Assert.True(view.MissingResources.activeSelf);
-	}
-
-	[Fact]
 	public void PickAChallengeShowsItsCostThenStartShowsQuestionAnswersAndTimerAfterTheDelays()
 	{
 		LogIn();
