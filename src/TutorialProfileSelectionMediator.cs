@@ -104,7 +104,7 @@ public class TutorialProfileSelectionMediator : Mediator
 
     private void ClickAccept()
     {
-        // Blocks repeat clicks while the update request runs; only the success handler turns it
+        // Blocks repeat clicks while the update request runs; its success or failure turns it
         // back on.
         view.AcceptButton.interactable = false;
 
@@ -139,8 +139,9 @@ public class TutorialProfileSelectionMediator : Mediator
             MonoSingleton<UIManager>.Instance.Switch(Layer.TutorialText06, UIAction.Show);
 
             Singleton<DataManagement>.Instance.Set(Config.KeyTutorialProfileSelection, "1");
+            // Sent once the overlay is hidden, so its own handler leaves the chosen item selected.
+            UpdatedFbAvatarSignal.Dispatch();
         };
-
-        UpdatedFbAvatarSignal.Dispatch();
+        task.onTaskFailed += (sender, error) => { view.AcceptButton.interactable = true; };
     }
 }

@@ -305,11 +305,26 @@ public class AccountTests : GameTest
 		Assert.Contains(nickname, selection.SpeechbubbleText.text);
 		Assert.Equal(Config.Instance.ProfileAvatars.Count + 1, selection.AvatarContainer.childCount);
 		Assert.False(selection.AcceptButton.interactable);
-		var avatar = selection.AvatarContainer.GetChild(2);
-		avatar.GetComponent<Button>().onClick.Invoke();
-		Assert.True(avatar.Find("Active").gameObject.activeSelf);
-		Assert.True(selection.AcceptButton.interactable);
-		selection.ClickAccept();
+		string id = NewFacebookId();
+		WithFacebookUser(id, () =>
+		{
+			// The Facebook item links the account and shows its picture, chosen.
+			selection.AvatarContainer.GetChild(Config.Instance.ProfileAvatars.Count).GetComponent<Button>().onClick.Invoke();
+			Assert.True(Until(() => selection.AcceptButton.interactable));
+			var avatar = selection.AvatarContainer.GetChild(2);
+			avatar.GetComponent<Button>().onClick.Invoke();
+			Assert.True(avatar.Find("Active").gameObject.activeSelf);
+			Assert.True(selection.AcceptButton.interactable);
+			// Without network the save fails: the choice stays and accept comes back.
+			string server = GeneralConfig.REST_SERVER_URI;
+			GeneralConfig.REST_SERVER_URI = "http://127.0.0.1:1/";
+			selection.ClickAccept();
+			Assert.True(avatar.Find("Active").gameObject.activeSelf && !selection.AcceptButton.interactable);
+			Assert.True(Until(() => selection.AcceptButton.interactable));
+			Assert.True(Shown(Layer.TutorialProfileSelection));
+			GeneralConfig.REST_SERVER_URI = server;
+			selection.ClickAccept();
+		});
 		Assert.True(Until(() => Shown(Layer.TutorialText06)));
 		Assert.False(Shown(Layer.TutorialProfileSelection));
 
