@@ -73,8 +73,8 @@ public class CustomizingMediator : Mediator
 
     private void UpdateAvatarUI()
     {
-        _defaultAvatar = _currentAvatar;
         _currentAvatar = UserService.CurrentUser.profile.Avatar.Get();
+        _defaultAvatar = _currentAvatar;
     }
 
     private void UpdateBannerUI()

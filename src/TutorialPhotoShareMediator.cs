@@ -17,12 +17,14 @@ public class TutorialPhotoShareMediator : Mediator
     {
         view.OnShowSignal.AddListener(OnShow);
         view.OnHideSignal.AddListener(OnHide);        
+        LibraryShowDetailSignal.AddListener(StartTutorial);
     }
 
     public override void OnRemove()
     {
         view.OnShowSignal.RemoveListener(OnShow);
         view.OnHideSignal.RemoveListener(OnHide);     
+        LibraryShowDetailSignal.RemoveListener(StartTutorial);
     }
 
     private void StartTutorial(string filename, int worldId)

@@ -153,6 +153,8 @@ public class SettingsTests : GameTest
 		Assert.Equal(UnlockedStatus.UnlockedRewarded, CurrentUser.profile.Photo.HasUnlocked("lib_7_2_thumb.png"));
 		var detail = View<BookDetailView>();
 		Assert.True(Shown(Layer.BookDetail));
+		// The first photo opened shows how to share it.
+		Assert.True(Shown(Layer.TutorialPhotoShare));
 		Assert.True(Until(() => detail.Picture.activeSelf));
 		Assert.Equal("lib_7_2.png", detail.Image.sprite.name);
 		string[] shared = null;
@@ -171,6 +173,11 @@ public class SettingsTests : GameTest
 		var locked = view.AvatarContainer.Find("Avatar01");
 		Assert.Equal((true, false, false), (item.Find("New").gameObject.activeSelf, item.Find("Locked").gameObject.activeSelf, item.Find("Active").gameObject.activeSelf));
 		Assert.Equal((false, true, false), (locked.Find("New").gameObject.activeSelf, locked.Find("Locked").gameObject.activeSelf, locked.GetComponent<Button>().interactable));
+		// Back with nothing changed saves nothing: a name given on another device stays.
+		Ask("accounts/update", Session().Append(("data[nickname]", "e" + mail.Substring(0, 14))).ToArray());
+		view.BackButton.onClick.Invoke();
+		Frames.Run(0.1f);
+		Assert.Equal("e" + mail.Substring(0, 14), (string)Stored()["nickname"]);
 		item.GetComponent<Button>().onClick.Invoke();
 		Assert.Equal("Avatar03", view.PlayerProfileView.PlayerAvatar.sprite.name);
 		Assert.True(item.Find("Active").gameObject.activeSelf);
