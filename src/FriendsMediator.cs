@@ -37,14 +37,13 @@ public class FriendsMediator : Mediator
 		LoggedOutSignal.AddListener ( OnLoggedOut );
 	}
 
-	/// <summary>
-	/// Login and logout listeners stay attached here; only the layer-update listener is dropped.
-	/// </summary>
 	public override void OnRemove() 
 	{
 		view.OnClickInvite.RemoveListener ( OnClickInvite );
 		view.OnShowSignal.RemoveListener ( OnUpdateFriendsLayer );
 		view.OnCloseSignal.RemoveListener ( OnClose );
+		LoginSuccessfulSignal.RemoveListener ( OnLoginSuccessful );
+		LoggedOutSignal.RemoveListener ( OnLoggedOut );
 		UpdateFriendsLayerSignal.RemoveListener ( OnUpdateFriendsLayer );
 	}
 

@@ -64,6 +64,7 @@ public class SearchOpponentMediator : Mediator
         SearchOpponentRequestSucceededSignal.RemoveListener(RequestSucceeded);
         UserUpdatedEnergyAmountSignal.RemoveListener(OnUpdatedEnergy);
         LoggedOutSignal.RemoveListener(OnLoggedOut);
+        WatchedVideoAdSignal.RemoveListener(OnVideoAdWatched);
     }
 
     private void OnClickStart()

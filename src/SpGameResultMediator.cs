@@ -82,6 +82,7 @@ public class SpGameResultMediator : Mediator {
 		UserUpdatedEnergyAmountSignal.RemoveListener(OnUpdatedEnergy);
 		HideSpGameResultLayerSignal.RemoveListener(HideSpGameResult);
 		UpdateNonFriendAvatarSignal.RemoveListener(UpdateNonFriendAvatar);
+		WatchedVideoAdSignal.RemoveListener(OnVideoAdWatched);
 	}
 
 	#endregion
@@ -554,6 +555,8 @@ public class SpGameResultMediator : Mediator {
 
     void HideSpGameResult()
     {
+        // An ad asked for here and not watched to its end no longer replays this challenge.
+        WatchedVideoAdSignal.RemoveListener(OnVideoAdWatched);
         view.Hide(0.7f);
         view.AnimateFadeOut();
     }
