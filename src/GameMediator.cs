@@ -127,7 +127,7 @@ public class GameMediator : Mediator
             // A random 0.5 to 1 second pause before the opponent's pick appears.
             var seconds = Singleton<RandomGenerator>.Instance.NextFloat(0.5f, 1f);
             yield return new WaitForSeconds(seconds);
-            if (Singleton<LayerManager>.Instance.GetAction(Layer.Game) != UIAction.Show) { yield return 0; }
+            if (Singleton<LayerManager>.Instance.GetAction(Layer.Game) != UIAction.Show) { yield break; }
         }
 
         if (opponentAnswerId != -1)
@@ -158,7 +158,7 @@ public class GameMediator : Mediator
         }
         
         yield return new WaitForSeconds(0.5f);
-        if (Singleton<LayerManager>.Instance.GetAction(Layer.Game) != UIAction.Show) { yield return 0; }
+        if (Singleton<LayerManager>.Instance.GetAction(Layer.Game) != UIAction.Show) { yield break; }
 
         // A cancelled answer never matches the correct id, so its dot is marked wrong.
         view.ChangeDotStatus(isCorrect);
@@ -177,12 +177,12 @@ public class GameMediator : Mediator
         }
 
         yield return new WaitForSeconds(Config.Instance.GameFadeOutDelay);
-        if (Singleton<LayerManager>.Instance.GetAction(Layer.Game) != UIAction.Show) { yield return 0; }
+        if (Singleton<LayerManager>.Instance.GetAction(Layer.Game) != UIAction.Show) { yield break; }
 
         view.FadeOutQuestions();
         view.ResetRound();
         yield return new WaitForSeconds(0.5f);
-        if (Singleton<LayerManager>.Instance.GetAction(Layer.Game) != UIAction.Show) { yield return 0; }
+        if (Singleton<LayerManager>.Instance.GetAction(Layer.Game) != UIAction.Show) { yield break; }
 
         // Only the last question clears IsAnimating here; otherwise StartQuestionCoroutine clears
         // it once the next question is set up.

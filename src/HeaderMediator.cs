@@ -59,7 +59,8 @@ public class HeaderMediator : Mediator
     
 
     /// <summary>
-    /// The left score starts at 0; the opponent's may already be set, or be -1 when unknown.
+    /// The local player's score starts at 0; the opponent's may already be set, or be -1 when
+    /// unknown. As in SetScores, user1's score is on the left.
     /// </summary>
     private void DoInit(ChallengeConfig challenge)
     {
@@ -68,7 +69,14 @@ public class HeaderMediator : Mediator
         SetAvatar();
         
         var opponentScore = _game.GetOpponentScore();
-        view.SetScores(0,opponentScore);
+        if (_game.user1 != _game.GetMe())
+        {
+            view.SetScores(opponentScore, 0);
+        }
+        else
+        {
+            view.SetScores(0,opponentScore);
+        }
         
     }
 

@@ -3,7 +3,8 @@ using strange.extensions.mediation.impl;
 using QuadaTix.Framework;
 
 /// <summary>
-/// Shows the main menu after login unless the user still has default challenge data.
+/// Shows the main menu after login unless the user still has default challenge data, and when the
+/// intro tutorial ends.
 /// </summary>
 public class MainMenuMediator : Mediator
 {
@@ -19,6 +20,7 @@ public class MainMenuMediator : Mediator
     view.OnClickMultiplayerSignal.AddListener(OnClickMp);
     LoggedInSignal.AddListener(OnLoggedIn);
     LoggedOutSignal.AddListener(OnLoggedOut);
+    IntroTutorialEndSignal.AddListener(IntroTutorialEnd);
   }
 
   public override void OnRemove()
@@ -26,6 +28,7 @@ public class MainMenuMediator : Mediator
     view.OnClickMultiplayerSignal.RemoveListener(OnClickMp);
     LoggedInSignal.RemoveListener(OnLoggedIn);
     LoggedOutSignal.RemoveListener(OnLoggedOut);
+    IntroTutorialEndSignal.RemoveListener(IntroTutorialEnd);
   }
 
   private void IntroTutorialEnd()

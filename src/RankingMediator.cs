@@ -62,19 +62,21 @@ public class RankingMediator : Mediator
 
     /// <summary>
     /// Requests the top 5 first, and the range of 10 only after that succeeds. Both lists are
-    /// assigned together, so the view never mixes two requests. Only success is handled, so after a
-    /// failure the previous lists stay.
+    /// assigned together, both of the type asked for, and only while that type is still shown, so
+    /// the view never mixes two requests. Only success is handled, so after a failure the previous
+    /// lists stay.
     /// </summary>
     private void UpdateLeaderBoardData()
     {
-        TaskLeaderboardTop topTask = MonoSingleton<LeaderboardManager>.Instance.top(view.CurrentLeaderBoardType.ToString(), 5);
+        LeaderBoardType type = view.CurrentLeaderBoardType;
+        TaskLeaderboardTop topTask = MonoSingleton<LeaderboardManager>.Instance.top(type.ToString(), 5);
         topTask.onTaskSucceeded += sender1 =>
         {
-            // The type is read again here, so a type switch during the top request fetches the
-            // range for the new type.
-            TaskLeaderboardRange rangeTask = MonoSingleton<LeaderboardManager>.Instance.range(view.CurrentLeaderBoardType.ToString(), 10);
+            TaskLeaderboardRange rangeTask = MonoSingleton<LeaderboardManager>.Instance.range(type.ToString(), 10);
             rangeTask.onTaskSucceeded += sender2 =>
             {
+                // A type switched meanwhile has its own request; this one's answer is dropped.
+                if (view.CurrentLeaderBoardType != type) return;
                 view.top = topTask.request.rankings;
                 view.range = rangeTask.request.rankings;
                 UpdateLeaderBoardUi();
