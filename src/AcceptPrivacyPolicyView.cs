@@ -21,11 +21,10 @@ public class AcceptPrivacyPolicyView : BaseView<AcceptPrivacyPolicyView>
     }
 
     /// <summary>
-    /// Accepting is dispatched as soon as the view shows, so consent is stored on show.
+    /// Consent is stored only when the user presses the accept button.
     /// </summary>
     public override void OnShow()
     {
         UIManager.Instance.Switch(GameEnvironment.Default);
-	    PressAccept();
     }
 }

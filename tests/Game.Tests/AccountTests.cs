@@ -144,6 +144,9 @@ public class AccountTests : GameTest
 	{
 		View<ConnectHomeView>().ClickNewGame();
 		Assert.True(Until(() => Shown(Layer.AcceptPrivacyPolicy)));
+		Frames.Run(1f);
+		Assert.False(Saved.CheckItem(Config.KeyHasAcceptedPrivacyPolicy));
+		View<AcceptPrivacyPolicyView>().AcceptButton.onClick.Invoke();
 		Assert.True(Saved.CheckItem(Config.KeyHasAcceptedPrivacyPolicy));
 		Restart();
 		Assert.True(Until(() => CurrentUser != null));
@@ -287,6 +290,7 @@ public class AccountTests : GameTest
 		// The first start on a device asks for the privacy policy; the comic comes at the next.
 		View<ConnectHomeView>().ClickNewGame();
 		Assert.True(Until(() => Shown(Layer.AcceptPrivacyPolicy)));
+		View<AcceptPrivacyPolicyView>().AcceptButton.onClick.Invoke();
 		Restart();
 		Assert.True(Until(() => Shown(Layer.TutorialComic01)));
 		// The comic's pages hand on as their buttons do.

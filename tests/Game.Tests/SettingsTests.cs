@@ -14,7 +14,7 @@ public class SettingsTests : GameTest
 	static int next;
 	string mail;
 
-	/// <summary>Registers a fresh mail account through the register screen.</summary>
+	/// <summary>Registers a fresh mail account through the register screen and accepts the privacy policy.</summary>
 	void Register()
 	{
 		Assert.True(Until(() => Shown(Layer.Intro)));
@@ -25,6 +25,7 @@ public class SettingsTests : GameTest
 		Get<LoginSuccessfulSignal>().AddListener(() => done = true);
 		v.ClickRegister();
 		Assert.True(Until(() => done));
+		View<AcceptPrivacyPolicyView>().AcceptButton.onClick.Invoke();
 	}
 
 	/// <summary>Another device logs in to the account: the reply's data (user, AccessToken, cognito).</summary>

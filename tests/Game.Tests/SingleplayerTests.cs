@@ -12,7 +12,7 @@ public class SingleplayerTests : GameTest
 
 	ICurrentUserModel User => Get<ICurrentUserModel>();
 
-	/// <summary>A new guest account from the home screen; with tutorialsSeen no tutorial pauses the match.</summary>
+	/// <summary>A new guest account from the home screen, the privacy policy accepted; with tutorialsSeen no tutorial pauses the match.</summary>
 	void LogIn(bool tutorialsSeen = true)
 	{
 		if (tutorialsSeen)
@@ -20,6 +20,7 @@ public class SingleplayerTests : GameTest
 		View<ConnectHomeView>().ClickNewGame();
 		Assert.True(Until(() => CurrentUser != null));
 		Frames.Run(1f);
+		View<AcceptPrivacyPolicyView>().AcceptButton.onClick.Invoke();
 	}
 
 	/// <summary>Picks a challenge and starts its match; returns once answers are live.</summary>
