@@ -62,7 +62,7 @@ public class AnimationCam : CamMovement
             _tutorialStop = true;
 
         _step = step;
-        SetAnimationValue(step);
+        SetAnimationValue(step % 1);
         ResetStop();
     }
 
@@ -232,7 +232,7 @@ public class AnimationCam : CamMovement
             if (!_projectorIsActive && step2 < projectorObjActiveTime)
             {
                 _projectorIsActive = true;
-                GameObject.Find(projectorObjPath).SetActive(true);
+                FindInactive(projectorObjPath).SetActive(true);
             }
             if (_projectorIsActive && step2 > projectorObjActiveTime)
             {
@@ -259,14 +259,14 @@ public class AnimationCam : CamMovement
                 Singleton<Timer>.Instance.Add(10, delegate {
                     if (MonoSingleton<UIManager>.Instance.ActiveEnvironment != GameEnvironment.MainMenu)
                         return;
-                    GameObject.Find(pantherWalkPath).SetActive(false);
+                    FindInactive(pantherWalkPath).SetActive(false);
                 });
             }
             // A hide requested by OnDisable is applied the next time clip 1 is scrubbed.
             if (_pantherWalkingDoHide)
             {
                 _pantherWalkingDoHide = false;
-                GameObject.Find(pantherWalkPath).SetActive(false);
+                FindInactive(pantherWalkPath).SetActive(false);
             }
 
             var pantherPath = "Environment/MainMenu/Container/Jungle/Assets/Animals/Panther";
@@ -326,6 +326,15 @@ public class AnimationCam : CamMovement
     void DoSomeShit(string path)
     {
         GameObject.Find(path).SetActive(true);
+    }
+
+    /// <summary>
+    /// Finds the object at path below its root object, also when it is inactive, which GameObject.Find misses.
+    /// </summary>
+    GameObject FindInactive(string path)
+    {
+        var root = path.Substring(0, path.IndexOf('/'));
+        return GameObject.Find(root).transform.Find(path.Substring(root.Length + 1)).gameObject;
     }
 
     void OnDisable()

@@ -345,6 +345,43 @@ public class SingleplayerTests : GameTest
 		Assert.True(Shown(Layer.SearchOpponent));
 	}
 
+	/// <summary>The user drags the map by dy pixels (up moves on).</summary>
+	static void DragMap(float dy)
+	{
+		Input.mousePosition = Vector3.zero;
+		Input.Hold(true);
+		Frames.Step();
+		Input.mousePosition = new Vector3(0, dy, 0);
+		Frames.Step();
+		Input.Hold(false);
+		Frames.Step();
+	}
+
+	[Fact]
+	public void TheOceansGridProjectorHidesLateInItsClipAndShowsAgainWhenTheMapIsDraggedBack()
+	{
+		LogIn();
+		SavedElsewhere(("data[challenges]", "{\"progression\":{\"1\":\"{\\\"points\\\":3}\"}}"));
+		var projector = Scene.Environment.transform.Find("MainMenu/Container/Ocean/GridProjector").gameObject;
+		DragMap(0.9f * Screen.height);
+		Assert.False(projector.activeSelf);
+		DragMap(-0.9f * Screen.height);
+		Assert.True(projector.activeSelf);
+	}
+
+	[Fact]
+	public void TheNextStartShowsTheMapWhereTheUserLeftItInTheSecondClip()
+	{
+		LogIn();
+		SavedElsewhere(("data[challenges]", "{\"progression\":{\"1\":\"{\\\"points\\\":3}\"}}"), ("data[profile/highestSetting]", "2"));
+		// 80% into the jungle's clip, where the crocodile bites.
+		DragMap(1.8f * Screen.height);
+		Restart();
+		Assert.True(Until(() => CurrentUser != null));
+		Frames.Run(1f);
+		Assert.True(Scene.Environment.transform.Find("MainMenu/Container/Jungle/Assets/Animals/Crocodile").GetComponent<AudioSource>().isPlaying);
+	}
+
 	[Fact]
 	public void OnAFirstLoginTheTutorialShowsTheOceanPathWithTheFirstPointUnlocked()
 	{
