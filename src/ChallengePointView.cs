@@ -32,6 +32,8 @@ public class ChallengePointView : BaseView<ChallengePointView>, IPointerClickHan
 
     private bool _isCoroutineRunning = false;
 
+    private Coroutine _loopFriendsCoroutine;
+
     protected override void Start()
 	{
         base.Start();
@@ -223,7 +225,7 @@ public class ChallengePointView : BaseView<ChallengePointView>, IPointerClickHan
         yield return new WaitForSeconds(1f);
 
         // After the unlock, an invisible successor becomes visible as Locked.
-        if (NextChallengePoint.Status == ChallengeStatus.Invisible)
+        if (NextChallengePoint != null && NextChallengePoint.Status == ChallengeStatus.Invisible)
         {
             NextChallengePoint.Status = ChallengeStatus.Locked;
         }
@@ -245,6 +247,7 @@ public class ChallengePointView : BaseView<ChallengePointView>, IPointerClickHan
         }
         _friendsList.Clear();
         _curFriendIndex = 0;
+        StopMultipleFriends();
 
         if (_arrowObj != null)
         {
@@ -279,7 +282,7 @@ public class ChallengePointView : BaseView<ChallengePointView>, IPointerClickHan
         if (_friendsList.Count < 2 || _isCoroutineRunning)
             return;
 
-        MonoSingleton<CoroutineManager>.Instance.StartCoroutine(LoopFriends());
+        _loopFriendsCoroutine = MonoSingleton<CoroutineManager>.Instance.StartCoroutine(LoopFriends());
         _isCoroutineRunning = true;
     }
 
@@ -288,7 +291,8 @@ public class ChallengePointView : BaseView<ChallengePointView>, IPointerClickHan
         if (!_isCoroutineRunning)
             return;
 
-        MonoSingleton<CoroutineManager>.Instance.StopCoroutine(LoopFriends());
+        MonoSingleton<CoroutineManager>.Instance.StopCoroutine(_loopFriendsCoroutine);
+        _isCoroutineRunning = false;
     }
 
     IEnumerator LoopFriends()

@@ -44,7 +44,7 @@ public class FriendView : BaseView< FriendView >
 		int neededEnergy = UserManager.Instance.currentUser.profile.GetSpEnergyMultiplayerFriendConfigCost ();
 		if ( UserManager.Instance.currentUser.profile.HasPremium() )
 		{
-			// Premium players see a cost of 0 here, but EnoughEnergy still checks the full cost.
+			// Premium players play without energy cost, so EnoughEnergy lets them challenge.
 			neededEnergy = 0;
 		}
 		// Both buttons need a child named EnergyAmount with a Text, or this throws.
@@ -65,6 +65,6 @@ public class FriendView : BaseView< FriendView >
 		int neededAmount = user.profile.GetSpEnergyMultiplayerFriendConfigCost();
 		int amount = user.currency.get( ResourceType.SpEnergy );
 		// Equal counts as enough: cost 5 with 5 energy shows the active challenge button.
-		return amount >= neededAmount;
+		return amount >= neededAmount || user.profile.HasPremium();
 	}
 }

@@ -104,6 +104,21 @@ public class FriendTests : GameTest
 	}
 
 	[Fact]
+	public void APremiumPlayerWithoutEnergyChallengesAFriendForFree()
+	{
+		string me = Name(), friend = Name();
+		Account(friend);
+		Login(me, ("data[profile/premium]", "1"), ("data[profile/spEnergy]", "0"));
+		var view = ShowFriends();
+		Get<AddFriendSignal>().Dispatch(friend);
+		Assert.True(Until(() => Rows(view).Count == 1));
+		var row = Rows(view)[0];
+		Assert.True(row.VSButton.gameObject.activeSelf);
+		Assert.False(row.MissingEnergyVSButton.gameObject.activeSelf);
+		Assert.Equal("0", row.VSButton.GetComponentInChildren<Text>().text);
+	}
+
+	[Fact]
 	public void AddingYourselfAFriendAgainOrAnUnknownNicknameShowsTheError()
 	{
 		string me = Name(), friend = Name();
@@ -140,6 +155,32 @@ public class FriendTests : GameTest
 		Until(() => Friends.Count == 1);
 		Assert.Null(Scene.Points[2].GetComponentInChildren<TextMesh>());
 		Assert.Equal(b, Scene.Points[1].GetComponentInChildren<TextMesh>()?.text);
+	}
+
+	[Fact]
+	public void FriendsAtOnePointTakeTurnsOnItsArrowAlsoAfterAllWereRemovedAndAddedAgain()
+	{
+		string me = Name(), a = Name(), b = Name();
+		Account(a);
+		Account(b);
+		Login(me);
+		void Add(string friend)
+		{
+			Get<AddFriendSignal>().Dispatch(friend);
+			Until(() => Friends.Any(f => f.getNickname() == friend));
+		}
+		Add(a);
+		Add(b);
+		Get<RemoveFriendSignal>().Dispatch(a);
+		Get<RemoveFriendSignal>().Dispatch(b);
+		Assert.True(Until(() => Friends.Count == 0));
+		Frames.Run(5f);
+		Add(a);
+		Add(b);
+		Frames.Step();
+		var name = Scene.Points[1].GetComponentInChildren<TextMesh>();
+		Assert.Equal(a, name.text);
+		Assert.True(Until(() => name.text == b, 5f));
 	}
 
 	[Fact]
