@@ -107,7 +107,7 @@ public class BgSound : MonoSingleton<BgSound>
 
     private void OnEnvironmentChange(GameEnvironment environment)
     {
-        // Any environment other than MainMenu silences both ocean and music.
+        // Any environment other than MainMenu silences both ocean and theme music.
         if (environment != GameEnvironment.MainMenu)
         {
             StopOcean();
@@ -186,9 +186,9 @@ public class BgSound : MonoSingleton<BgSound>
 
     public void StopMusic()
     {
-        // Clears _audioSource, which is separate from _bgMusicSource, so theme or gameplay music
-        // is not stopped here.
-        Stop();
+        // Stops the theme music; the tutorial's and the gameplay's music play on.
+        if (_bgMusicSource != null && _bgMusicSource.name == "Audio: AmbientTheme")
+            StopBgMusic();
         _curSoundStatus = SoundStatus.None;
     }
 
@@ -241,8 +241,8 @@ public class BgSound : MonoSingleton<BgSound>
 
     public void PlayTutorialMucke()
     {
-        // Overwrites _bgMusicSource without stopping it, so any music already playing loses its
-        // reference.
+        // Music already playing is stopped first, so only one music source plays.
+        StopBgMusic();
         _bgMusicSource = MonoSingleton<SoundManager>.Instance.Play(AudioTutorial, SoundManager.SoundType.Music, true, 0.4f);
     }
 

@@ -104,6 +104,18 @@ public class SettingsTests : GameTest
 		Assert.True(theme.mute);
 	}
 
+	[Fact]
+	public void TheMapsThemeMusicStopsWhenTheUserLogsOut()
+	{
+		Register();
+		SavedElsewhere(("data[challenges]", "{\"progression\":{\"1\":\"{\\\"points\\\":3}\"}}"));
+		var theme = Object.FindObjectsOfType<AudioSource>().Single(a => a.name == "Audio: AmbientTheme");
+		Assert.True(theme.isPlaying);
+		View<SettingsView>().ClickLogout();
+		Assert.True(Until(() => Shown(Layer.ConnectHome)));
+		Assert.False(theme.isPlaying);
+	}
+
 	static List<object> Devices(string id)
 	{
 		List<object> devices = null;
