@@ -22,7 +22,7 @@ public class LightingSettings : MonoBehaviour
         RenderSettings.ambientGroundColor = this.GroundColor;
 
         RenderSettings.fogColor = this.FogColor;
-        RenderSettings.fogDensity = this.FogStart;
+        RenderSettings.fogStartDistance = this.FogStart;
         RenderSettings.fogEndDistance = this.FogEnd;
     }
 }

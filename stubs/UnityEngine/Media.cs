@@ -128,7 +128,7 @@ namespace UnityEngine
 
 		public static Color fogColor { get; set; }
 
-		public static float fogDensity { get; set; }
+		public static float fogStartDistance { get; set; }
 
 		public static float fogEndDistance { get; set; }
 	}
