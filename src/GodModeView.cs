@@ -28,6 +28,15 @@ public class GodModeView : BaseView<GodModeView>
 		}
 	}
 
+	protected override void OnDestroy ()
+	{
+		base.OnDestroy();
+		if (InitManager.StaticDebug)
+		{
+			Inputs.Instance.OnKeyDown -= OnKeyDown;
+		}
+	}
+
   	private void OnKeyDown()
   	{
     	if (Input.GetKeyDown(KeyCode.G))

@@ -15,6 +15,11 @@ public class MenuButton : BaseButton
     {
         buttons.Add(UIButton);
     }
+
+    private void OnDestroy()
+    {
+        buttons.Remove(UIButton);
+    }
     
     protected override void ButtonAction()
     {
@@ -27,7 +32,7 @@ public class MenuButton : BaseButton
     }
 
     /// <summary>
-    /// Static list that keeps its entries across scene loads.
+    /// Static list of the live menu buttons; a destroyed button leaves it.
     /// </summary>
     static readonly List<Button> buttons = new List<Button>();
 

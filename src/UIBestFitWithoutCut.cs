@@ -5,7 +5,7 @@ using UnityEngine.UI;
 
 /// <summary>
 /// Shrinks a Text's best-fit maximum size one step per frame until no line starts in the middle of
-/// a word.
+/// a word, or down to size 1.
 /// </summary>
 public class UIBestFitWithoutCut : MonoBehaviour
 {
@@ -114,7 +114,7 @@ public class UIBestFitWithoutCut : MonoBehaviour
 
         TextGenerator gen = text.cachedTextGenerator;
         bool txtValid = false;
-        while (!txtValid)
+        while (!txtValid && text.resizeTextMaxSize > 1)
         {
             txtValid = true;
             foreach (UILineInfo lineInfo in gen.lines)
@@ -136,7 +136,7 @@ public class UIBestFitWithoutCut : MonoBehaviour
 
             if (!txtValid)
             {
-                // No lower bound is checked; a word too long for any size keeps the loop running.
+                // The search ends at size 1, where a word too long for any size stays broken.
                 text.resizeTextMaxSize--;
                 yield return null;
             }
