@@ -72,10 +72,10 @@ public class AchievementLibrary : MonoSingleton<AchievementLibrary>
 		switch (CurSignInStatus)
 		{
 			case SignInStatus.ShowAchievementUI:
-				ShowAchievementUi();
+				Engine.showAchievementUI();
 				break;
 			case SignInStatus.ShowLeaderboardUI:
-				ShowLeaderboardUi();
+				Engine.showLeaderboardUI(GetLeaderboardId());
 				break;
 			default:
 				break;
@@ -182,6 +182,7 @@ public class AchievementLibrary : MonoSingleton<AchievementLibrary>
 	public void ResetAll()
 	{
 		Engine.reset();
+		unlockedAchievements = new AchievementUnlocked();
 		Singleton<DataManagement>.Instance.Remove(playerPrefsUnlockedAchievements);
 	}
 

@@ -349,4 +349,16 @@ public class ShopAdsTests : GameTest
 		Assert.True(Prime31.PlayGameServices.isSignedIn());
 		Assert.True(view.ServicesOnButton.activeSelf);
 	}
+
+	[Fact]
+	public void OnADesktopBuildTheAchievementsAndTheLeaderboardOpenAfterOneSignIn()
+	{
+		Restart(() => GeneralConfig.buildType = GeneralConfig.BUILD_TYPE.STANDALONE);
+		Assert.True(Until(() => AchievementLibrary.Instance.Engine is AchievementEngineDefault));
+		Get<OpenSettingsSignal>().Dispatch();
+		var view = View<SettingsView>();
+		view.ClickAchievements();
+		view.ClickLeaderboard();
+		Assert.False(AchievementLibrary.Instance.LastAuthFailed);
+	}
 }
