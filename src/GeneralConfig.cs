@@ -146,9 +146,8 @@ public class GeneralConfig {
     
     private static string getTableName(string tableName)
     {
-        // The prefix is fixed and ignores ServerEnvironment, so development builds read the
-        // production tables.
-        return "prod_" + tableName;
+        // Development builds use their own tables, as their REST calls go to the development server.
+        return (Config.Instance.ServerEnvironment == ServerEnvironment.Development ? "dev_" : "prod_") + tableName;
     }
     
 }

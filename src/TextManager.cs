@@ -69,7 +69,8 @@ public class TextManager : MonoSingleton<TextManager>
             // and text.
             for (int j = 0; j < entries.Length; j++)
             {
-                // Records with fewer than three tab fields throw an IndexOutOfRangeException here.
+                // Records with fewer than three tab fields are skipped.
+                if (entries.Length < 3) continue;
                 string code = entries[1];
                 string text = entries[2];
 
@@ -130,8 +131,7 @@ public class TextManager : MonoSingleton<TextManager>
     }
 
     /// <summary>
-    /// Side effect: replaces the shared text table with this file's contents, so the current
-    /// language's table is lost.
+    /// Reads the file into a table of its own, so the current language's table is kept.
     /// </summary>
     public static List<string> getCharacters(string filename)
     {
@@ -155,10 +155,7 @@ public class TextManager : MonoSingleton<TextManager>
 
         Debug.Log("[TextManager] loading: " + path);
 
-        if (TextManager.Instance.textTable == null)
-            TextManager.Instance.textTable = new Hashtable();
-
-        TextManager.Instance.textTable.Clear();
+        Hashtable textTable = new Hashtable();
 
         string[] LineSplitter = { "|" };
         string[] lines = textAssetFile.text.Split(LineSplitter, StringSplitOptions.RemoveEmptyEntries);
@@ -169,6 +166,7 @@ public class TextManager : MonoSingleton<TextManager>
 
             for (int j = 0; j < entries.Length; j++)
             {
+                if (entries.Length < 3) continue;
                 string code = entries[1];
                 string text = entries[2];
 
@@ -184,10 +182,10 @@ public class TextManager : MonoSingleton<TextManager>
                     if (!chars.Contains(character)) chars.Add(character);
                 }
 
-                if (!TextManager.Instance.textTable.ContainsKey(code))
-                    TextManager.Instance.textTable.Add(code, text);
+                if (!textTable.ContainsKey(code))
+                    textTable.Add(code, text);
                 else
-                    TextManager.Instance.textTable[code] = text;
+                    textTable[code] = text;
             }
         }
 

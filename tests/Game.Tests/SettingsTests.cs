@@ -61,6 +61,9 @@ public class SettingsTests : GameTest
 		Assert.Equal("en_EN", TextManager.Instance.currentLanguage);
 		Assert.True(Until(() => CurrentUser != null));
 		Assert.Equal("de_DE", TextManager.Instance.currentLanguage);
+		// Collecting the characters of both language files keeps the German texts.
+		Assert.Contains("ü", TextManager.getAllCharacters());
+		Assert.Equal("Energiepaket", TextManager.GetText("shop_headline_EnergyRefresh"));
 		SavedElsewhere(("data[profile/language]", "xx_XX"));
 		Assert.Equal("English", TextManager.GetText("config_language_english"));
 	}
@@ -103,10 +106,10 @@ public class SettingsTests : GameTest
 		Assert.True(theme.mute);
 	}
 
-	static List<object> Devices(string id)
+	static List<object> Devices(string id, string table = null)
 	{
 		List<object> devices = null;
-		new Amazon.DynamoDBv2.AmazonDynamoDBClient(null, null).GetItemAsync(GeneralConfig.DYNAMO_TABLE_QE_USER, new Dictionary<string, AttributeValue> { ["id"] = new AttributeValue(id) },
+		new Amazon.DynamoDBv2.AmazonDynamoDBClient(null, null).GetItemAsync(table ?? GeneralConfig.DYNAMO_TABLE_QE_USER, new Dictionary<string, AttributeValue> { ["id"] = new AttributeValue(id) },
 			r => devices = r.Response.Item.TryGetValue("devices", out var d) ? (List<object>)MiniJSON.Json.Deserialize(d.S) : new List<object>());
 		return devices;
 	}
@@ -122,6 +125,8 @@ public class SettingsTests : GameTest
 		Assert.True(Until(() => Field(Stored(), "push", "pushid") != "", 5));
 		string pushId = Field(Stored(), "push", "pushid");
 		Assert.Equal(new object[] { pushId }, Devices(id));
+		// The scene's Config is a development build: the production table stays untouched.
+		Assert.Empty(Devices(id, "prod_qe_user"));
 		Click(settings.ClickPushLogout);
 		Assert.True(Until(() => Field(Stored(), "push", "pushid") == "", 5));
 		Assert.Empty(Devices(id));
