@@ -77,7 +77,7 @@ public class Energy
 	/// </summary>
 	public float GetEnergyPercent()
 	{
-		if (GetEnergyMax() == GetEnergyAmount())
+		if (GetEnergyAmount() >= GetEnergyMax())
 		{
 			return -1;
 		}

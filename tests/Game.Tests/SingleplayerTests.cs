@@ -216,6 +216,17 @@ public class SingleplayerTests : GameTest
 	}
 
 	[Fact]
+	public void EnergyAboveItsMaximumShowsNoRefillRunning()
+	{
+		LogIn();
+		// A player past the first challenge sees the resource bar on the map.
+		SavedElsewhere(("data[profile/spEnergy]", "13"), ("data[challenges]", "{\"progression\":{\"1\":\"{\\\"points\\\":3}\"}}"));
+		Assert.True(Until(() => ResourceBarView.GetGameObject(ResourceType.SpEnergy) != null));
+		Assert.Equal(13, Has(ResourceType.SpEnergy));
+		Assert.False(ResourceBarView.GetGameObject(ResourceType.SpEnergy).transform.Find("RefillCounter").gameObject.activeSelf);
+	}
+
+	[Fact]
 	public void EnergySpentFromFullRefillsAfterTheProfilesIntervalOnTheClientAndTheServer()
 	{
 		LogIn();
