@@ -66,9 +66,8 @@ public static class DictionaryUtils
         if (dict[key] == null) return 0;
         try
         {
-            // Parsing uses the current culture, so "1.5" may read differently on a device whose
-            // decimal separator is a comma.
-            return float.Parse(dict[key].ToString());
+            // Read with the invariant culture, as JSON writes numbers, whatever the device's locale.
+            return float.Parse(System.Convert.ToString(dict[key], System.Globalization.CultureInfo.InvariantCulture), System.Globalization.CultureInfo.InvariantCulture);
         }
         catch { return 0; }
     }
@@ -110,11 +109,11 @@ public static class DictionaryUtils
         if (dict == null || !dict.ContainsKey(key)) return new Dictionary<string, string>();
         if (dict[key] == null) return new Dictionary<string, string>();
         Dictionary<string, string> temp = new Dictionary<string, string>();
-        // Unlike the other getters, a value that is not a Dictionary<string, string> makes the
-        // enumeration throw on null.
-        foreach (KeyValuePair<string, string> entry in dict[key] as Dictionary<string, string>)
+        // Parsed JSON objects map strings to objects; a value that is no map yields an empty dictionary.
+        if (!(dict[key] is System.Collections.IDictionary)) return new Dictionary<string, string>();
+        foreach (System.Collections.DictionaryEntry entry in (System.Collections.IDictionary)dict[key])
         {
-            temp.Add(entry.Key, entry.Value.ToString());
+            temp.Add(entry.Key.ToString(), entry.Value.ToString());
         }
         return temp;
     }

@@ -1,5 +1,6 @@
 using UnityEngine;
 using System;
+using System.Globalization;
 
 public class MathUtils : MonoBehaviour
 {
@@ -20,15 +21,14 @@ public class MathUtils : MonoBehaviour
         int index = 1;
         int find_index = Vector3string.IndexOf(",");
         int newIndex = find_index;
-        decimal x = Convert.ToDecimal(Vector3string.Substring(index, find_index - 1));
+        decimal x = Convert.ToDecimal(Vector3string.Substring(index, find_index - 1), CultureInfo.InvariantCulture);
         index = newIndex + 1;
-        find_index = Vector3string.IndexOf(",", newIndex);
+        find_index = Vector3string.IndexOf(",", index);
         newIndex += find_index;
-        decimal y = Convert.ToDecimal(Vector3string.Substring(index, find_index));
+        decimal y = Convert.ToDecimal(Vector3string.Substring(index, find_index - index), CultureInfo.InvariantCulture);
         index = Vector3string.LastIndexOf(",") + 1;
-        find_index = Vector3string.Length - index - 2;
-        // Length - index - 2 drops the closing bracket and one more character from the z part.
-        decimal z = Convert.ToDecimal(Vector3string.Substring(index, find_index));
+        find_index = Vector3string.Length - index - 1;
+        decimal z = Convert.ToDecimal(Vector3string.Substring(index, find_index), CultureInfo.InvariantCulture);
 
         Vector3 v = new Vector3((float)x, (float)y, (float)z);
         return v;

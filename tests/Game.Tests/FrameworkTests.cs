@@ -1,8 +1,10 @@
+using System.Collections.Generic;
+using System.Globalization;
 using QuadaTix.Framework;
 using UnityEngine;
 using Xunit;
 
-/// <summary>The framework rules the jobs rest on: saved data, layer switching, timers.</summary>
+/// <summary>The framework rules the jobs rest on: saved data, layer switching, timers, parsing helpers.</summary>
 public class FrameworkTests : GameTest
 {
 	public FrameworkTests(ServerFixture server) : base(server) { }
@@ -45,5 +47,21 @@ public class FrameworkTests : GameTest
 		Assert.Equal(0, fired);
 		Frames.Run(0.2f);
 		Assert.Equal(1, fired);
+	}
+
+	[Fact]
+	public void ParsingHelpersReadJsonAndVectorsOnADeviceWithADecimalComma()
+	{
+		var culture = CultureInfo.CurrentCulture;
+		CultureInfo.CurrentCulture = new CultureInfo("de-DE");
+		try
+		{
+			var json = (Dictionary<string, object>)MiniJSON.Json.Deserialize("{\"time\":\"1.5\",\"bonus\":2.5,\"names\":{\"de\":\"Bär\"}}");
+			Assert.Equal((1.5f, 2.5f), (DictionaryUtils.getFloat(json, "time"), DictionaryUtils.getFloat(json, "bonus")));
+			Assert.Equal("Bär", DictionaryUtils.getDictionaryString(json, "names")["de"]);
+			var v = MathUtils.Vector3FromString("(10.5, -2.25, 3.5)");
+			Assert.Equal((10.5f, -2.25f, 3.5f), (v.x, v.y, v.z));
+		}
+		finally { CultureInfo.CurrentCulture = culture; }
 	}
 }
