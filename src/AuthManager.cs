@@ -394,7 +394,7 @@ public class AuthManager : MonoSingleton<AuthManager>
 
     public bool IsConnected()
     {
-        if (engine.taskLogin.request.user.exist())
+        if (engine != null && engine.getUser().exist())
             return true;
         return false;
     }

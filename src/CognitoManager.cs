@@ -42,7 +42,9 @@ public class CognitoManager : MonoSingleton<CognitoManager>
 			this.CognitoId.setString("IdentityId", e.NewIdentityId);
 		};
 
-		// The lookup is asynchronous and may finish after AddLogin below has run.
+		// The login is added before the lookup starts, so the identity resolved is the login's.
+		this.credentials.AddLogin(authProvider, accessToken);
+
 		this.credentials.GetIdentityIdAsync((Amazon.CognitoIdentity.AmazonCognitoIdentityResult<string> result) => {
 			if(result.Exception != null)
 			{
@@ -60,9 +62,5 @@ public class CognitoManager : MonoSingleton<CognitoManager>
                 callback(new ErrorCognito("none"));
             }
 		}, null);
-
-        // The login is added after the request starts. The SDK uses it when it resolves or
-        // refreshes the identity.
-        this.credentials.AddLogin(authProvider, accessToken);
     }
 }

@@ -90,7 +90,7 @@ public class DynamoGame : DynamoObject
 			if( err.name != "none"){
 				if( callback != null) callback( false, err);
 			}else{
-				if( !exist() ){
+				if( !data.exist() ){
 					if( callback != null) callback( false, err);
 				}else{
 					if( callback != null) callback( true, err);
@@ -116,7 +116,7 @@ public class DynamoGame : DynamoObject
 public class DynamoUser : DynamoObject
 {
 	
-	public List<string> devices;
+	public List<string> devices = new List<string>();
 	
 	public DynamoUser ()
 	{

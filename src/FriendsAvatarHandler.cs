@@ -86,7 +86,7 @@ public class UserFriendManager : MonoSingletonView<UserFriendManager>
                     print(result.RawResult);
 
                 var resultObject = Json.Deserialize(result.RawResult) as System.Collections.IDictionary;
-                string name = resultObject["name"].ToString();
+                string name = resultObject != null && resultObject["name"] != null ? resultObject["name"].ToString() : null;
 
                 FacebookInfos[fbUserId].Name = name;
                 CoroutineManager.Instance.AddCoroutine(UserImage(fbUserId));

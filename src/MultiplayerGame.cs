@@ -330,7 +330,7 @@ public class MultiplayerGame : Game
 	/// group are ordered by date.
 	/// </summary>
 	public int CompareTo(MultiplayerGame value){
-		if(IsFinished()) return -1;
+		if(IsFinished()) return value.IsFinished() ? DateTime.Compare(GetDate(), value.GetDate()) : -1;
 		if(value.IsFinished()) return 1;
 		if(GetUserState(UserManager.myId()) == GameUserState.YourTurn){
 			if(value.GetUserState(UserManager.myId()) == GameUserState.YourTurn) return DateTime.Compare(GetDate(), value.GetDate());
@@ -430,7 +430,7 @@ public class MultiplayerGame : Game
 
 	/// <summary>
 	/// Drops every third question (positions 3, 6, 9...). From a list of 9 that leaves 6, which are
-	/// shuffled, then one more is appended at the end.
+	/// shuffled, then the dropped one of the favourite category, if any, is appended at the end.
 	/// </summary>
 	public void RemoveQuestionsForFavouriteCategory(int idFavouriteCategory){
 		int _count = Questions.Count;
@@ -438,13 +438,13 @@ public class MultiplayerGame : Game
 		for(int i = _count - 1; i >= 0; i--){
 			if((i + 1) % 3 == 0){
 				// Scanning backwards, the last match kept is the earliest dropped one; if none
-				// matches, null is appended.
+				// matches, nothing is appended.
 				if(Questions[i].GetTopicId() == idFavouriteCategory) _keep = Questions[i];
 				Questions.RemoveAt(i);
 			}
 		}
 		Questions.Shuffle();
-		Questions.Add(_keep);
+		if(_keep != null) Questions.Add(_keep);
 	}
 
 
