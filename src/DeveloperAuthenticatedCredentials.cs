@@ -23,7 +23,7 @@ public class DeveloperAuthenticatedCredentials : Amazon.CognitoIdentity.CognitoA
     protected override IdentityState RefreshIdentity()
     {
         IdentityState state = null;
-        ManualResetEvent waitLock = new ManualResetEvent(false);
+        using ManualResetEvent waitLock = new ManualResetEvent(false);
         MainThreadDispatcher.ExecuteCoroutineOnMainThread(ContactProvider((s) => { state = s; waitLock.Set(); }));
 
         waitLock.WaitOne();

@@ -38,6 +38,7 @@ public class DownloadImagesCommand : global::strange.extensions.command.impl.Com
         // finds the directory in place.
         Singleton<DataStorage>.Instance.CreateFolder(_dir);
         var data = Json.Deserialize(content) as Dictionary<string, object>;
+        if (!string.IsNullOrEmpty(www.error) || data == null) yield break;
         
         // Question entries carry their name under "File" and library entries under "Thumb"; both
         // lists are read as lists of string-keyed dictionaries.

@@ -116,7 +116,7 @@ public class GameRound : DataObject{
     public bool isPerfect(int indexUser){
 		int score = 0;
 		foreach(GameRoundQuestion _grq in questions){
-			if(_grq.isRight(indexUser)) score ++;
+			if(_grq.isRight(indexUser) && getCategories(indexUser).Exists(c => c.getId() == _grq.getQuestion().GetCategory().getId())) score ++;
 		}
 		return score == getQuestionCount(indexUser) ? true : false;
 	}
