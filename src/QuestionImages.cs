@@ -234,12 +234,13 @@ public class QuestionImages : Singleton<QuestionImages>
             Debug.Log("Download Image " + filename);
         }
 
-        // The callback receives this new 128x128 texture, not the downloaded bytes, so
+        // The callback receives this texture with the downloaded image loaded into it, so
         // CallbackSprite treats it as a non-placeholder.
         Texture2D tex = new Texture2D(128, 128);
         tex.name = filename;
         WWW www = new WWW(url);
         yield return www;
+        www.LoadImageIntoTexture(tex);
 
         // Bytes are written whatever the result, even when the request failed.
         SaveBytesToDisk(www.bytes, filename);
