@@ -335,7 +335,7 @@ public class ShopAdsTests : GameTest
 	[Fact]
 	public void SettingsSignServicesInAndOutAndAScreenSignsInFirst()
 	{
-		Get<OpenSettingsSignal>().Dispatch();
+		View<OpenMenuView>().ClickSettings();
 		var view = View<SettingsView>();
 		Assert.True(view.ServicesOnButton.activeSelf);
 		view.ClickServicesLogout();
@@ -355,7 +355,7 @@ public class ShopAdsTests : GameTest
 	{
 		Restart(() => GeneralConfig.buildType = GeneralConfig.BUILD_TYPE.STANDALONE);
 		Assert.True(Until(() => AchievementLibrary.Instance.Engine is AchievementEngineDefault));
-		Get<OpenSettingsSignal>().Dispatch();
+		View<OpenMenuView>().ClickSettings();
 		var view = View<SettingsView>();
 		view.ClickAchievements();
 		view.ClickLeaderboard();
