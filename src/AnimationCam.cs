@@ -95,7 +95,7 @@ public class AnimationCam : CamMovement
 
         // This runs after the index update and before saving, so the saved position never passes
         // the tutorial stop.
-        _step = DoCustomCode(_step);
+        _step = ApplyTutorialStop(_step);
 
         Singleton<DataManagement>.Instance.Set(Config.DatakeyAnimCamPos, _step);
 
@@ -125,7 +125,7 @@ public class AnimationCam : CamMovement
     /// While the stop is armed, the step is capped at 0.028. Reaching the cap swaps the tutorial
     /// layers, disables camera control and disarms the stop, so this happens once.
     /// </summary>
-    float DoCustomCode(float step)
+    float ApplyTutorialStop(float step)
     {
         if (!_tutorialStop)
             return step;
@@ -280,13 +280,13 @@ public class AnimationCam : CamMovement
                 // if the walker started at t=4 and it is now t=9, it appears after a 5 s timer.
                 if (Time.time >= _pantherDelayTime + delay)
                 {
-                    DoSomeShit(pantherPath);
+                    ActivateObject(pantherPath);
                 }
                 else
                 {
                     var newTimer = (_pantherDelayTime + delay) - Time.time;
                     Singleton<Timer>.Instance.Add(newTimer, delegate {
-                        DoSomeShit(pantherPath);
+                        ActivateObject(pantherPath);
                     });
                 }
             }
@@ -323,7 +323,7 @@ public class AnimationCam : CamMovement
         MonoSingleton<BgSound>.Instance.CheckLocalSounds();
     }
 
-    void DoSomeShit(string path)
+    void ActivateObject(string path)
     {
         GameObject.Find(path).SetActive(true);
     }
