@@ -242,7 +242,7 @@ public abstract class BaseView<T> : View where T : BaseView<T>
 			return;
 		}
 
-		button.interactable = (action==UIAction.Show)?true:false;
+		button.interactable = action==UIAction.Show;
 	}
 
 	public void SetButtonInteractable(bool state)

@@ -56,6 +56,6 @@ public class PlayerProfileView : BaseView<PlayerProfileView>
             return;
         }
         
-        LevelText.text = level.ToString();;
+        LevelText.text = level.ToString();
     }
 }
