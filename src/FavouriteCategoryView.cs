@@ -19,10 +19,9 @@ public class FavouriteCategoryView : BaseView<FavouriteCategoryView>
 		DestroyChildren(Container);
 		foreach (int category in categories)
 		{
-			int categoryCopy = category;
 			GameObject slot = SpawnPrefab(Prefab, Container, true);
 			slot.GetComponent<Text>().text = ((Topic)category).ToString();
-			slot.GetComponent<Button>().onClick.AddListener(() => ClickCategorySignal.Dispatch(categoryCopy));
+			slot.GetComponent<Button>().onClick.AddListener(() => ClickCategorySignal.Dispatch(category));
 		}
 	}
 }

@@ -34,9 +34,8 @@ public class FriendView : BaseView< FriendView >
 
 		// Listeners are added on every call, so calling Set twice on one row makes a click
 		// dispatch twice.
-		User friendCopy = friend;
-		GetComponent<Button> ().onClick.AddListener ( () => OpenFriendProfile.Dispatch ( friendCopy ) );
-		VSButton.onClick.AddListener ( () => DefyFriendProfile.Dispatch ( friendCopy ));
+		GetComponent<Button> ().onClick.AddListener ( () => OpenFriendProfile.Dispatch ( friend ) );
+		VSButton.onClick.AddListener ( () => DefyFriendProfile.Dispatch ( friend ));
 	}
 
 	private void SetNeededEnergy()

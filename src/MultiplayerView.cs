@@ -25,8 +25,7 @@ public class MultiplayerView : BaseView<MultiplayerView>
 		DestroyChildren(GameContainer);
 		foreach (MultiplayerGame game in games)
 		{
-			MultiplayerGame gameCopy = game;
-			SpawnSlot(GamePrefab, GameContainer, game).GetComponent<Button>().onClick.AddListener(() => ClickGameSignal.Dispatch(gameCopy));
+			SpawnSlot(GamePrefab, GameContainer, game).GetComponent<Button>().onClick.AddListener(() => ClickGameSignal.Dispatch(game));
 		}
 	}
 
