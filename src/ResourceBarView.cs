@@ -11,20 +11,20 @@ public class ResourceBarView : BaseView<ResourceBarView>
 
 	/// <summary>
 	/// Static so GetGameObject works without an instance. It holds every spawned item keyed by
-	/// type, not only energy items. Awake and Clear reset it.
+	/// type. Awake and Clear reset it.
 	/// </summary>
-	private static Dictionary<ResourceType, GameObject> _energyList;
+	private static Dictionary<ResourceType, GameObject> _resourceItems;
 
 	protected override void Awake()
 	{
 		base.Awake();
-		_energyList = new Dictionary<ResourceType, GameObject>();
+		_resourceItems = new Dictionary<ResourceType, GameObject>();
 	}
 
 	public void Clear()
 	{
 		DestroyChildren(ResourceContainer);
-		_energyList.Clear();
+		_resourceItems.Clear();
 	}
 
 	public void SpawnItem (ResourceConfig resource, int amount, float percent,bool animate = false)
@@ -39,7 +39,7 @@ public class ResourceBarView : BaseView<ResourceBarView>
         GameObject newObj = SpawnResourceItem(go, ResourceContainer, resource, amount);
 	    // Dictionary.Add throws on a duplicate type. Each type may appear once per rebuild, and a
 	    // rebuild must start with Clear.
-	    _energyList.Add(resource.ResourceType, newObj);
+	    _resourceItems.Add(resource.ResourceType, newObj);
 	    // -1 means unlimited: the "Amount" child is hidden and "Amount (1)" is shown instead.
 	    if (amount == -1)
 	    {
@@ -78,12 +78,12 @@ public class ResourceBarView : BaseView<ResourceBarView>
             Debug.LogError("Can't update Energy " + resourceType + "! Missing Object :'(");
             return;
         }
-        EditItem(_energyList[resourceType], amount, percent);
+        EditItem(_resourceItems[resourceType], amount, percent);
     }
 
     public bool HasEnergy(ResourceType resourceType)
     {
-        return _energyList.ContainsKey(resourceType);
+        return _resourceItems.ContainsKey(resourceType);
     }
 
     private void EditItem(GameObject obj, int amount, float percent)
@@ -103,12 +103,12 @@ public class ResourceBarView : BaseView<ResourceBarView>
 
 	public static GameObject GetGameObject(ResourceType resourceType)
 	{
-		if (!_energyList.ContainsKey(resourceType))
+		if (!_resourceItems.ContainsKey(resourceType))
 		{
 			return null;
 		}
 
-		return _energyList[resourceType];
+		return _resourceItems[resourceType];
 	}
 
     /// <summary>
@@ -122,7 +122,7 @@ public class ResourceBarView : BaseView<ResourceBarView>
             return -1;
         }
 
-        string amount = _energyList[resourceType].transform.Find("Amount").GetComponent<Text>().text;
+        string amount = _resourceItems[resourceType].transform.Find("Amount").GetComponent<Text>().text;
         return Convert.ToInt32(amount);
     }
 }
