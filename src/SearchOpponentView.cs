@@ -109,12 +109,12 @@ public class SearchOpponentView : BaseView<SearchOpponentView>
         SetLoading(false);
     }
 
-    private void SetLoading(bool visibiblity)
+    private void SetLoading(bool visibility)
     {
         // The loading icon and the opponent avatar and name are shown alternately.
-        OpponentAvatar.gameObject.SetActive(!visibiblity);
-        OpponentName.gameObject.SetActive(!visibiblity);
-        LoadingIcon.SetActive(visibiblity);
+        OpponentAvatar.gameObject.SetActive(!visibility);
+        OpponentName.gameObject.SetActive(!visibility);
+        LoadingIcon.SetActive(visibility);
     }
 
     public override void OnShow()
