@@ -1,0 +1,19 @@
+using strange.extensions.signal.impl;
+
+public class TutorialLostView : BaseView<TutorialLostView>
+{
+	// Fields
+	public Signal OnShowSignal = new Signal();
+	public Signal OnHideSignal = new Signal();
+
+	// Methods
+	public override void OnShow ()
+	{
+		OnShowSignal.Dispatch();
+	}
+
+	public override void OnHide ()
+	{
+		OnHideSignal.Dispatch();
+	}
+}
