@@ -259,9 +259,9 @@ public class SearchOpponentMediator : Mediator
                 spEnergyNeeded = 0;
             }
             view.SetNeededSpEnergy(spEnergyNeeded);
-            int action = User.currency.get(ResourceType.SpEnergy);
+            int spEnergy = User.currency.get(ResourceType.SpEnergy);
 
-            bool hasEnough = action >= spEnergyNeeded;
+            bool hasEnough = spEnergy >= spEnergyNeeded;
 
             bool freeRound = false;
 

@@ -37,7 +37,7 @@ public class TutorialChallenge01Mediator : Mediator
 	{
 		view.OnClickContinueSignal.RemoveListener(OnClickContinue);
 		StartQuestionSignal.RemoveListener(StartQuestion);
-		StartGame.RemoveListener(StartTimer);
+		StartGame.RemoveListener(StopGameOnStart);
 		LoginSuccessfulSignal.RemoveListener(OnLoginSuccessful);
 	}
 
@@ -60,7 +60,7 @@ public class TutorialChallenge01Mediator : Mediator
 	{
 		// The pausing hook is removed before dispatching, so this StartGame resumes play instead
 		// of being stopped again.
-		StartGame.RemoveListener(StartTimer);
+		StartGame.RemoveListener(StopGameOnStart);
 		StartGame.Dispatch();
 		view.Hide();
 	}
@@ -81,13 +81,13 @@ public class TutorialChallenge01Mediator : Mediator
 		view.Show();
 		// The next StartGame is answered straight away with StopGame, which keeps play paused
 		// while the pop-up is open.
-		StartGame.AddListener(StartTimer);
+		StartGame.AddListener(StopGameOnStart);
 	}
 
-	private void StartTimer ()
+	private void StopGameOnStart ()
 	{
 		// This is one-shot, so only the first StartGame after showing is stopped.
-		StartGame.RemoveListener(StartTimer);
+		StartGame.RemoveListener(StopGameOnStart);
 		StopGame.Dispatch();
 	}
 }

@@ -63,8 +63,8 @@ public class UnlockSettingCommand : global::strange.extensions.command.impl.Comm
 		User.profile.HighestSetting = SettingId;
 		// The signals are copied into locals so the success callback can use them after this
 		// command is done.
-		var callback1 = UserUpdatedHighestSettingSignal;
-		var callback2 = DoChallegePointAnimationsSignal;
+		var userUpdatedHighestSettingTmp = UserUpdatedHighestSettingSignal;
+		var challengePointAnimationsTmp = DoChallegePointAnimationsSignal;
 		var task = UserService.UpdateUser(UpdateType.Complete, true);
 		task.onTaskSucceeded += delegate(Task sender) { 				
 			// The lock layer closes and the map refreshes only after the server confirms the
@@ -73,11 +73,11 @@ public class UnlockSettingCommand : global::strange.extensions.command.impl.Comm
 
 			CamConfig.SetEnable(true);			
 		
-			callback1.Dispatch();
+			userUpdatedHighestSettingTmp.Dispatch();
 
 			// Point animations run only while the world map is showing.
 			if (Singleton<Events>.Instance.GameplayStatus == GameplayStatus.WorldMap) {
-				callback2.Dispatch();
+				challengePointAnimationsTmp.Dispatch();
 			}
 		};
 		task.onTaskFailed += delegate(Task sender, Error error) { 

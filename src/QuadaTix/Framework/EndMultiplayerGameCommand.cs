@@ -40,7 +40,7 @@ namespace QuadaTix.Framework
 			Game game = CurrentGameModel.Instance.GetGame();
 			MultiplayerGame multiplayerGame = (MultiplayerGame) game;
 
-			CloseSingleplayerGameSignal closeGameLayerTmp = CloseSingleplayerGameSignal;
+			CloseSingleplayerGameSignal closeSingleplayerGameTmp = CloseSingleplayerGameSignal;
 			float delay = GameMediator.IsAnimating ? 0 : 1;
 			// Maps question id to answer for the questions already reached; a duplicate question
 			// id would make Add throw.
@@ -67,7 +67,7 @@ namespace QuadaTix.Framework
 			task.onTaskSucceeded += delegate(Task sender) {
 				AdsMediator.CurrentGameIsFree = false;
 				MonoSingleton<BgSound>.Instance.OnQuizEnd();
-				Singleton<Timer>.Instance.Add(delay, () => { closeGameLayerTmp.Dispatch(); });
+				Singleton<Timer>.Instance.Add(delay, () => { closeSingleplayerGameTmp.Dispatch(); });
 			};
 			task.execute();
 

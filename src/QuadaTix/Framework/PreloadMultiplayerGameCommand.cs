@@ -49,10 +49,10 @@ namespace QuadaTix.Framework
 				Dictionary<string, object> data = DictionaryUtils.getDictionary(task.request.dataJSON as Dictionary<string, object>, "user");
 				Dictionary<string, object> profileData = data["profile"] as Dictionary<string, object>;
 				UserProfile userProfile = DataObject.create<UserProfile>(profileData);
-				User addFriendUser = MonoSingleton<UserManager>.Instance.currentUser;
-				addFriendUser.profile = userProfile;
-				addFriendUser.profile.Init(addFriendUser);
-				MonoSingleton<UserManager>.Instance.currentUser = addFriendUser;
+				User currentUser = MonoSingleton<UserManager>.Instance.currentUser;
+				currentUser.profile = userProfile;
+				currentUser.profile.Init(currentUser);
+				MonoSingleton<UserManager>.Instance.currentUser = currentUser;
 			};
 			task.execute();
 		}
