@@ -214,8 +214,7 @@ public class SpGameResultMediator : Mediator {
 	private void CalcView()
 	{
 		Game game = CurrentGameModel.Instance.GetGame();
-		ChallengeConfig challengeConfig = game.ChallengeConfig;
-		_curChallengeConfig = challengeConfig;
+		_curChallengeConfig = game.ChallengeConfig;
 
         if (game is SingleplayerGame)
         {
@@ -470,8 +469,7 @@ public class SpGameResultMediator : Mediator {
 
 	private void ShowChestRewardCallback(Sprite sprite) 
     {
-    	Transform t = _chestRewardTransform;
-		view.SetChestRewardSprite(t, sprite);
+		view.SetChestRewardSprite(_chestRewardTransform, sprite);
     }
 
     /// <summary>
