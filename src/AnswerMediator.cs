@@ -72,7 +72,7 @@ public class AnswerMediator : Mediator
     {
         // Waits one frame because the answer index is set after EndQuestionSignal is dispatched;
         // reading it earlier gives a stale value.
-        yield return 0;
+        yield return 0; //important, fix for #1667. Game.SetAnswerIndex sets the answer index after the signal is being dispatched. So wait for a frame to get proper answerIndex
 
         var game = CurrentGameModel.Instance.GetGame();
         var correctAnswerId = game.GetCorrectAnswerId();

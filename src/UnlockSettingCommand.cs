@@ -42,7 +42,7 @@ public class UnlockSettingCommand : global::strange.extensions.command.impl.Comm
 	{
 		bool unlockedSomething = false;
 
-		// unlocking setting 3 unlocks setting 2 first
+		// user is now unlocking demokratie us, so unlock des first
 		if (SettingId == 3) {
 			unlockedSomething = Unlock (2);
 		}
