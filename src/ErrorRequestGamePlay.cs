@@ -34,8 +34,6 @@ public class ErrorRequestGamePlay : ErrorRequestGame
         // The title is cleared, so subclasses that do not set a title show none.
         title = string.Empty;
 
-        title = string.Empty;
-
         switch (name)
         {
             case DEFY_NOT_AVAILABLE: message = TextManager.GetText("error_request_game_defy_not_available"); break;
