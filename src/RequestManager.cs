@@ -135,13 +135,12 @@ public class RequestManager : MonoSingleton<RequestManager>
         string userLanguage = UserManager.Instance.currentUser.profile.GetLanguage();
         int userLanguageId = Language.GetLanguage(userLanguage).ServerID;
 
-        int challengeID = challengeConfig.ChallengeID;
         TaskQuestionsGet task = new TaskQuestionsGet(
             (int)challengeConfig.World,
             challengeConfig.GetTopicIds(),
             challengeConfig.QuestionCount,
             userLanguageId,
-            challengeID,
+            challengeConfig.ChallengeID,
             challengeConfig.Difficulty,
             freeGame
         );

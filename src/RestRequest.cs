@@ -124,9 +124,7 @@ public class RestRequest
     {
         foreach (KeyValuePair<string, string> entry in data)
         {
-            string name = entry.Key;
-            string value = entry.Value;
-            addField(name, value);
+            addField(entry.Key, entry.Value);
         }
     }
     //--ADD FIELDS--
