@@ -192,8 +192,7 @@ public class AuthManager : MonoSingleton<AuthManager>
     /// </summary>
     public Dictionary<string, string> GetConnexionDefaultUpdateData()
     {
-        var data = new Dictionary<string, string>();
-        return data;
+        return new Dictionary<string, string>();
     }
 
     public TaskAccountLogin LoginFacebook()

@@ -30,7 +30,6 @@ public class Challenge
 
     public Dictionary<ChallengeProgressiveType, int> GetProgression()
     {
-      Dictionary<ChallengeProgressiveType, int> eventsProgression = new Dictionary<ChallengeProgressiveType, int>();
-      return eventsProgression;
+      return new Dictionary<ChallengeProgressiveType, int>();
     }
 }

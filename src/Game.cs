@@ -104,8 +104,7 @@ public abstract class Game : DataObject
 
 	public bool PlayerAnsweredCorrect ()
 	{
-		int i = CurrentQuestionIndex;
-		return PlayerAnsweredCorrect ( i);
+		return PlayerAnsweredCorrect ( CurrentQuestionIndex);
 	}
 	public int GetAnswerIndex () {
 		return UserAnswers [CurrentQuestionIndex];

@@ -143,8 +143,7 @@ public abstract class JsonStorage
 			return null;
 		}
 
-		string random = lockedFiles.GetRandom();
-		return random;
+		return lockedFiles.GetRandom();
 	}
 
 	private List<string> GetListNotAlreadyUnlocked()

@@ -10,13 +10,11 @@ public class LeaderboardManager : MonoSingleton<LeaderboardManager>
     /// </summary>
     public TaskLeaderboardTop top(string leaderboardType, int nbTop)
     {
-        TaskLeaderboardTop task = new TaskLeaderboardTop(leaderboardType, nbTop);
-        return task;
+        return new TaskLeaderboardTop(leaderboardType, nbTop);
     }
 
     public TaskLeaderboardRange range(string leaderboardType, int nbRange)
     {
-        TaskLeaderboardRange task = new TaskLeaderboardRange(leaderboardType, nbRange);
-        return task;
+        return new TaskLeaderboardRange(leaderboardType, nbRange);
     }
 }

@@ -30,7 +30,6 @@ public class MathUtils : MonoBehaviour
         find_index = Vector3string.Length - index - 1;
         decimal z = Convert.ToDecimal(Vector3string.Substring(index, find_index), CultureInfo.InvariantCulture);
 
-        Vector3 v = new Vector3((float)x, (float)y, (float)z);
-        return v;
+        return new Vector3((float)x, (float)y, (float)z);
     }
 }

@@ -89,8 +89,7 @@ public class PhotoStorage : JsonStorage
 		{
 			var singleGame = game as SingleplayerGame;
 			ChallengeConfig config = singleGame.ChallengeConfig;
-			int worldNumber = (int) config.InsideWorld;
-			return worldNumber;
+			return (int) config.InsideWorld;
 		}
 
 		return -1;

@@ -174,8 +174,7 @@ public class QuestionImages : Singleton<QuestionImages>
     private Texture2D LoadTextureFromDisk(string filename)
     {
         string path = GetLocalPath(filename);
-        Texture2D tex = Singleton<DataStorage>.Instance.LoadPngToTexture2d(path);
-        return tex;
+        return Singleton<DataStorage>.Instance.LoadPngToTexture2d(path);
     }
 
     public bool FileExists(string filename)

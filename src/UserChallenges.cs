@@ -136,8 +136,7 @@ public class UserChallenges : DataObject
 				break;
 		}
 
-		var isUnlocked = QuadaTix.Framework.MonoSingleton<UserManager>.Instance.currentUser.profile.HighestSetting >= worldNumber;
-		return isUnlocked;
+		return QuadaTix.Framework.MonoSingleton<UserManager>.Instance.currentUser.profile.HighestSetting >= worldNumber;
 	}
 
 	public bool IsHighestChallengePoint(int searchedChallengeID)
