@@ -1,5 +1,5 @@
 /// <summary>
-/// The enum is named Layer although its file is LayerType. Values are implicit and follow
+/// Values are implicit and follow
 /// declaration order, so inserting a member renumbers every later one; None stays 0.
 /// </summary>
 public enum Layer {
