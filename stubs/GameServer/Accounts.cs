@@ -17,7 +17,7 @@ static class Accounts
     /// <summary>Fields email, password, nickname and data[...] (stored into the new record).</summary>
     public static JsonObject CreateEmail(State s, Req r)
     {
-        string email = r.F("email")?.ToLower();
+        string email = r.Field("email")?.ToLower();
         if (email == null || !ValidEmail(email)) throw new Fail("INVALID_EMAIL");
         string password = r.Need("password", "INVALID_PASSWORD");
         string nickname = r.Need("nickname", "MISSING_NICKNAME");

@@ -109,7 +109,7 @@ static class Games
     /// <summary>Field opponentID (optional): a defy to that account; without it a random other account.</summary>
     public static JsonObject New(State s, Req r)
     {
-        string opponentId = r.F("opponentID");
+        string opponentId = r.Field("opponentID");
         Account opponent;
         if (opponentId != null)
         {
@@ -192,10 +192,10 @@ static class Games
         var answers = State.Parse(r.Need("answers", "MISSING_ANSWERS")) as JsonObject ?? throw new Fail("MISSING_ANSWERS");
         Round round = game.Rounds[^1];
         side.Answers = answers.Where(a => int.TryParse(a.Key, out int id) && round.QuestionIds.Contains(id)).ToDictionary(a => int.Parse(a.Key), a => State.Int(a.Value));
-        side.Joker = int.TryParse(r.F("jokerGamblingIdQuestion"), out int joker) ? joker : 0;
+        side.Joker = int.TryParse(r.Field("jokerGamblingIdQuestion"), out int joker) ? joker : 0;
         side.State = "FINISHED";
         game.LastMove = DateTime.Now;
-        if (State.Parse(r.F("currencies") ?? "") is JsonObject currencies) r.Me.Rec["currencies"] = Achievements.Currencies(r.Me, currencies);
+        if (State.Parse(r.Field("currencies") ?? "") is JsonObject currencies) r.Me.Rec["currencies"] = Achievements.Currencies(r.Me, currencies);
         int right = Score(s, side);
         var category = r.Me.Stats["categories"].AsObject();
         var stat = category["c_" + round.World] as JsonObject ?? new JsonObject { ["nbQuestionsRight"] = 0, ["nbQuestionsWrong"] = 0 };
@@ -290,7 +290,7 @@ static class Games
     public static JsonObject SpEnd(State s, Req r)
     {
         int id = r.NeedInt("challengeId", "MISSING_PARAMETERS");
-        if (r.F("freegame") != "1")
+        if (r.Field("freegame") != "1")
         {
             r.Me.Profile["spEnergy"] = State.Int(r.Me.Profile["spEnergy"]) - State.Int(r.Me.Profile["spEnergyConfigCost"]["SP_ENERGY_COST_" + id]);
             State.Refill(r.Me, "sp");

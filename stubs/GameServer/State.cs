@@ -25,7 +25,7 @@ sealed class Req
     }
 
     /// <summary>A field's value, null when missing or empty (the client never sends empty values).</summary>
-    public string F(string key)
+    public string Field(string key)
     {
         string value = Form[key];
         return string.IsNullOrEmpty(value) ? null : value;
@@ -33,12 +33,12 @@ sealed class Req
 
     public string Need(string key, string code)
     {
-        return F(key) ?? throw new Fail(code);
+        return Field(key) ?? throw new Fail(code);
     }
 
     public int NeedInt(string key, string code)
     {
-        return int.TryParse(F(key), out int value) ? value : throw new Fail(code);
+        return int.TryParse(Field(key), out int value) ? value : throw new Fail(code);
     }
 
     /// <summary>The fields sent as name[key], by key.</summary>
