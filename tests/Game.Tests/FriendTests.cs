@@ -22,11 +22,11 @@ public class FriendTests : GameTest
 	/// <summary>Another device makes an account with this nickname (by mail, or by Facebook id fbId) and sends data[...] fields.</summary>
 	void Account(string nickname, string fbId = null, params (string, string)[] data)
 	{
-		var d = (Dictionary<string, object>)(fbId == null
+		var reply = (Dictionary<string, object>)(fbId == null
 			? Ask("accounts/create/email", ("email", nickname + "@friends.test"), ("password", "pw"), ("nickname", nickname))
 			: Ask("accounts/login/FB", ("fbToken", "stand-in-token-" + fbId), ("data[id]", fbId)))["data"];
-		var cognito = (Dictionary<string, object>)d["cognito"];
-		Ask("accounts/update", data.Concat(new[] { ("accessToken", (string)d["AccessToken"]), ("cognitoID", (string)cognito["IdentityId"]), ("data[nickname]", nickname) }).ToArray());
+		var cognito = (Dictionary<string, object>)reply["cognito"];
+		Ask("accounts/update", data.Concat(new[] { ("accessToken", (string)reply["AccessToken"]), ("cognitoID", (string)cognito["IdentityId"]), ("data[nickname]", nickname) }).ToArray());
 	}
 
 	/// <summary>The player logs in by mail as a new account.</summary>

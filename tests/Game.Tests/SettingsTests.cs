@@ -18,12 +18,12 @@ public class SettingsTests : GameTest
 	void Register()
 	{
 		Assert.True(Until(() => Shown(Layer.Intro)));
-		var v = View<ConnectRegisterView>();
+		var view = View<ConnectRegisterView>();
 		mail = "set" + ++next + System.Guid.NewGuid().ToString("N").Substring(0, 8) + "@test.com";
-		v.EmailInputField.text = mail; v.PasswordInputField.text = "secret1"; v.NicknameInputField.text = "n" + mail.Substring(0, 14);
+		view.EmailInputField.text = mail; view.PasswordInputField.text = "secret1"; view.NicknameInputField.text = "n" + mail.Substring(0, 14);
 		bool done = false;
 		Get<LoginSuccessfulSignal>().AddListener(() => done = true);
-		v.ClickRegister();
+		view.ClickRegister();
 		Assert.True(Until(() => done));
 		View<AcceptPrivacyPolicyView>().AcceptButton.onClick.Invoke();
 	}

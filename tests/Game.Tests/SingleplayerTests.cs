@@ -58,10 +58,10 @@ public class SingleplayerTests : GameTest
 		Assert.True(Until(() => !Shown(Layer.SpGameResult)));
 	}
 
-	static Dictionary<string, object> D(object o) => (Dictionary<string, object>)o;
+	static Dictionary<string, object> AsDictionary(object o) => (Dictionary<string, object>)o;
 
 	/// <summary>A part of the user record the server holds, read as another device would.</summary>
-	Dictionary<string, object> Stored(string part) => D(D(D(Ask("accounts/refresh", Session())["data"])["user"])[part]);
+	Dictionary<string, object> Stored(string part) => AsDictionary(AsDictionary(AsDictionary(Ask("accounts/refresh", Session())["data"])["user"])[part]);
 
 	int Has(ResourceType type) => User.currency.get(type);
 
@@ -179,7 +179,7 @@ public class SingleplayerTests : GameTest
 		Assert.True(Until(() => result.PlayerPointCounter.text == "3"));
 		Assert.Equal(energy - 1, Has(ResourceType.SpEnergy));
 		Assert.Equal(energy - 1, System.Convert.ToInt32(Stored("profile")["spEnergy"]));
-		var progression = D(Stored("challenges")["progression"]);
+		var progression = AsDictionary(Stored("challenges")["progression"]);
 		Assert.Contains("\"points\":3", progression["1"].ToString().Replace(" ", ""));
 		Assert.True(progression.ContainsKey("2"));
 		// The bronze chest: energy, a joker, an avatar or banner.
@@ -284,7 +284,7 @@ public class SingleplayerTests : GameTest
 		for (int i = 0; i < 5; i++) Answer(game, true);
 		Assert.True(Until(() => Shown(Layer.SpGameResult)));
 		Assert.Equal("Banner03", Stored("profile")["currentBanner"].ToString());
-		Assert.Contains("\"points\":5", D(Stored("challenges")["progression"])["1"].ToString().Replace(" ", ""));
+		Assert.Contains("\"points\":5", AsDictionary(Stored("challenges")["progression"])["1"].ToString().Replace(" ", ""));
 	}
 
 	[Fact]
@@ -337,7 +337,7 @@ public class SingleplayerTests : GameTest
 		Assert.False(lockView.gameObject.activeSelf);
 		Assert.False(View<MapView>().LockContainers[0].gameObject.activeSelf);
 		Assert.Equal("2", Stored("profile")["highestSetting"].ToString());
-		Assert.True(D(Stored("challenges")["progression"]).ContainsKey("4"));
+		Assert.True(AsDictionary(Stored("challenges")["progression"]).ContainsKey("4"));
 	}
 
 	[Fact]
