@@ -195,7 +195,7 @@ public class SettingsTests : GameTest
 		Ask("accounts/update", Session().Append(("data[nickname]", "e" + mail.Substring(0, 14))).ToArray());
 		view.BackButton.onClick.Invoke();
 		Frames.Run(0.1f);
-		Assert.Equal("e" + mail.Substring(0, 14), (string)Stored()["nickname"]);
+		Assert.Equal("e" + mail.Substring(0, 14), Stored()["nickname"]);
 		item.GetComponent<Button>().onClick.Invoke();
 		Assert.Equal("Avatar03", view.PlayerProfileView.PlayerAvatar.sprite.name);
 		Assert.True(item.Find("Active").gameObject.activeSelf);

@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Linq;
 using QuadaTix.Framework;
 using UnityEngine;
 using Xunit;
@@ -26,7 +27,7 @@ public class StartTests : GameTest
 		Assert.True(Until(() => CurrentUser != null));
 		Frames.Run(1f);
 		// Spent on another device; the next start refills it one point per interval.
-		Ask("accounts/update", ("accessToken", MonoSingleton<AuthManager>.Instance.engine.getToken()), ("cognitoID", MonoSingleton<CognitoManager>.Instance.CognitoId.getIdentityID()), ("data[profile/spEnergy]", "0"));
+		Ask("accounts/update", Session().Append(("data[profile/spEnergy]", "0")).ToArray());
 		Restart();
 		Assert.True(Until(() => CurrentUser != null));
 		Get<StartSignal>().Dispatch();
