@@ -5,7 +5,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-/// <summary>Account jobs: guest start, register, mail login, auto-login, recovery, Facebook, logout, account management, token refresh, the first login's tutorial.</summary>
+/// <summary>Accounts: guest start, register, mail login, auto-login, recovery, Facebook, logout, account management, token refresh, the first login's tutorial.</summary>
 public class AccountTests : GameTest
 {
 	public AccountTests(ServerFixture server) : base(server) { Assert.True(Until(() => Shown(Layer.Intro))); }

@@ -4,7 +4,7 @@ using QuadaTix.Framework;
 using UnityEngine;
 using Xunit;
 
-/// <summary>The framework rules the jobs rest on: saved data, layer switching, timers, parsing helpers.</summary>
+/// <summary>The framework rules the game rests on: saved data, layer switching, timers, parsing helpers.</summary>
 public class FrameworkTests : GameTest
 {
 	public FrameworkTests(ServerFixture server) : base(server) { }
