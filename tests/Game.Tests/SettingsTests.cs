@@ -18,12 +18,12 @@ public class SettingsTests : GameTest
 	void Register()
 	{
 		Assert.True(Until(() => Shown(Layer.Intro)));
-		var v = View<ConnectRegisterView>();
+		var view = View<ConnectRegisterView>();
 		mail = "set" + ++next + System.Guid.NewGuid().ToString("N").Substring(0, 8) + "@test.com";
-		v.EmailInputField.text = mail; v.PasswordInputField.text = "secret1"; v.NicknameInputField.text = "n" + mail.Substring(0, 14);
+		view.EmailInputField.text = mail; view.PasswordInputField.text = "secret1"; view.NicknameInputField.text = "n" + mail.Substring(0, 14);
 		bool done = false;
 		Get<LoginSuccessfulSignal>().AddListener(() => done = true);
-		v.ClickRegister();
+		view.ClickRegister();
 		Assert.True(Until(() => done));
 		View<AcceptPrivacyPolicyView>().AcceptButton.onClick.Invoke();
 	}
@@ -195,7 +195,7 @@ public class SettingsTests : GameTest
 		Ask("accounts/update", Session().Append(("data[nickname]", "e" + mail.Substring(0, 14))).ToArray());
 		view.BackButton.onClick.Invoke();
 		Frames.Run(0.1f);
-		Assert.Equal("e" + mail.Substring(0, 14), (string)Stored()["nickname"]);
+		Assert.Equal("e" + mail.Substring(0, 14), Stored()["nickname"]);
 		item.GetComponent<Button>().onClick.Invoke();
 		Assert.Equal("Avatar03", view.PlayerProfileView.PlayerAvatar.sprite.name);
 		Assert.True(item.Find("Active").gameObject.activeSelf);
