@@ -2,7 +2,7 @@ using UnityEngine;
 using Heyzap;
 using QuadaTix.Framework;
 
-public class AdsView : BaseView<EnvDefaultView>
+public class AdsView : BaseView<AdsView>
 {
 	/// <summary>
 	/// Overrides BaseView.Show with no layer switch. This view only hosts AdsMediator.

@@ -8,7 +8,7 @@ using UnityEngine.UI;
 /// Badge grid; each call to SpawnBadgeItems clears the container and rebuilds one prefab per
 /// achievement.
 /// </summary>
-public class KnowledgePassView : BaseView<CollectBadgeView>
+public class KnowledgePassView : BaseView<KnowledgePassView>
 {
     public GameObject BadgePrefab;
     public GameObject MenuButton;
