@@ -21,7 +21,7 @@ public class TaskSpgameEnd : TaskSecure<RestRequestSpgameEnd, ErrorRequestSpgame
     {
         base.doTask();
 
-        // The whole dictionary goes as a single field.
+        // Each entry of the dictionary goes as a field of its own, data[key].
         request.addField("data", data);
         request.addField("challengeId", _challengeId);
         // 1 for a free game, 0 otherwise.
